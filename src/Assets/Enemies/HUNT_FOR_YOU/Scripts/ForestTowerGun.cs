@@ -1,0 +1,66 @@
+using UnityEngine;
+
+public class ForestTowerGun : MonoBehaviour
+{
+    [SerializeField]
+    public float shootDelayEasy;
+    public float shootDelayNormal;
+    public float shootDelayHard;
+    public float startDelay;
+    public float shootAngle;
+
+    private float shootDelayCurrent;
+    private  float shootDelayMax; 
+    public GameObject bulletPrefab;
+    public Transform shootPos1;
+
+    private Animator anim;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        switch (Manager.difficulty)
+        {
+            case 0:
+                shootDelayMax = shootDelayEasy;
+                break;
+            case 1:
+                shootDelayMax = shootDelayNormal;
+                break;
+            case 2:
+                shootDelayMax = shootDelayHard;
+                break;
+        }
+        shootDelayCurrent = shootDelayMax * shootDelayMax;
+        anim = GetComponent<Animator>();
+        enabled = false;
+    }
+
+    private void OnBecameInvisible()
+    {
+       Destroy(gameObject);
+    }
+
+    private void OnBecameVisible()
+    {
+        enabled = true;
+    }
+
+    private void Shoot()
+    {
+        anim.SetTrigger("Fire");
+        Instantiate(bulletPrefab, shootPos1.position, Quaternion.Euler(0, 0, shootAngle)).GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        shootDelayCurrent += Time.deltaTime;
+        if(shootDelayCurrent >= shootDelayMax)
+        {
+            shootDelayCurrent = 0f;
+            Shoot();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ColorHolderDEBUG : MonoBehaviour
+{
+    public Color lndfkjg;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyOnInvisible : MonoBehaviour
+{    
+    private void OnBecameInvisible()
+    {
+        Destroy(gameObject);
+    }    
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class ShaftMinibossFlySpawner : MonoBehaviour
+{
+    public float maxDelay;
+    private float currentDelay;
+    public GameObject prefab;
+    private GameObject spawnedGO;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(spawnedGO == null && Manager.difficulty >= 2)
+        {
+            currentDelay += Time.deltaTime;
+            if(currentDelay >= maxDelay)
+            {
+                currentDelay = 0;
+                GameObject go = Instantiate(prefab, transform.position, transform.rotation);
+                spawnedGO = go;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum DeathType
+{
+    PLAYER,CORPSES,EXPLOSION
+}
+
+public class PlayerSpecialDeath : MonoBehaviour
+{
+    public DeathType deathType;
+}

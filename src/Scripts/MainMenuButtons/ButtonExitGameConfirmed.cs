@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonExitGameConfirmed : MonoBehaviour
+{
+
+    public void ExitGame()
+    {
+        Application.Quit();
+    }
+}

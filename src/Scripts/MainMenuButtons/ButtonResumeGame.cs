@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonResumeGame : MonoBehaviour {
+
+    public GameObject menuHolder;
+
+    public void ResumeGame()
+    {
+        Manager.SetPauseOff();
+        menuHolder.SetActive(false);
+    }
+}

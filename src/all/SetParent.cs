@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SetParent : MonoBehaviour
+{
+
+    void Start()
+    {
+        transform.parent = null;
+    }
+}
