@@ -82,9 +82,10 @@ namespace UnityEngine
             ForEach(mb => { foreach (Coroutine c in mb.coroutines.ToList()) c.Step(); mb.coroutines.RemoveAll(c => c.done); }, false);
             ForEach(mb => Call(mb, "LateUpdate"), true);
             Renderer.UpdateVisibility();
-            while (Input.events.Count > 0)
+            // OnGUI every frame as in Unity: a Repaint first, then each pending input event
+            for (Event e = new Event { type = EventType.Repaint }; e != null; e = Input.events.Count > 0 ? Input.events.Dequeue() : null)
             {
-                Event.current = Input.events.Dequeue();
+                Event.current = e;
                 ForEach(mb => Call(mb, "OnGUI"), true);
                 Event.current = null;
             }
