@@ -260,6 +260,7 @@ public class MenuScript : MonoBehaviour
   {
     joystickMenu.SetActive(true);
     joystickMenu.GetComponent<JoystickSetup>().settingsApplied = false;
+    ControlManager.controlManager.inputTypeIsKeyboardTemp = false;
     currentMenu.gameObject.SetActive(false);
     EventSystem.current.SetSelectedGameObject(null);
     EventSystem.current.SetSelectedGameObject(defaultSelectedButtonGamepad);

@@ -505,6 +505,7 @@ public class JoystickSetup : MonoBehaviour
         if (waitingForKey == false)
         {
             settingsApplied = false;
+            CheckIfKeyAlreadyInUse(keyName);
             if (keyName == "jump")
             {
                 ControlManager.controlManager.JoystickJumpTemp = newKey;
@@ -537,6 +538,7 @@ public class JoystickSetup : MonoBehaviour
     {
         keyboardMenu.SetActive(true);
         keyboardMenu.GetComponent<MenuScript>().settingsApplied = false;
+        ControlManager.controlManager.inputTypeIsKeyboardTemp = true;
         currentMenu.gameObject.SetActive(false);
         EventSystem.current.SetSelectedGameObject(null);
         EventSystem.current.SetSelectedGameObject(defaultSelectedButtonKeyboard);
