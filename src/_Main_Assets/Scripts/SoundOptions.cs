@@ -26,6 +26,8 @@ public class SoundOptions : MonoBehaviour
         settingsApplied = true;
         EventSystem.current.SetSelectedGameObject(null);
         EventSystem.current.SetSelectedGameObject(defaultSelectedApply);
+        masterMixer.GetFloat("SfxVolume", out sfxVolumeDBTemp);
+        masterMixer.GetFloat("MusicVolume", out musicVolumeDBTemp);
     }
 
     public void BackToMainMenu()
