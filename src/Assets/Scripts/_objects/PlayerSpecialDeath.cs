@@ -2,7 +2,7 @@ using UnityEngine;
 
 public enum DeathType
 {
-    PLAYER,CORPSES,EXPLOSION
+    PLAYER,CORPSES,EXPLOSION,normal
 }
 
 public class PlayerSpecialDeath : MonoBehaviour

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RegistratorMessage : MonoBehaviour
+{
+    private void Awake()
+    {
+        Manager.playerMessage = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RegistratorDisplay : MonoBehaviour
+{
+    private void Awake()
+    {
+        Manager.playerDisplay = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RegistratorNote : MonoBehaviour
+{
+    private void Awake()
+    {
+        Manager.playerNote = this;
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections;
+using UnityEngine;
+
+public class CameraAction : BasicAction
+{
+    private Transform camera;
+    private Vector3 targetPos;
+    private float speed;
+    private bool lockPlayer;
+    private bool lockCamera;
+
+    public CameraAction(Transform _camera, Vector3 _targetPos, float _speed, bool _lockPlayer, bool _lockCamera)
+    {
+        camera = _camera;
+        targetPos = _targetPos;
+        speed = _speed;
+        lockPlayer = _lockPlayer;
+        lockCamera = _lockCamera;
+    }
+
+    public override IEnumerator Invoke()
+    {
+        Manager.isPlayerLocked = lockPlayer;
+        ChasePlayerCamera.inAction = lockCamera;
+        targetPos.z = camera.position.z;
+
+        while (camera.position != targetPos)
+        {
+            camera.position = Vector3.MoveTowards(camera.position, targetPos, speed * Time.deltaTime);
+            yield return null;
+        }
+        queueOfActions.Next();
+    }
+}

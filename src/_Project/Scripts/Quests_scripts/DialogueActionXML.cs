@@ -1,0 +1,6 @@
+public class DialogueActionXML
+{
+    public string message;
+    public string avatarName;
+    public bool pause;
+}
