@@ -111,12 +111,15 @@ namespace UnityEngine
             }
         }
 
+        // As Unity: a behaviour enabled or activated during a pass is first called in the next frame's pass.
         static void ForEach(Action<MonoBehaviour> action, bool enabledOnly)
         {
-            foreach (GameObject go in objects.ToList())
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                    if (go.live && mb.awoken && !mb.destroyed && (!enabledOnly || mb.enabled) && go.components.Contains(mb))
-                        action(mb);
+            Func<GameObject, MonoBehaviour, bool> runs = (go, mb) =>
+                go.live && mb.awoken && !mb.destroyed && (!enabledOnly || mb.enabled) && go.components.Contains(mb);
+            var pass = objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>().Where(mb => runs(go, mb)).Select(mb => (go, mb))).ToList();
+            foreach (var (go, mb) in pass)
+                if (runs(go, mb))
+                    action(mb);
         }
 
         internal static object Call(MonoBehaviour mb, string message, object arg = null)
