@@ -84,7 +84,7 @@ namespace UnityEngine
                     bool visible = r.enabled && go.live && cam != null && cam.Sees(r.transform.position, r.transform.lossyScale);
                     if (visible == r.isVisible) continue;
                     r.isVisible = visible;
-                    if (go.live || !visible) Host.Send(go, visible ? "OnBecameVisible" : "OnBecameInvisible", null);
+                    Host.Send(go, visible ? "OnBecameVisible" : "OnBecameInvisible", null);
                 }
         }
     }
