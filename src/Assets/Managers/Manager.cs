@@ -25,6 +25,7 @@ public class Manager : MonoBehaviour
     public static string levelName;
 
     //Difficulty
+    public enum Difficulty { Easy, Normal, Hard }
     public static int difficulty = 1;
     public static int multiPoints = 1;
     public static int lives = -1;

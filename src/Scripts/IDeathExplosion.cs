@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IDeathExplosion
+{
+    void SetUpExplosion(GameObject _go);
+}
