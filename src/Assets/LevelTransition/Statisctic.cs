@@ -5,6 +5,11 @@ public static class Statisctic
     public static int weaponLevel = 1;
     public static int enemiesKilled;
 
+    //Carried to the level's results
+    public static int livesLost;
+    public static float timeT;
+    public static string nextLevelName;
+
     //New game
     public static void NullPlayerStats()
     {
@@ -12,5 +17,13 @@ public static class Statisctic
         weaponLevel = 1;
         enemiesKilled = 0;
         Manager.NullPoints();
+    }
+
+    //Level end
+    public static void SavePlayerStats(string _levelName)
+    {
+        nextLevelName = _levelName;
+        timeT = DebugUI.timeCurrent;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("LevelTransition");
     }
 }
