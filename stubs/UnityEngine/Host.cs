@@ -170,6 +170,8 @@ namespace UnityEngine
                 if (!mb.awoken) Wake(mb);
                 else if (mb.enabled) Call(mb, "OnEnable");
             }
+            foreach (AudioSource s in go.components.OfType<AudioSource>())
+                if (go.live && s.enabled && s.playOnAwake && s.clip != null) s.Play();
             foreach (Transform child in go.transform.children.ToList()) Activate(child.gameObject);
         }
 
