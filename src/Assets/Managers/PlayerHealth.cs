@@ -1,6 +1,53 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class PlayerHealth : MonoBehaviour
 {
     public int lives;
+
+    Health health;
+
+    void Start()
+    {
+        health = GetComponent<Health>();
+
+        //A new game starts with the difficulty's lives
+        if (Manager.lives == -1)
+        {
+            switch (Manager.difficulty)
+            {
+                case 0:
+                    Manager.lives = Manager.defaultLivesEasy;
+                    break;
+                case 1:
+                    Manager.lives = Manager.defaultLivesNormal;
+                    break;
+                case 2:
+                    Manager.lives = Manager.defaultLivesHard;
+                    break;
+            }
+        }
+        lives = Manager.lives;
+    }
+
+    void Update()
+    {
+        if (Manager.GetPauseState())
+        {
+            return;
+        }
+
+        if (health.health <= 0)
+        {
+            lives--;
+            Manager.lives = lives;
+            Statisctic.livesLost++;
+            if (lives <= 0)
+            {
+                SceneManager.LoadScene("GameOver");
+                return;
+            }
+            health.health = health.GetMaxHealth();
+        }
+    }
 }

@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PlayerWeaponTests
+{
+    const int EnemyLayer = 8, MiscLayer = 9, FloorLayer = 10, PlayerLayer = 11;
+    static readonly Color Shown = Color.white, Hidden = Color.clear;
+
+    // Put on a prefab's root by the test to find its copies once spawned (the host's view of the scene).
+    class Spawned : MonoBehaviour
+    {
+        public static List<(GameObject go, float time)> all = new List<(GameObject, float)>();
+        void Awake() { all.Add((gameObject, Time.time)); }
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    // A player's bullet on its prefab: PlayerBulletRotateable with its sprite, hitting enemies, passing through Miscs.
+    static void Bullet(GameObject go, int damage)
+    {
+        var b = go.AddComponent<PlayerBulletRotateable>();
+        b.spriteRenderer = go.AddComponent<SpriteRenderer>();
+        b.speed = 25f; b.maxLifeTime = 1f; b.damage = damage; b.sizeOfRaycastingShape = new Vector2(0.1f, 0.1f);
+        b.layerMask = 1 << EnemyLayer; b.miscMask = 1 << MiscLayer;
+    }
+
+    // A weapon: its bullet at level 1, a PlayerDoubleBullet with two such bullets at levels 2 and 3.
+    static Weapon Gun(float rate = 0.09f, int damage = 10)
+    {
+        GameObject single = Host.Prefab("Bullet"), twin = Host.Prefab("DoubleBullet");
+        Bullet(single, damage);
+        var d = twin.AddComponent<PlayerDoubleBullet>();
+        d.bulletUp = Child(twin, "Up").transform; d.bulletDown = Child(twin, "Down").transform;
+        d.bulletUp.localPosition = new Vector3(0f, 0.2f, 0f); d.bulletDown.localPosition = new Vector3(0f, -0.2f, 0f);
+        Bullet(d.bulletUp.gameObject, damage); Bullet(d.bulletDown.gameObject, damage);
+        return new Weapon { bullets = new[] { single, twin, twin }, rate = rate, recoilTime = 0.05f, avatar = new Sprite() };
+    }
+
+    // A dropped weapon as Bonus's prefab holds it: the root with the letter, the Bonus (a trigger) with its sprite.
+    static GameObject Drop(int weapon)
+    {
+        GameObject drop = Host.Prefab("Weapon" + weapon);
+        drop.AddComponent<Spawned>();
+        Child(drop, "Letter").AddComponent<SpriteRenderer>();
+        GameObject go = Child(drop, "Bonus");
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        Child(go, "Sprite").AddComponent<SpriteRenderer>();
+        var b = go.AddComponent<Bonus>();
+        b.bonusNumber = weapon; b.gravity = 1f; b.floorDetectionHeight = 0.5f; b.layerFloor = 1 << FloorLayer;
+        b.warningTimeMax = 3f; b.spriteBlinkSpeed = 2f;
+        return drop;
+    }
+
+    // A level with a floor (top at y -0.5) and the player of Scene.Player() on it with what shoots, picks up and is hurt:
+    // Health (30 on Normal), HealthChild and PlayerHealth, PlayerBonus, PlayerWeapon with the weapons, PlayerShooter,
+    // LookAtArrows on the armed body with its pointers, a "Player"-tagged trigger as its hitbox; the HUD's avatar and level.
+    static PlayerShooter Player(params Weapon[] weapons)
+    {
+        Scene.Level("Level_Forest");
+        Statisctic.NullPlayerStats();
+        Manager.difficulty = 1;
+        var floor = new GameObject("Floor") { layer = FloorLayer };
+        floor.transform.position = new Vector3(0f, -1f, 0f);
+        floor.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
+
+        PlayerController c = Scene.Player();
+        GameObject player = c.gameObject;
+        c.groundDetectorScript.groundLayerAll = 1 << FloorLayer;
+        player.tag = "Player";
+        player.layer = PlayerLayer;
+        var hitbox = player.AddComponent<BoxCollider2D>();
+        hitbox.isTrigger = true; hitbox.size = new Vector2(1f, 2f); hitbox.offset = new Vector2(0f, 0.5f);
+        Health health = player.AddComponent<Health>();
+        health.customEasyHealth = 10; health.customNormalHealth = 30; health.healthMax = 50;
+        player.AddComponent<HealthChild>();
+        player.AddComponent<PlayerHealth>();
+        player.AddComponent<PlayerBonus>();
+        player.AddComponent<PlayerWeapon>().weapons = weapons;
+        var shooter = player.AddComponent<PlayerShooter>();
+
+        GameObject body = c.armedBody.gameObject;
+        var arrows = shooter.lookAtArrows = body.AddComponent<LookAtArrows>();
+        arrows.playerController = c;
+        arrows.spRenderer = body.AddComponent<SpriteRenderer>();
+        arrows.animArmedBody = body.AddComponent<Animator>();
+        Transform Pointer(string name, float x, float y, float angle)
+        {
+            Transform t = Child(body, name).transform;
+            t.localPosition = new Vector3(x, y, 0f);
+            t.localEulerAngles = new Vector3(0f, 0f, angle);
+            return t;
+        }
+        arrows.pointer = Pointer("Pointer", 0.8f, 0.5f, 0f);
+        arrows.pointer0 = Pointer("Pointer0", 0.8f, 0.5f, 0f);
+        arrows.pointer45 = Pointer("Pointer45", 0.7f, 1f, 45f);
+        arrows.pointer90 = Pointer("Pointer90", 0.2f, 1.4f, 90f);
+        arrows.pointerMinus45 = Pointer("PointerMinus45", 0.7f, 0f, -45f);
+        arrows.pointerMinus90 = Pointer("PointerMinus90", 0.2f, -0.4f, -90f);
+        arrows.pointerSit = Pointer("PointerSit", 0.8f, 0f, 0f);
+        arrows.pointerJump = Pointer("PointerJump", 0.8f, 0.5f, 0f);
+
+        var avatar = new GameObject("WeaponAvatar", typeof(RectTransform)).AddComponent<WeaponAvatar>();
+        avatar.image = avatar.gameObject.AddComponent<Image>();
+        var info = shooter.weaponLevelInfo = new GameObject("WeaponLevel").AddComponent<WeaponLevelInfo>();
+        info.superWeaponBar = new GameObject("SuperBar", typeof(RectTransform)).transform as RectTransform;
+        info.level2Image = Child(info.gameObject, "Level2").AddComponent<Image>();
+        info.level3Image = Child(info.gameObject, "Level3").AddComponent<Image>();
+        info.normal = Shown; info.transparent = Hidden;
+        Spawned.all.Clear();
+        return shooter;
+    }
+
+    // An enemy's hitbox: a collider with the tag, HealthChild and the Health it passes damage to.
+    static Health Enemy(float x, int health = 1000, string tag = "Enemy")
+    {
+        return Scene.Make<Health>("Enemy", h =>
+        {
+            h.customNormalHealth = health;
+            h.tag = tag;
+            h.gameObject.layer = EnemyLayer;
+            h.transform.position = new Vector3(x, 0.5f, 0f);
+            h.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+            h.gameObject.AddComponent<HealthChild>();
+        });
+    }
+
+    static void Hold(KeyCode key, int frames)
+    {
+        Host.Press(key);
+        Host.Frame(frames);
+        Host.Release(key);
+    }
+
+    static KeyCode Fire { get { return ControlManager.controlManager.Fire; } }
+
+    [Fact]
+    public void HoldingFireShootsTheWeaponsBulletFromThePointerAtItsRateWithRecoilAndTheBulletsDamageWhatTheyHit()
+    {
+        PlayerShooter shooter = Player(Gun(0.09f));
+        Statisctic.weapon = 0;
+        Health right = Enemy(6f), left = Enemy(-6f);
+        Host.Frame(10);
+
+        Hold(Fire, 1);
+        Assert.True(shooter.lookAtArrows.animArmedBody.GetBool("Recoil"));
+        Hold(Fire, 49);
+        Host.Frame(30);
+        Assert.False(shooter.lookAtArrows.animArmedBody.GetBool("Recoil"));
+        Assert.Equal((1000 - 10 * 10, 1000), (right.health, left.health));
+
+        // Facing left, the pointer's aim is mirrored.
+        Host.Press(ControlManager.controlManager.Left);
+        Hold(Fire, 1);
+        Host.Release(ControlManager.controlManager.Left);
+        Host.Frame(30);
+        Assert.Equal((900, 990), (right.health, left.health));
+    }
+}
