@@ -55,7 +55,7 @@ public class PlayerWeaponTests
         Child(go, "Sprite").AddComponent<SpriteRenderer>();
         var b = go.AddComponent<Bonus>();
         b.bonusNumber = weapon; b.gravity = 1f; b.floorDetectionHeight = 0.5f; b.layerFloor = 1 << FloorLayer;
-        b.warningTimeMax = 3f; b.spriteBlinkSpeed = 2f;
+        b.warningTimeMax = 5f; b.spriteBlinkSpeed = 2f;
         return drop;
     }
 
@@ -162,5 +162,103 @@ public class PlayerWeaponTests
         Host.Release(ControlManager.controlManager.Left);
         Host.Frame(30);
         Assert.Equal((900, 990), (right.health, left.health));
+    }
+
+    [Fact]
+    public void ALevelStartsWithTheCarriedWeaponAndLevelTheDebugKeysChangeItAndAPausedGameDoesNotFire()
+    {
+        Weapon pistol = Gun(), spread = Gun();
+        PlayerShooter shooter = Player(pistol, spread);
+        shooter.GetComponent<PlayerWeapon>().DEBUG_MODE = true;
+        Statisctic.weapon = 1;
+        Statisctic.weaponLevel = 2;
+        Health enemy = Enemy(6f);
+        Host.Frame(10);
+        Assert.Same(spread.avatar, Manager.weaponAvatar.image.sprite);
+        Assert.Equal((Shown, Hidden), (shooter.weaponLevelInfo.level2Image.color, shooter.weaponLevelInfo.level3Image.color));
+
+        Hold(Fire, 1);
+        Host.Frame(30);
+        Assert.Equal(1000 - 2 * 10, enemy.health);
+
+        Manager.SetPauseOn();
+        Hold(Fire, 20);
+        Manager.SetPauseOff();
+        Host.Frame(30);
+        Assert.Equal(980, enemy.health);
+
+        Hold(KeyCode.Alpha1, 1);
+        Assert.Equal(0, Statisctic.weapon);
+        Assert.Same(pistol.avatar, Manager.weaponAvatar.image.sprite);
+    }
+
+    [Fact]
+    public void ShotDownWeaponHoldersDropTheirWeaponWhichFallsToTheFloorBlinksAndIsGoneAfterTenSeconds()
+    {
+        Player(Gun(0.09f));
+        Statisctic.weapon = 0;
+        GameObject Empty() { return Host.Prefab("Effect"); }
+        var camera = Scene.Make<Camera>("Camera", c => c.tag = "MainCamera");
+        // A barrel (Misc) that the bullets pass, a weapon box behind it, a weapon on the wall behind that, a flying holder.
+        Scene.Make<Misc>("Barrel", m =>
+        {
+            m.health = 10; m.dropWeapon = true; m.chanceToDropWeaponNormal = 100;
+            m.go = m.hit = Empty(); m.weapon = Drop(2);
+            m.gameObject.layer = MiscLayer;
+            m.transform.position = new Vector3(2.5f, 0.5f, 0f);
+            m.gameObject.AddComponent<BoxCollider2D>();
+        });
+        Health box = Enemy(4.5f, 20, "Damageable");
+        var weaponBox = box.gameObject.AddComponent<WeaponBox>();
+        weaponBox.health = box; weaponBox.explosion = weaponBox.soundOfExplosion = Empty(); weaponBox.randomWeapon = Drop(1);
+        Health wallHealth = Enemy(7f, 10, "Damageable");
+        wallHealth.gameObject.AddComponent<SpriteRenderer>();
+        var wall = wallHealth.gameObject.AddComponent<WeaponOnWall>();
+        wall.health = wallHealth; wall.explosion = wall.corpses = wall.soundOfExplosion = Empty(); wall.randomWeapon = Drop(5);
+        wall.anim = wall.gameObject.AddComponent<Animator>();
+        wall.openTimeMax = 5f; wall.closeTimeMax = 2f;
+        var wallOperator = Scene.Make<WeaponOnWallOperator>("WallAnimation", o => o.weaponOnWall = wall);
+        GameObject flying = Host.Prefab("FlyingWeapon");
+        var holder = flying.AddComponent<FlyingWeaponHolder>();
+        holder.spRenderer = flying.AddComponent<SpriteRenderer>();
+        holder.health = flying.AddComponent<Health>();
+        holder.health.customNormalHealth = 10;
+        holder.explosion = holder.soundOfExplosion = Empty(); holder.randomWeapon = Drop(3);
+        holder.lifeTimeMax = 1f; holder.amplitude = 0.5f; holder.period = 1f;
+        Scene.Make<FlyingWeaponSpawner>("FlyingSpawner", s =>
+        {
+            s.weaponPrefab = flying; s.speed = 2f; s.screenWidth = 15f; s.widthSpawnPos = -14f;
+            s.transform.position = new Vector3(-20f, 2f, 0f);
+        });
+        Host.Frame(5);
+        wallOperator.SetImmortal();
+
+        Hold(Fire, 11);
+        Host.Frame(20);
+        Assert.False(wall.anim.GetBool("Open"));
+        Assert.Equal(new[] { 2, 1 }, Spawned.all.Select(d => d.go.GetComponentInChildren<Bonus>().bonusNumber));
+        Assert.Equal(10, wallHealth.health);
+        while (!wall.anim.GetBool("Open")) Host.Frame();
+        wallOperator.SetMortal();
+        Hold(Fire, 1);
+        Host.Frame(60);
+        Assert.Equal(new[] { 1, 2, 3, 5 }, Spawned.all.Select(d => d.go.GetComponentInChildren<Bonus>().bonusNumber).OrderBy(n => n));
+
+        Assert.All(Spawned.all, d => Assert.Equal(0f, d.go.transform.position.y, 3));
+        var bonuses = Spawned.all.Select(d => d.go.GetComponentInChildren<Bonus>().transform.GetChild(0).GetComponent<SpriteRenderer>()).ToList();
+        Assert.All(bonuses, s => Assert.Equal(1f, s.color.a));
+        var faded = new HashSet<SpriteRenderer>();
+        while (Time.time < Spawned.all.Max(d => d.time) + 5.5f)
+        {
+            Host.Frame();
+            faded.UnionWith(bonuses.Where(s => s != null && s.color.a < 1f));
+        }
+        Assert.Equal(4, faded.Count);
+        while (Time.time < Spawned.all[0].time + 9.9f) Host.Frame();
+        Assert.True(Spawned.all[0].go != null);
+        Host.Frame(10);
+        Assert.False(Spawned.all[0].go != null);
+        while (Time.time < Spawned.all.Max(d => d.time) + 10.05f) Host.Frame();
+        Assert.All(Spawned.all, d => Assert.True(d.go == null));
     }
 }
