@@ -66,6 +66,7 @@ public class PlayerWeaponTests
     {
         Scene.Level("Level_Forest");
         Statisctic.NullPlayerStats();
+        Statisctic.livesLost = 0;
         Manager.difficulty = 1;
         var floor = new GameObject("Floor") { layer = FloorLayer };
         floor.transform.position = new Vector3(0f, -1f, 0f);
@@ -198,7 +199,7 @@ public class PlayerWeaponTests
         Player(Gun(0.09f));
         Statisctic.weapon = 0;
         GameObject Empty() { return Host.Prefab("Effect"); }
-        var camera = Scene.Make<Camera>("Camera", c => c.tag = "MainCamera");
+        Scene.Make<Camera>("Camera", c => c.tag = "MainCamera");
         // A barrel (Misc) that the bullets pass, a weapon box behind it, a weapon on the wall behind that, a flying holder.
         Scene.Make<Misc>("Barrel", m =>
         {
@@ -260,5 +261,91 @@ public class PlayerWeaponTests
         Assert.False(Spawned.all[0].go != null);
         while (Time.time < Spawned.all.Max(d => d.time) + 10.05f) Host.Frame();
         Assert.All(Spawned.all, d => Assert.True(d.go == null));
+    }
+
+    [Fact]
+    public void TouchingADroppedWeaponTakesItOnceAndTheSameWeaponAgainRaisesItsLevelUpToThree()
+    {
+        Weapon[] weapons = { Gun(), Gun(), Gun() };
+        PlayerShooter shooter = Player(weapons);
+        Statisctic.weapon = 0;
+        WeaponLevelInfo info = shooter.weaponLevelInfo;
+        Host.Frame(10);
+
+        // Dropped above the player, it falls onto them.
+        Object.Instantiate(Drop(2), new Vector3(0f, 3f, 0f), Quaternion.identity);
+        Host.Frame(40);
+        Assert.True(Spawned.all[0].go == null);
+        Assert.Equal((2, 1), (Statisctic.weapon, Statisctic.weaponLevel));
+        Assert.Same(weapons[2].avatar, Manager.weaponAvatar.image.sprite);
+        Assert.Equal((Hidden, Hidden), (info.level2Image.color, info.level3Image.color));
+
+        // Dropped where the player stands, it touches two of their colliders at once: still taken once.
+        var levels = new List<(int, Color, Color)>();
+        for (int i = 0; i < 3; i++)
+        {
+            Object.Instantiate(Drop(2), new Vector3(0f, 0.2f, 0f), Quaternion.identity);
+            Host.Frame(2);
+            levels.Add((Statisctic.weaponLevel, info.level2Image.color, info.level3Image.color));
+        }
+        Assert.Equal(new[] { (2, Shown, Hidden), (3, Shown, Shown), (3, Shown, Shown) }, levels);
+        Assert.All(Spawned.all, d => Assert.True(d.go == null));
+
+        // Another weapon starts again from level 1.
+        Object.Instantiate(Drop(1), new Vector3(0f, 0.2f, 0f), Quaternion.identity);
+        Host.Frame(2);
+        Assert.Equal((1, 1, Hidden), (Statisctic.weapon, Statisctic.weaponLevel, info.level2Image.color));
+    }
+
+    // An enemy's bullet (Bullet, 10 damage) fired at the player from x = 5.
+    static void EnemyShot()
+    {
+        GameObject bullet = Host.Prefab("EnemyBullet");
+        bullet.AddComponent<LineRenderer>();
+        var b = bullet.AddComponent<Bullet>();
+        b.speed = 20f; b.layerMask = 1 << PlayerLayer; b.impactDefault = Host.Prefab("Impact");
+        Object.Instantiate(bullet, new Vector3(5f, 0.5f, 0f), Quaternion.Euler(0f, 0f, 180f));
+        Host.Frame(20);
+    }
+
+    [Fact]
+    public void EnemyBulletsHurtThePlayerThroughTheirHitboxAndAtNoHealthALifeIsTakenAndHealthRestored()
+    {
+        PlayerShooter shooter = Player(Gun());
+        Statisctic.weapon = 0;
+        var health = shooter.GetComponent<Health>();
+        var lives = shooter.GetComponent<PlayerHealth>();
+        Host.Frame();
+        Assert.Equal((30, 16, 16), (health.health, lives.lives, Manager.lives));
+
+        EnemyShot();
+        Assert.Equal(20, health.health);
+        EnemyShot();
+        EnemyShot();
+        Assert.Equal((30, 15, 15, 1), (health.health, lives.lives, Manager.lives, Statisctic.livesLost));
+        Assert.Equal("Level_Forest", Host.Scene);
+    }
+
+    [Fact]
+    public void AHitboxSetToZeroTakesNoDamageAndLosingTheLastLifeLoadsGameOver()
+    {
+        PlayerShooter shooter = Player(Gun());
+        Statisctic.weapon = 0;
+        Manager.difficulty = 0;
+        Manager.lives = 2;
+        var health = shooter.GetComponent<Health>();
+        var hitbox = shooter.GetComponent<HealthChild>();
+        Host.Frame();
+        Assert.Equal((10, 2), (health.health, shooter.GetComponent<PlayerHealth>().lives));
+
+        hitbox.SetMultiplier(0);
+        EnemyShot();
+        Assert.Equal(10, health.health);
+        hitbox.SetMultiplier(1);
+        EnemyShot();
+        Assert.Equal((10, 1), (health.health, Manager.lives));
+        EnemyShot();
+        Assert.Equal((0, 2), (Manager.lives, Statisctic.livesLost));
+        Assert.Equal("GameOver", Host.Scene);
     }
 }
