@@ -291,10 +291,6 @@ public class PlayerWeaponTests
         Assert.Equal(new[] { (2, Shown, Hidden), (3, Shown, Shown), (3, Shown, Shown) }, levels);
         Assert.All(Spawned.all, d => Assert.True(d.go == null));
 
-        // Another weapon starts again from level 1.
-        Object.Instantiate(Drop(1), new Vector3(0f, 0.2f, 0f), Quaternion.identity);
-        Host.Frame(2);
-        Assert.Equal((1, 1, Hidden), (Statisctic.weapon, Statisctic.weaponLevel, info.level2Image.color));
     }
 
     // An enemy's bullet (Bullet, 10 damage) fired at the player from x = 5.

@@ -34,10 +34,6 @@ public class PlayerBonus : MonoBehaviour
                 Statisctic.weaponLevel++;
             }
         }
-        else
-        {
-            Statisctic.weaponLevel = 1;
-        }
         playerShooter.ChangeWeapon(bonus.bonusNumber);
     }
 }
