@@ -22,6 +22,9 @@ namespace UnityEngine
         public static string DataPath { set { Application.dataPathValue = value; } }
         public static Vector3 MousePosition { set { Input.mouse = value; } }
 
+        // The live objects of that name (a clone is named after its original with "(Clone)"): what the scripts made.
+        public static GameObject[] Find(string name) { return objects.Where(go => go.live && go.name == name).ToArray(); }
+
         public static void Reset()
         {
             objects.Clear();
