@@ -83,6 +83,7 @@ namespace UnityEngine
             }
             ForEach(mb => Call(mb, "Update"), true);
             ForEach(mb => { foreach (Coroutine c in mb.coroutines.ToList()) c.Step(); mb.coroutines.RemoveAll(c => c.done); }, false);
+            StartPending(); // as Unity: what Update made starts before LateUpdate
             ForEach(mb => Call(mb, "LateUpdate"), true);
             Renderer.UpdateVisibility();
             // OnGUI every frame as in Unity: a Repaint first, then each pending input event
