@@ -31,6 +31,7 @@ static class Enemies
         hitbox.transform.parent = player.transform;
         hitbox.transform.localPosition = Vector3.zero;
         hitbox.AddComponent<BoxCollider2D>().isTrigger = true;
+        hitbox.AddComponent<Rigidbody2D>().isKinematic = true; // its own body: a hit's transform is the hitbox
         Health health = hitbox.AddComponent<Health>();
         health.healthMax = health.customNormalHealth = health.customEasyHealth = 100;
         hitbox.AddComponent<HealthChild>();
