@@ -56,7 +56,7 @@ public class TurretTests
     }
 
     [Fact]
-    public void GunsHoldFireWhilePausedARoundTurretAimsAndShadesItselfAndAnUndergroundOneWarnsFirst()
+    public void GunsHoldFireWhilePausedATowerGunWaitsItsStartDelayARoundTurretAimsAndShadesAndAnUndergroundOneWarnsFirst()
     {
         Enemies.Level(1);
         GameObject bullet = Enemies.Thing<EnemyBulletSelfAngled>("Bullet", b => b.maxLifeTime = 10f);
@@ -81,6 +81,11 @@ public class TurretTests
             ForestUndergrounfTelegraph telegraph = Enemies.Part(t, "Telegraph").gameObject.AddComponent<ForestUndergrounfTelegraph>();
             telegraph.ai = t; telegraph.warningTime = 0.3f; warning = telegraph.anmi = telegraph.gameObject.AddComponent<Animator>();
         });
+        ForestTowerGun tower = Enemies.Enemy<ForestTowerGun>(new Vector3(-6f, 2f, 0f), 5, t =>
+        {
+            t.gameObject.AddComponent<Animator>();
+            t.bulletPrefab = bullet; t.shootPos1 = t.transform; t.shootDelayNormal = 1f; t.startDelay = 0.1f; t.shootAngle = -30f;
+        });
         Host.Frame(2);
         Manager.SetPauseOn();
         Host.Frame(100);
@@ -104,5 +109,7 @@ public class TurretTests
         Assert.True(under.GetComponent<Animator>().GetBool("Up"));
         GameObject up = Assert.Single(Host.Find("Bullet(Clone)"), b => b.transform.position == under.transform.position);
         Assert.Equal(Mathf.Atan2(1f, 3f) * Mathf.Rad2Deg, up.transform.eulerAngles.z, 3);
+        GameObject fired = Assert.Single(Host.Find("Bullet(Clone)"), b => b.transform.position == tower.transform.position);
+        Assert.Equal(330f, fired.transform.eulerAngles.z, 3);
     }
 }

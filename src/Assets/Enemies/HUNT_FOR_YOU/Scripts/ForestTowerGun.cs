@@ -32,7 +32,7 @@ public class ForestTowerGun : MonoBehaviour
                 shootDelayMax = shootDelayHard;
                 break;
         }
-        shootDelayCurrent = shootDelayMax * shootDelayMax;
+        shootDelayCurrent = shootDelayMax * startDelay;
         anim = GetComponent<Animator>();
         enabled = false;
     }
