@@ -6,11 +6,6 @@ public class RoofCrawler : MonoBehaviour
     public float speed;
     public float localScaleModX;
 
-    void Start()
-    {
-        transform.localScale = new Vector3(dirX * localScaleModX, 1, 1);
-    }
-
     private void OnBecameInvisible()
     {
         Destroy(gameObject);
