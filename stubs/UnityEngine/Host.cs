@@ -22,6 +22,9 @@ namespace UnityEngine
         public static string DataPath { set { Application.dataPathValue = value; } }
         public static Vector3 MousePosition { set { Input.mouse = value; } }
 
+        // The live objects of that name (a clone is named after its original with "(Clone)"): what the scripts made.
+        public static GameObject[] Find(string name) { return objects.Where(go => go.live && go.name == name).ToArray(); }
+
         public static void Reset()
         {
             objects.Clear();
@@ -80,6 +83,7 @@ namespace UnityEngine
             }
             ForEach(mb => Call(mb, "Update"), true);
             ForEach(mb => { foreach (Coroutine c in mb.coroutines.ToList()) c.Step(); mb.coroutines.RemoveAll(c => c.done); }, false);
+            StartPending(); // as Unity: what Update made starts before LateUpdate
             ForEach(mb => Call(mb, "LateUpdate"), true);
             Renderer.UpdateVisibility();
             // OnGUI every frame as in Unity: a Repaint first, then each pending input event
