@@ -183,6 +183,7 @@ namespace UnityEngine
         const float Skin = 0.01f;
         const float Eps = 1e-4f;
         static Dictionary<Pair, Contact> contacts = new Dictionary<Pair, Contact>();
+        static HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
         internal struct Shape
         {
@@ -293,9 +294,24 @@ namespace UnityEngine
             return First(Cast(Box(origin, size, angle), direction, distance, layerMask));
         }
 
+        // The layer collision matrix of the project's physics settings: pairs of layers whose colliders pass through each other.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        {
+            return ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+        }
+
+        static bool Ignored(Collider2D a, Collider2D b) { return GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer); }
+
         internal static void ResetState()
         {
             contacts.Clear();
+            ignoredLayers.Clear();
             gravity = new Vector2(0f, -9.81f);
         }
 
@@ -317,7 +333,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Entry a = all[i], b = all[j];
-                    if ((object)a.body == b.body) continue;
+                    if ((object)a.body == b.body || Ignored(a.c, b.c)) continue;
                     bool trigger = a.c.isTrigger || b.c.isTrigger;
                     if (!trigger && !Dynamic(a.body) && !Dynamic(b.body)) continue;
                     float skin = trigger ? 0f : Skin;
@@ -366,7 +382,7 @@ namespace UnityEngine
                     if ((object)mine.body != b || mine.c.isTrigger) continue;
                     foreach (Entry other in all)
                     {
-                        if ((object)other.body == b || other.c.isTrigger) continue;
+                        if ((object)other.body == b || other.c.isTrigger || Ignored(mine.c, other.c)) continue;
                         if (!Near(mine.s.c, mine.ext, other.s.c, other.ext, 0f)) continue;
                         float d = Depth(mine.s, other.s, out Vector2 n);
                         if (d <= best) continue;
@@ -393,7 +409,7 @@ namespace UnityEngine
             if (me == null) return false;
             foreach (Entry e in all)
             {
-                if ((object)e.c == self || !InMask(e.c, layerMask)) continue;
+                if ((object)e.c == self || !InMask(e.c, layerMask) || Ignored(self, e.c)) continue;
                 if (me.body != null && (object)e.body == me.body) continue;
                 if (Near(me.s.c, me.ext, e.s.c, e.ext, Skin) && Depth(me.s, e.s, out _) > -Skin) return true;
             }

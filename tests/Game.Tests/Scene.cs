@@ -46,22 +46,68 @@ static class Scene
         Host.Frame();
     }
 
-    // The level's player as the level holds it: PlayerController with its Rigidbody2D and its parts; the game unpaused.
+    // The project's layers. Its physics settings (the layer collision matrix) let the player's ground collider stand on
+    // the ground and on jump-through platforms while on layer 10, and pass through the platforms on layer 13.
+    public const int GroundLayer = 8, PlatformLayer = 9, PlayerGroundLayer = 10, JumpThroughLayer = 13;
+
+    // Ground, a wall or a jump-through platform: a box collider centred on (x, y).
+    public static BoxCollider2D Block(float x, float y, float width, float height, int layer = GroundLayer)
+    {
+        var go = new GameObject(layer == PlatformLayer ? "Platform" : "Ground") { layer = layer };
+        go.transform.position = new Vector3(x, y, 0f);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        return box;
+    }
+
+    // The level's player as the level holds it: PlayerController with its Rigidbody2D and its parts, its ground collider
+    // (feet 1.1 below its position) with the GroundDetector, PlayerDifficulty, LookAtArrows on the armed body with its
+    // pointer and the pointer's positions; the game unpaused.
     public static PlayerController Player()
     {
+        Physics2D.IgnoreLayerCollision(JumpThroughLayer, PlatformLayer, true);
         var player = Make<PlayerController>("Player", c =>
         {
-            GameObject Part(string name) { var go = new GameObject(name); go.transform.parent = c.transform; return go; }
+            GameObject Part(string name, Transform parent = null) { var go = new GameObject(name); go.transform.parent = parent ?? c.transform; return go; }
+            c.tag = "Player";
             c.gameObject.AddComponent<Rigidbody2D>().gravityScale = 5f;
+            c.jumpPower = 20f; c.delayAfterJumpOffMax = 0.3f; c.armedBodyMovingHeight = 0.0625f; c.armedBodyMovingHeightTimeMax = 0.1f;
             c.armedBody = Part("ArmedBody").transform;
             c.standCollider = Part("Stand"); c.sitCollider = Part("Sit"); c.jumpCollider = Part("Jump"); c.sitPositionAsTarget = Part("SitTarget");
+            c.sitCollider.SetActive(false); c.jumpCollider.SetActive(false);
             GameObject ground = Part("Ground");
+            ground.tag = "Player"; ground.layer = PlayerGroundLayer; ground.transform.localPosition = new Vector3(0f, -1f, 0f);
             c.groundCollider = ground.AddComponent<BoxCollider2D>();
+            c.groundCollider.size = new Vector2(0.5f, 0.2f);
             c.groundDetectorScript = ground.AddComponent<GroundDetector>();
+            c.groundDetectorScript.groundLayerAll = (1 << GroundLayer) | (1 << PlatformLayer);
+            c.groundDetectorScript.nonJumpableLayer = 1 << GroundLayer;
+            c.groundDetectorScript.jumpableLayer = 1 << PlatformLayer;
             c.legsSpriteRenderer = Part("Legs").AddComponent<SpriteRenderer>();
             c.animLegs = c.legsSpriteRenderer.gameObject.AddComponent<Animator>();
             c.bodyUntargetedSpriteRenderer = Part("Body").AddComponent<SpriteRenderer>();
             c.animBodyNotTargeted = c.bodyUntargetedSpriteRenderer.gameObject.AddComponent<Animator>();
+            var difficulty = c.gameObject.AddComponent<PlayerDifficulty>();
+            difficulty.playerController = c; difficulty.easySpeed = 250f; difficulty.normalSpeed = 300f; difficulty.hardSpeed = 350f;
+
+            var arrows = c.armedBody.gameObject.AddComponent<LookAtArrows>();
+            arrows.playerController = c; arrows.groundDetectorScript = c.groundDetectorScript;
+            arrows.spRenderer = c.armedBody.gameObject.AddComponent<SpriteRenderer>();
+            arrows.animArmedBody = c.armedBody.gameObject.AddComponent<Animator>();
+            Transform Point(string name, float x, float y, float degrees)
+            {
+                Transform t = Part(name, c.armedBody).transform;
+                t.localPosition = new Vector3(x, y, 0f); t.localEulerAngles = new Vector3(0f, 0f, degrees);
+                return t;
+            }
+            arrows.pointer = Point("Pointer", 0.5f, 0f, 0f);
+            arrows.pointer0 = Point("Pointer0", 0.5f, 0f, 0f);
+            arrows.pointer45 = Point("Pointer45", 0.4f, 0.4f, 45f);
+            arrows.pointer90 = Point("Pointer90", 0f, 0.6f, 90f);
+            arrows.pointerMinus45 = Point("PointerMinus45", 0.4f, -0.4f, -45f);
+            arrows.pointerMinus90 = Point("PointerMinus90", 0f, -0.6f, -90f);
+            arrows.pointerSit = Point("PointerSit", 0.5f, -0.5f, 0f);
+            arrows.pointerJump = Point("PointerJump", 0.5f, 0.2f, 0f);
         });
         Manager.SetPauseOff();
         return player;

@@ -48,8 +48,8 @@ public class Manager : MonoBehaviour
         {
             nextLevelOfPoints += pointsIncrement;
             lives++;
-            player.GetComponent<PlayerHealth>().lives = lives;
-            player.GetComponent<PlayerBonus>().PlayLevelUp();
+            playerController.GetComponent<PlayerHealth>().lives = lives;
+            playerController.GetComponent<PlayerBonus>().PlayLevelUp();
         }
     }
 
@@ -61,8 +61,8 @@ public class Manager : MonoBehaviour
         {
             nextLevelOfPoints += pointsIncrement;
             lives++;
-            player.GetComponent<PlayerHealth>().lives = lives;
-            player.GetComponent<PlayerBonus>().PlayLevelUp();
+            playerController.GetComponent<PlayerHealth>().lives = lives;
+            playerController.GetComponent<PlayerBonus>().PlayLevelUp();
         }
     }
 
