@@ -1,0 +1,143 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerMovementTests
+{
+    // A level (keys from the default settings: A/D run, W/S up and down, Space jumps, L fires, LeftControl stops)
+    // with the player standing on the ground, whose top is at y = 0.
+    static PlayerController Level(int difficulty = 1)
+    {
+        Scene.Level("Level_Forest");
+        Manager.difficulty = difficulty;
+        Scene.Block(0f, -1f, 200f, 2f);
+        PlayerController player = Scene.Player();
+        player.transform.position = new Vector3(0f, 1.1f, 0f);
+        Host.Frame(5);
+        return player;
+    }
+
+    static void Hold(KeyCode key, int frames)
+    {
+        Host.Press(key);
+        Host.Frame(frames);
+        Host.Release(key);
+    }
+
+    [Fact]
+    public void RunsAtTheDifficultysSpeedTurningToItsSideAndAWallStopsIt()
+    {
+        PlayerController player = Level(difficulty: 2);
+        Assert.True(player.IsGrounded());
+        Assert.Equal(350f, player.maxSpeed);
+
+        Hold(KeyCode.D, 50);
+        Assert.Equal(350f * 0.02f * 0.02f * 50f, player.transform.position.x, 3);
+        Assert.Equal(350f * 0.02f, player.velocity.x, 3);
+        Assert.Equal(1f, player.transform.localScale.x);
+        Assert.Equal(350f * 0.02f, player.animLegs.GetFloat("HorizontalSpeed"), 3);
+        Assert.True(player.IsGrounded());
+
+        Scene.Block(-2f, 2f, 1f, 4f);
+        Hold(KeyCode.A, 100);
+        Assert.Equal(-1.25f, player.transform.position.x, 2);
+        Assert.Equal(-1f, player.transform.localScale.x);
+        Assert.True(player.IsGrounded());
+    }
+
+    [Fact]
+    public void JumpsFromTheGroundUpThroughAPlatformAndStandsOnIt()
+    {
+        PlayerController player = Level();
+        BoxCollider2D platform = Scene.Block(0f, 2.75f, 4f, 0.5f, Scene.PlatformLayer);
+
+        Host.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.Equal(20f, player.rigidBody2D.velocity.y, 3);
+        Host.Frame();
+        Assert.Equal(Scene.JumpThroughLayer, player.groundCollider.gameObject.layer);
+        Host.Release(KeyCode.Space);
+        Host.Frame(60);
+        Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
+        Assert.True(player.IsGrounded());
+        Assert.Equal(3f + 1.1f, player.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void NoJumpWhileAirborneOnlyOnceLanded()
+    {
+        PlayerController player = Level();
+        player.transform.position = new Vector3(0f, 8f, 0f);
+        Host.Press(KeyCode.Space);
+        for (int i = 0; i < 20; i++)
+        {
+            Host.Frame();
+            Assert.True(player.rigidBody2D.velocity.y <= 0f);
+        }
+
+        // Landed with the key still held: it jumps, and holding it doesn't jump again in the air.
+        float top = 0f;
+        Host.Frame(10);
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Frame();
+            top = Mathf.Max(top, player.transform.position.y);
+        }
+        Assert.InRange(top, 1.1f + 3.5f, 1.1f + 4.1f);
+    }
+
+    [Fact]
+    public void SitsWhileDownIsHeldThenStandsAgain()
+    {
+        PlayerController player = Level();
+        Host.Press(KeyCode.S);
+        Host.Frame(2);
+        Assert.True(player.isSit && player.animLegs.GetBool("Sit"));
+        Assert.Same(player.sitPositionAsTarget, Manager.player);
+        Assert.True(player.sitCollider.activeSelf && !player.standCollider.activeSelf);
+
+        // Jump while sitting on solid ground: no drop, no jump.
+        Hold(KeyCode.Space, 10);
+        Assert.Equal(1.1f, player.transform.position.y, 2);
+        Host.Release(KeyCode.S);
+        Host.Frame();
+        Assert.False(player.isSit);
+        Assert.Same(player.gameObject, Manager.player);
+        Assert.True(player.standCollider.activeSelf && !player.sitCollider.activeSelf);
+    }
+
+    [Fact]
+    public void DownAndJumpDropThroughAPlatformToTheFloorBelowAndDownWithASideToo()
+    {
+        PlayerController player = Level();
+        Scene.Block(0f, 2.75f, 40f, 0.5f, Scene.PlatformLayer);
+        player.transform.position = new Vector3(0f, 4.1f, 0f);
+        Host.Frame(5);
+        Assert.True(player.IsGrounded());
+
+        Host.Press(KeyCode.S);
+        Host.Frame();
+        Host.Press(KeyCode.Space);
+        Host.Frame();
+        Host.Release(KeyCode.Space);
+        Host.Release(KeyCode.S);
+        Assert.Equal(Scene.JumpThroughLayer, player.groundCollider.gameObject.layer);
+        Host.Frame(10);
+        Assert.True(player.transform.position.y < 3f);
+        Host.Frame(30);
+        Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
+        Assert.True(player.IsGrounded());
+        Assert.Equal(1.1f, player.transform.position.y, 2);
+
+        // Back up on the platform: Down with Right and Jump drop through as well.
+        player.transform.position = new Vector3(0f, 4.1f, 0f);
+        Host.Frame(5);
+        Host.Press(KeyCode.S); Host.Press(KeyCode.D);
+        Host.Press(KeyCode.Space);
+        Host.Frame();
+        Host.Release(KeyCode.Space); Host.Release(KeyCode.S);
+        Host.Frame(40);
+        Host.Release(KeyCode.D);
+        Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
+        Assert.Equal(1.1f, player.transform.position.y, 2);
+    }
+}
