@@ -1,5 +1,13 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+
+// On the speed trail's fader prefab: notes each fader made.
+public class MadeFader : MonoBehaviour
+{
+    public static List<SpriteRenderer> made = new List<SpriteRenderer>();
+    void Awake() { made.Add(GetComponent<SpriteRenderer>()); }
+}
 
 public class PlayerMovementTests
 {
@@ -139,5 +147,94 @@ public class PlayerMovementTests
         Host.Release(KeyCode.D);
         Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
         Assert.Equal(1.1f, player.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void TheKeysPointTheArmedBodyAndMoveThePointerToTheMatchingPosition()
+    {
+        PlayerController player = Level();
+        var arrows = player.armedBody.GetComponent<LookAtArrows>();
+        var points = new[] { arrows.pointer0, arrows.pointer45, arrows.pointer90, arrows.pointerMinus45, arrows.pointerMinus90, arrows.pointerSit, arrows.pointerJump };
+        // The "Degrees" set, the position the pointer was moved to, the armed body's opacity.
+        (int, Transform, float) Aim(params KeyCode[] keys)
+        {
+            foreach (KeyCode k in keys) Host.Press(k);
+            Host.Frame(2);
+            foreach (KeyCode k in keys) Host.Release(k);
+            Transform at = System.Array.Find(points, t => t.position == arrows.pointer.position);
+            return (arrows.animArmedBody.GetInteger("Degrees"), at, arrows.spRenderer.color.a);
+        }
+
+        Assert.Equal(0f, Aim().Item3);
+        Assert.Equal((90, arrows.pointer90, 1f), Aim(KeyCode.W));
+        Assert.Equal((0, arrows.pointer0, 1f), Aim(KeyCode.L));
+        Assert.Equal((45, arrows.pointer45, 1f), Aim(KeyCode.D, KeyCode.W));
+        Assert.Equal((-45, arrows.pointerMinus45, 1f), Aim(KeyCode.A, KeyCode.S));
+        Assert.Equal((0, arrows.pointer0, 1f), Aim(KeyCode.D, KeyCode.LeftControl));
+        Assert.Equal((-90, arrows.pointerMinus90, 1f), Aim(KeyCode.S, KeyCode.LeftControl));
+        Assert.Equal((100, arrows.pointerSit, 1f), Aim(KeyCode.S, KeyCode.L));
+        Assert.Equal(0f, Aim(KeyCode.S).Item3);
+
+        // In the air after a jump the pointer is at the jump position, the armed body hidden.
+        Assert.Equal((arrows.pointerJump, 0f), (Aim(KeyCode.Space, KeyCode.L).Item2, arrows.spRenderer.color.a));
+    }
+
+    [Fact]
+    public void GetGroundAngleTellsASlopeFromFlatGround()
+    {
+        PlayerController player = Level();
+        var angle = player.groundCollider.gameObject.AddComponent<GetGroundAngle>();
+        angle.groundDetector = player.groundDetectorScript; angle.boxCollider = player.groundCollider;
+        angle.layerMask = 1 << Scene.GroundLayer;
+        Host.Frame();
+        Assert.False(angle.isOnSlope);
+
+        Scene.Block(20f, 0f, 10f, 2f).transform.eulerAngles = new Vector3(0f, 0f, 20f);
+        player.transform.position = new Vector3(20f, 3f, 0f);
+        Host.Frame(20);
+        Assert.True(player.groundDetectorScript.isGrounded && angle.isOnSlope);
+    }
+
+    [Fact]
+    public void LookAtMouseTurnsTheBodyTowardTheMouseIn45DegreeSteps()
+    {
+        PlayerController player = Level();
+        var cam = Scene.Make<Camera>("Main Camera", c => { c.tag = "MainCamera"; c.transform.position = new Vector3(0f, 0f, -10f); });
+        var look = player.armedBody.gameObject.AddComponent<LookAtMouse>();
+        look.cam = cam; look.body = player; look.bodyAnimator = player.armedBody.GetComponent<Animator>();
+        float Look(float degrees)
+        {
+            float rad = degrees * Mathf.PI / 180f;
+            Host.MousePosition = cam.WorldToScreenPoint(look.transform.position + new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 3f);
+            Host.Frame();
+            return look.transform.eulerAngles.z;
+        }
+        Assert.Equal(45f, Look(60f), 3);
+        Assert.Equal(0f, Look(30f), 3);
+        Assert.Equal(180f, Look(165f), 3);
+        Assert.Equal(315f, Look(-80f), 3);
+    }
+
+    [Fact]
+    public void TheSpeedTrailLeavesAFaderOfEachVisibleSpriteEachTrailTime()
+    {
+        PlayerController player = Level();
+        GameObject fader = Host.Prefab("Fader");
+        fader.AddComponent<SpriteRenderer>();
+        fader.AddComponent<MadeFader>();
+        MadeFader.made.Clear();
+        player.legsSpriteRenderer.sprite = new Sprite();
+        var trail = player.gameObject.AddComponent<PlayerSpeedTrail>();
+        trail.listOfSpRenderers = new List<SpriteRenderer> { player.legsSpriteRenderer, player.bodyUntargetedSpriteRenderer };
+        trail.fader = fader; trail.trailTimeMax = 0.09f; trail.isTrailing = true;
+        Host.Frame(5);
+        Assert.Equal(2, MadeFader.made.Count);
+        Assert.Same(player.legsSpriteRenderer.sprite, MadeFader.made[0].sprite);
+        Assert.Equal(player.transform.position + new Vector3(0f, 0f, 1f), MadeFader.made[0].transform.position);
+
+        // Firing hides the unarmed body: only the legs leave a fader.
+        Host.Press(KeyCode.L);
+        Host.Frame(5);
+        Assert.Equal(3, MadeFader.made.Count);
     }
 }
