@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -23,7 +24,7 @@ public class CameraTests
             c.gameObject.AddComponent<Camera>();
             c.target = target; c.smooth = 10f; c.shakeRange = 0.25f; c.oneShakeTimeMax = 0.01f; c.framerate = 60;
             var size = c.gameObject.AddComponent<ChangeScreenSize>();
-            size.maxTime = 0.5f;
+            size.maxTime = 1f;
             c.gameObject.AddComponent<PixelCamera>().changeScreenSize = size;
             c.gameObject.AddComponent<SnapToPixel>();
         });
@@ -37,6 +38,8 @@ public class CameraTests
         Host.Frame(frames);
         Host.Release(key);
     }
+
+    static string R(Rect r) { return FormattableString.Invariant($"{r.x:0.###} {r.y:0.###} {r.width:0.###} {r.height:0.###}"); }
 
     static float Snap(float v) { return v - v % Pixel; }
 
@@ -88,5 +91,79 @@ public class CameraTests
         Assert.Equal(rest + new Vector3(0.25f, 0.25f, 0f), chase.transform.position);
         Host.Frame(5);
         Assert.Equal(rest, chase.transform.position);
+    }
+
+    [Fact]
+    public void TheScreenIsSetAndTheViewScaledByWholePixelsAndACameraDotWidensItForAWhile()
+    {
+        ChasePlayerCamera chase = Level(out PlayerController player);
+        Camera cam = chase.GetComponent<Camera>();
+        Scene.Make<CheckResolution>("CheckResolution");
+        Host.Frame();
+        Assert.Equal((1152, 648), (Screen.width, Screen.height));
+        Assert.Equal((6.75f, "0 0 1 1"), (cam.orthographicSize, R(cam.rect)));
+
+        // A window 1920 x 1200: five times 216 lines, centred; CameraResolution letterboxes its camera to 16:9 alike.
+        var other = Scene.Make<CameraResolution>("MenuCamera", r => r.gameObject.AddComponent<Camera>());
+        Screen.SetResolution(1920, 1200, false);
+        Host.Frame();
+        Assert.Equal("0 0.05 1 0.9", R(cam.rect));
+        Assert.Equal("0 0.05 1 0.9", R(other.GetComponent<Camera>().rect));
+
+        var killer = new GameObject("PlayerKiller");
+        chase.GetComponent<ChangeScreenSize>().playerKiller = killer;
+        Scene.Make<CameraDot>("CameraDot", d =>
+        {
+            d.gameObject.AddComponent<SpriteRenderer>();
+            d.transform.position = new Vector3(3f, 0f, 0f);
+            d.checkX = true; d.xZone = 3f; d.changeToBiggerScreen = true;
+        });
+        Hold(KeyCode.D, 30);
+        Assert.True(cam.orthographicSize > 6.75f && cam.orthographicSize < 10.125f);
+        Assert.False(killer.activeSelf);
+        Host.Frame(30);
+        Assert.Equal(10.125f, cam.orthographicSize);
+
+        chase.GetComponent<ChangeScreenSize>().Change(true);
+        Host.Frame(30);
+        Assert.Equal(6.75f, cam.orthographicSize);
+        Assert.True(killer.activeSelf);
+    }
+
+    [Fact]
+    public void TriggersTheCameraMaskAndTheMirrorWhenThePlayerRunsIn()
+    {
+        ChasePlayerCamera chase = Level(out _);
+        T Trigger<T>(float x) where T : MonoBehaviour
+        {
+            return Scene.Make<T>(typeof(T).Name, t =>
+            {
+                t.transform.position = new Vector3(x, 1f, 0f);
+                var box = t.gameObject.AddComponent<BoxCollider2D>();
+                box.isTrigger = true; box.size = new Vector2(1f, 4f);
+            });
+        }
+        var mask = Trigger<ChangeCameraMask>(3f);
+        mask.mask = 1 << 5;
+        var mirror = Trigger<MirrorTriggerOn>(9f);
+        mirror.go = new GameObject("MirrorCamera");
+        mirror.go.SetActive(false);
+        mirror.mirrorCamera = true;
+        var dark = new Sprite();
+        var forest = Scene.Make<MiscForestCamera>("ForestCamera", f =>
+        {
+            f.go = mirror.gameObject; f.darkCam = dark; f.spRenderer = f.gameObject.AddComponent<SpriteRenderer>();
+        });
+
+        Hold(KeyCode.D, 15);
+        Assert.Equal(-1, chase.GetComponent<Camera>().cullingMask);
+        Hold(KeyCode.D, 40);
+        Assert.Equal(1 << 5, chase.GetComponent<Camera>().cullingMask);
+        Assert.False(mask);
+        Assert.Null(forest.spRenderer.sprite);
+        Hold(KeyCode.D, 40);
+        Assert.True(mirror.go.activeSelf);
+        Assert.False(mirror);
+        Assert.Same(dark, forest.spRenderer.sprite);
     }
 }
