@@ -181,6 +181,8 @@ namespace UnityEngine
                 mb.StopAllCoroutines();
                 if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
             }
+            // As in Unity, a deactivated body leaves the simulation and comes back at rest.
+            foreach (Rigidbody2D body in go.components.OfType<Rigidbody2D>()) { body.velocity = Vector2.zero; body.angularVelocity = 0f; }
             foreach (Transform child in go.transform.children.ToList()) Deactivate(child.gameObject, false);
         }
 

@@ -196,6 +196,17 @@ public class PlayerMovementTests
     }
 
     [Fact]
+    public void KinematicKeeperKeepsTheVelocityThroughADeactivation()
+    {
+        PlayerController player = Level();
+        player.gameObject.AddComponent<KinematicKeeper>();
+        Hold(KeyCode.Space, 1);
+        player.gameObject.SetActive(false);
+        player.gameObject.SetActive(true);
+        Assert.Equal(20f, player.rigidBody2D.velocity.y, 3);
+    }
+
+    [Fact]
     public void LookAtMouseTurnsTheBodyTowardTheMouseIn45DegreeSteps()
     {
         PlayerController player = Level();
