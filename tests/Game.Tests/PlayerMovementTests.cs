@@ -56,7 +56,7 @@ public class PlayerMovementTests
     public void JumpsFromTheGroundUpThroughAPlatformAndStandsOnIt()
     {
         PlayerController player = Level();
-        BoxCollider2D platform = Scene.Block(0f, 2.75f, 4f, 0.5f, Scene.PlatformLayer);
+        Scene.Block(0f, 2.75f, 4f, 0.5f, Scene.PlatformLayer);
 
         Host.Press(KeyCode.Space);
         Host.Frame();
