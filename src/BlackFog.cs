@@ -54,7 +54,8 @@ public class BlackFog : MonoBehaviour
 
     public void PlayerLeaveArea ()
     {
-        SetVisible (false);
+        if (!IsRoomVisible ())
+            SetVisible (false);
 
     }
 

@@ -1,0 +1,7 @@
+public enum WireSpriteLocation
+{
+    LeftUp,
+    LeftDown,
+    RightUp,
+    RightDown
+}
