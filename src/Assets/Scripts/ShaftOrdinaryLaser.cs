@@ -38,10 +38,10 @@ public class ShaftOrdinaryLaser : MonoBehaviour
         switch (Manager.difficulty)
         {
             case 0:
-                timeActiveMax = timePassiveMaxEasy;
+                timePassiveMax = timePassiveMaxEasy;
                 break;
             case 1:
-                timeActiveMax = timePassiveMaxNormal;
+                timePassiveMax = timePassiveMaxNormal;
                 break;
         }
     }
