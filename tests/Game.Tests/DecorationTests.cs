@@ -31,52 +31,43 @@ public class DecorationTests
     }
 
     [Fact]
-    public void LampsBlinkWhileSeenGlowsPulseSparksZigzagLayersTintAndAWallFadesWhileThePlayerIsNear()
+    public void LampsBlinkWhileSeenGlowsPulseArcsZigzagLayersTintAndAWallFadesWhileThePlayerIsNear()
     {
         Camera cam = Level();
         PlayerController player = Scene.Player();
-        var lamp = Scene.Make<Lamp_blinking>("Lamp", l =>
-        {
-            l.spRenderer = l.gameObject.AddComponent<SpriteRenderer>();
-            (l.onTimeMin, l.onTimeMax, l.offTimeMin, l.offTimeMax) = (0.5f, 0.5f, 0.3f, 0.3f);
-        });
-        var glow = Scene.Make<Glow>("Glow", g => { g.gameObject.AddComponent<SpriteRenderer>().color = new Color(1f, 0.5f, 0f, 1f); g.glowSpeed = 2f; });
-        var spark = Scene.Make<Electric>("Electric", e =>
+        var lamp = Scene.Make<Lamp_blinking>("Lamp", l => { l.spRenderer = Sprite(l); (l.onTimeMin, l.onTimeMax, l.offTimeMin, l.offTimeMax) = (0.5f, 0.5f, 0.3f, 0.3f); });
+        var glow = Scene.Make<Glow>("Glow", g => { Sprite(g).color = new Color(1f, 0.5f, 0f, 1f); g.glowSpeed = 2f; });
+        var arc = Scene.Make<Electric>("Electric", e =>
         {
             (e.lineRenderer, e.endPoint) = (e.gameObject.AddComponent<LineRenderer>(), Child(e, "End", 4f).transform);
             (e.numberOfSteps, e.minMaxX, e.minMaxY, e.sparkTimeMax) = (5, 0.1f, 0.5f, 0.1f);
+            e.gameObject.AddComponent<Animator>();
+            e.gameObject.AddComponent<ElectricAnimOffset>().stateName = "Arc2";
         });
-        var arc = Scene.Make<ElectricAnimOffset>("Arc", a => { a.gameObject.AddComponent<Animator>(); a.stateName = "Arc2"; });
-        var scroll = Scene.Make<ScrollSprite>("Scroll", s => { s.gameObject.AddComponent<SpriteRenderer>().sharedMaterial = new Material(); s.autoScrollX = 0.5f; });
+        var scroll = Scene.Make<ScrollSprite>("Scroll", s => { Sprite(s).sharedMaterial = new Material(); s.autoScrollX = 0.5f; });
         var wall = Scene.Make<FadeWall>("FadeWall", w =>
         {
-            w.transform.position = new Vector3(5f, 0f, 0f);
-            (w.spRenderer, w.cover, w.bulletCollider) = (w.gameObject.AddComponent<SpriteRenderer>(), Child(w, "Cover").AddComponent<SpriteRenderer>(), Child(w, "BulletCollider"));
+            (w.spRenderer, w.cover, w.bulletCollider) = (Sprite(w, 5f), Child(w, "Cover").AddComponent<SpriteRenderer>(), Child(w, "BulletCollider"));
             (w.lenghtToCamera, w.fadeSpeed) = (3f, 3f);
         });
         Host.Frame(20);
         Assert.Equal(Color.white, lamp.spRenderer.material.color);
         Assert.True(arc.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Arc2"));
         Host.Frame(10);
-        Assert.Equal(0f, lamp.spRenderer.material.color.a);
-        Assert.Equal((1f, 0.5f, 0f, -2f), (glow.GetComponent<SpriteRenderer>().color.r, glow.GetComponent<SpriteRenderer>().color.g, glow.GetComponent<SpriteRenderer>().color.b, glow.glowSpeed));
-        Assert.Equal(0.8f, glow.GetComponent<SpriteRenderer>().color.a, 3);
+        Color glowing = glow.GetComponent<SpriteRenderer>().color;
+        Assert.Equal((0f, -2f, new Color(1f, 0.5f, 0f, glowing.a)), (lamp.spRenderer.material.color.a, glow.glowSpeed, glowing));
+        Assert.Equal(0.8f, glowing.a, 3);
         Assert.Equal(0.3f, scroll.GetComponent<SpriteRenderer>().sharedMaterial.mainTextureOffset.x, 3);
-        Vector3[] line = Enumerable.Range(0, 5).Select(spark.lineRenderer.GetPosition).ToArray();
+        Vector3[] line = Enumerable.Range(0, 5).Select(arc.lineRenderer.GetPosition).ToArray();
         Assert.Equal((Vector3.zero, new Vector3(4f, 0f, 0f)), (line[0], line[4]));
         for (int i = 1; i < 4; i++)
-        {
-            Assert.InRange(line[i].x, i - 0.1f, i + 0.1f);
-            Assert.True(line[i].y * line[i + 1].y <= 0f && Mathf.Abs(line[i].y) <= 0.5f);
-        }
+            Assert.True(Mathf.Abs(line[i].x - i) <= 0.1f && Mathf.Abs(line[i].y) <= 0.5f && line[i].y * line[i + 1].y <= 0f);
         scroll.enabled = false;
-        Assert.Equal(Vector2.zero, scroll.GetComponent<SpriteRenderer>().sharedMaterial.mainTextureOffset);
-        Assert.Equal(1f, wall.spRenderer.color.a);
+        Assert.Equal((Vector2.zero, 1f), (scroll.GetComponent<SpriteRenderer>().sharedMaterial.mainTextureOffset, wall.spRenderer.color.a));
 
         player.transform.position = new Vector3(3f, 0f, 0f);
         Host.Frame(20);
-        Assert.Equal((0f, 0f, false), (wall.spRenderer.color.a, wall.cover.color.a, wall.bulletCollider.activeSelf));
-        Assert.Equal(1f, lamp.spRenderer.material.color.a);
+        Assert.Equal((0f, 0f, false, 1f), (wall.spRenderer.color.a, wall.cover.color.a, wall.bulletCollider.activeSelf, lamp.spRenderer.material.color.a));
         player.transform.position = Vector3.zero;
         Host.Frame(20);
         Assert.Equal((1f, 1f, false), (wall.spRenderer.color.a, wall.cover.color.a, wall.bulletCollider.activeSelf));
@@ -84,14 +75,14 @@ public class DecorationTests
         Host.Frame();
         Assert.True(lamp == null);
 
+        var maps = new Tilemap[6];
+        Color[] tints = { new Color(1f, 0f, 0f, 1f), new Color(0f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f) };
         var level = Scene.Make<LevelScript>("LevelScript", l =>
         {
-            Tilemap Map(string name) => Child(l, name).AddComponent<Tilemap>();
-            (l.foreground, l.foregroundBushes, l.middle, l.middleBushes, l.background, l.backgroundBushes) = (Map("F"), Map("FB"), Map("M"), Map("MB"), Map("B"), Map("BB"));
-            (l.foregroundColor, l.middleColor, l.backgroundColor) = (new Color(1f, 0f, 0f, 1f), new Color(0f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f));
+            for (int i = 0; i < 6; i++) maps[i] = Child(l, "Map" + i).AddComponent<Tilemap>();
+            (l.foreground, l.foregroundBushes, l.middle, l.middleBushes, l.background, l.backgroundBushes) = (maps[0], maps[1], maps[2], maps[3], maps[4], maps[5]);
+            (l.foregroundColor, l.middleColor, l.backgroundColor) = (tints[0], tints[1], tints[2]);
         });
-        Color[] tints = { new Color(1f, 0f, 0f, 1f), new Color(0f, 1f, 0f, 1f), new Color(0f, 0f, 1f, 1f) };
-        Tilemap[] maps = { level.foreground, level.foregroundBushes, level.middle, level.middleBushes, level.background, level.backgroundBushes };
         level.SetColors();
         Assert.Equal(tints.SelectMany(t => new[] { t, t }), maps.Select(m => m.color));
         level.SetColors();
@@ -101,11 +92,9 @@ public class DecorationTests
     [Fact]
     public void RainFallsThickerNearTheLevelsStartAndSplashesRailsSparkAsTheSparkPassesAndSmokeAndSparksRise()
     {
-        Camera cam = Level(-80f);
+        Level(-80f);
         SparkeSpawner.activeNow = false;
-        var ground = new GameObject("Ground");
-        (ground.layer, ground.transform.position) = (Ground, new Vector3(-80f, -0.5f, 0f));
-        Box(ground, 40f, 1f, false);
+        Floor(-80f, 0f, 40f);
         GameObject drop = Prefab("RainDrop", typeof(LineRenderer));
         RainDrop rainDrop = drop.AddComponent<RainDrop>();
         (rainDrop.lineRenderer, rainDrop.isDetectingSurface, rainDrop.layerMask, rainDrop.addY, rainDrop.impactDefault) = (drop.GetComponent<LineRenderer>(), true, 1 << Ground, 0.1f, Prefab("Impact"));
@@ -113,15 +102,13 @@ public class DecorationTests
         var controller = Scene.Make<RainController>("RainController", c => c.multiplyer = 1f);
         var rain = Scene.Make<Rain>("Rain", r =>
         {
-            r.transform.position = new Vector3(-80f, 0f, 0f);
-            (r.rainController, r.rainDrop, r.leftPos, r.rightPos, r.spawnYPos) = (controller, drop, Child(r, "Left", -1f).transform, Child(r, "Right", 1f).transform, 5f);
+            (r.rainController, r.rainDrop, r.leftPos, r.rightPos, r.spawnYPos) = (controller, drop, Child(r, "Left", -81f).transform, Child(r, "Right", -79f).transform, 5f);
             (r.spawnDelay, r.spawnDelayMax, r.randomSpeedyMin, r.randomSpeedyMax, r.randomWidthMin, r.randomWidthMax) = (0.1f, 0.1f, -20f, -20f, 0.05f, 0.05f);
         });
         Scene.Make<SparkeSpawner>("SparkSpawner", s => (s.minDelay, s.maxDelay, s.speed) = (0.5f, 0.5f, 20f));
         var rail = Scene.Make<RailSparks>("Rail", r =>
         {
-            r.transform.position = new Vector3(-80f, 0f, 0f);
-            r.gameObject.AddComponent<SpriteRenderer>();
+            Sprite(r, -80f);
             (r.particlesGO1, r.particlesGO2) = (Child(r, "Sparks1").AddComponent<ParticleSystem>(), Child(r, "Sparks2").AddComponent<ParticleSystem>());
             (r.pos1, r.pos2, r.lights) = (Child(r, "Pos1", 2f).transform, Child(r, "Pos2", -2f).transform, Child(r, "Lights"));
             (r.upSize, r.upTimeMax, r.lightTimeMax) = (0.5f, 0.1f, 0.2f);
@@ -129,25 +116,19 @@ public class DecorationTests
         var smoke = Scene.Make<SmokeMoveUp>("Smoke", s => (s.speedMinX, s.speedMaxX, s.speedMinY, s.speedMaxY) = (0.5f, 0.5f, 1f, 1f));
         var slow = Scene.Make<SlowUp>("SlowUp", s => (s.speed, s.minus) = (2f, 1f));
         Host.Frame(8);
-        Assert.Equal(0.2f, rain.spawnDelay);
-        RainDrop falling = Made.all[0].GetComponent<RainDrop>();
-        Assert.Equal(0.05f, falling.lineRenderer.startWidth);
-        Assert.Equal(falling.transform.position, falling.lineRenderer.GetPosition(5));
-        Assert.Equal(0.4f, falling.lineRenderer.GetPosition(4).y - falling.transform.position.y, 3);
+        LineRenderer trail = Made.all[0].GetComponent<RainDrop>().lineRenderer;
+        Assert.Equal((0.2f, 0.05f, Made.all[0].transform.position), (rain.spawnDelay, trail.startWidth, trail.GetPosition(5)));
+        Assert.Equal(0.4f, trail.GetPosition(4).y - trail.GetPosition(5).y, 3);
         Host.Frame(32);
         Assert.False(rail.lights.activeSelf || rail.particlesGO1.isPlaying);
-        GameObject splash = Made.all.First(m => m.name == "Impact(Clone)");
-        Assert.Equal(0.1f, splash.transform.position.y, 3);
-        Assert.InRange(splash.transform.position.x, -81f, -79f);
-        Assert.True(Made.all[0] == null);
+        Transform splash = Made.all.First(m => m.name == "Impact(Clone)").transform;
+        Assert.True(Made.all[0] == null && Mathf.Abs(splash.position.x + 80f) <= 1f);
+        Assert.Equal(0.1f, splash.position.y, 3);
 
         Host.Frame(6);
-        Assert.True(rail.lights.activeSelf && rail.particlesGO1.isPlaying && !rail.particlesGO2.isPlaying);
-        Assert.Equal(0.5f, rail.transform.position.y);
+        Assert.True(rail.lights.activeSelf && rail.particlesGO1.isPlaying && !rail.particlesGO2.isPlaying && rail.transform.position.y == 0.5f);
         Host.Frame(14);
-        Assert.False(rail.lights.activeSelf);
-        Assert.Equal(0f, rail.transform.position.y);
-        Assert.True(rail.particlesGO2.isPlaying);
+        Assert.True(!rail.lights.activeSelf && rail.particlesGO2.isPlaying && rail.transform.position.y == 0f);
         Assert.Equal(0.6f, smoke.transform.position.x, 3);
         Assert.Equal(1.2f, smoke.transform.position.y, 3);
         Assert.Equal(0.8f, slow.speed, 3);

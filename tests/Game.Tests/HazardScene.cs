@@ -15,15 +15,15 @@ static class HazardScene
         void Awake() { all.Add(gameObject); }
     }
 
-    // A level scene (normal difficulty) and its main camera at x, y.
-    public static Camera Level(float x = 0f, float y = 0f)
+    // A level scene (normal difficulty) and its main camera at x.
+    public static Camera Level(float x = 0f)
     {
         Scene.Level("Level_Base");
         Manager.difficulty = 1;
         Made.all.Clear();
         var cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(x, y, -10f);
+        cam.transform.position = new Vector3(x, 0f, -10f);
         return cam.AddComponent<Camera>();
     }
 
@@ -51,13 +51,29 @@ static class HazardScene
         return prefab;
     }
 
-    public static GameObject Child(Component parent, string name, float x = 0f, float y = 0f)
+    public static GameObject Child(Component parent, string name, float x = 0f)
     {
         var go = new GameObject(name);
         go.transform.parent = parent.transform;
-        go.transform.position = parent.transform.position + new Vector3(x, y, 0f);
+        go.transform.position = parent.transform.position + new Vector3(x, 0f, 0f);
         return go;
     }
+
+    public static SpriteRenderer Sprite(Component c, float x = 0f)
+    {
+        c.transform.position = new Vector3(x, 0f, 0f);
+        return c.gameObject.AddComponent<SpriteRenderer>();
+    }
+
+    // Solid ground on its layer, its top at y = top.
+    public static void Floor(float x, float top, float width)
+    {
+        var ground = new GameObject("Ground") { layer = Ground };
+        ground.transform.position = new Vector3(x, top - 0.5f, 0f);
+        Box(ground, width, 1f, false);
+    }
+
+    public static AudioClip Clip(float seconds) { return AudioClip.Create("clip", (int)(44100 * seconds), 1, 44100, false); }
 
     public static BoxCollider2D Box(GameObject go, float w = 1f, float h = 1f, bool trigger = true)
     {

@@ -11,25 +11,19 @@ public class LaserTests
         Health player = Hitbox(new Vector3(30f, 0f, 0f));
         var holder = Scene.Make<LaserHolder>("LaserHolder", h =>
         {
-            h.transform.position = new Vector3(30f, 0f, 0f);
-            h.gameObject.AddComponent<SpriteRenderer>();
-            GameObject beam = Child(h, "Beam");
-            beam.AddComponent<LaserBeam>();
-            Box(beam, 0.5f, 10f);
-            h.childs = new[] { beam };
+            Sprite(h, 30f);
+            h.childs = new[] { Child(h, "Beam") };
+            h.childs[0].AddComponent<LaserBeam>();
+            Box(h.childs[0], 0.5f, 10f);
             GameObject end = Child(h, "End");
             end.AddComponent<SpriteRenderer>();
             end.AddComponent<LaserHolderDestroyer>();
         });
         Host.Frame(5);
-        Assert.False(holder.childs[0].activeSelf);
-        Assert.Equal(300, player.health);
-
+        Assert.Equal((false, 300), (holder.childs[0].activeSelf, player.health));
         cam.transform.position = new Vector3(30f, 0f, -10f);
         Host.Frame(3);
-        Assert.True(holder.childs[0].activeSelf);
-        Assert.Equal(0, player.health);
-
+        Assert.Equal((true, 0), (holder.childs[0].activeSelf, player.health));
         cam.transform.position = new Vector3(0f, 0f, -10f);
         Host.Frame(2);
         Assert.True(holder == null);
@@ -42,43 +36,24 @@ public class LaserTests
         Manager.difficulty = 0;
         var shaft = Scene.Make<ShaftOrdinaryLaser>("ShaftLaser", s =>
         {
-            s.gameObject.AddComponent<SpriteRenderer>();
-            s.particles = s.gameObject.AddComponent<ParticleSystem>();
-            s.laser = Child(s, "Laser");
+            (s.particles, s.laser) = (Sprite(s).gameObject.AddComponent<ParticleSystem>(), Child(s, "Laser"));
             s.laser.SetActive(false);
-            s.holeLeft = Child(s, "HoleLeft").AddComponent<Animator>();
-            s.holeRight = Child(s, "HoleRight").AddComponent<Animator>();
-            s.timePassiveMax = 0.5f;
-            s.timePassiveMaxEasy = 2f;
-            s.timePassiveMaxNormal = 1f;
-            s.warmingTimeMax = 0.5f;
-            s.timeActiveMax = 1f;
+            (s.holeLeft, s.holeRight) = (Child(s, "HoleLeft").AddComponent<Animator>(), Child(s, "HoleRight").AddComponent<Animator>());
+            (s.timePassiveMax, s.timePassiveMaxEasy, s.timePassiveMaxNormal, s.warmingTimeMax, s.timeActiveMax) = (0.5f, 2f, 1f, 0.5f, 1f);
         });
-        var ground = new GameObject("Ground");
-        ground.layer = Ground;
-        ground.transform.position = new Vector3(0f, -0.5f, 0f);
-        Box(ground, 40f, 1f, false);
+        Floor(0f, 0f, 40f);
         var liner = Scene.Make<LaserLiner>("LaserLiner", l =>
         {
             l.transform.position = new Vector3(0f, 5f, 0f);
-            l.laserBeam = Child(l, "Beam").transform;
+            (l.laserBeam, l.fire, l.stopPos) = (Child(l, "Beam").transform, Child(l, "Fire").transform, Child(l, "Stop", 2f).transform);
+            l.stopPos.parent = null;
             l.laserBeam.gameObject.AddComponent<SpriteRenderer>();
             LaerScroll scroll = l.laserBeam.gameObject.AddComponent<LaerScroll>();
-            scroll.speed = 0.6f;
-            scroll.speedX = 0.1f;
-            l.fire = Child(l, "Fire").transform;
-            l.stopPos = new GameObject("Stop").transform;
-            l.stopPos.position = new Vector3(2f, 5f, 0f);
-            l.deactivatedLaserLiner = Prefab("LaserLinerOff");
-            l.layerMask = 1 << Ground;
-            l.dirX = 1f;
-            l.speed = 1f;
-            l.firePosX = 0.25f;
+            (scroll.speed, scroll.speedX) = (0.6f, 0.1f);
+            (l.deactivatedLaserLiner, l.layerMask, l.dirX, l.speed, l.firePosX) = (Prefab("LaserLinerOff"), 1 << Ground, 1f, 1f, 0.25f);
         });
         Host.Frame(10);
-        Assert.Equal(0f, liner.transform.position.x);
-        Assert.False(liner.fire.gameObject.activeSelf);
-
+        Assert.False(liner.transform.position.x != 0f || liner.fire.gameObject.activeSelf);
         liner.ActivateLaser(); // the boss's clip event
         Host.Frame();
         Assert.True(liner.fire.gameObject.activeSelf);
@@ -91,16 +66,11 @@ public class LaserTests
         Vector2 offset = liner.laserBeam.GetComponent<SpriteRenderer>().material.mainTextureOffset;
         Assert.Equal(0.18f, offset.x, 3);
         Assert.Equal(0.08f, offset.y, 3);
-
         Host.Frame(15);
-        Assert.True(shaft.particles.isPlaying && shaft.holeLeft.GetBool("Fire") && shaft.holeRight.GetBool("Fire"));
-        Assert.False(shaft.laser.activeSelf);
-
+        Assert.True(shaft.particles.isPlaying && shaft.holeLeft.GetBool("Fire") && shaft.holeRight.GetBool("Fire") && !shaft.laser.activeSelf);
         Host.Frame(20);
         Assert.True(liner == null);
-        Assert.Single(Made.all);
-        Assert.Equal(2f, Made.all[0].transform.position.x, 1);
-
+        Assert.Equal(2f, Assert.Single(Made.all).transform.position.x, 1);
         Host.Frame(10);
         Assert.True(shaft.laser.activeSelf);
         Host.Frame(55);

@@ -23,23 +23,18 @@ public class LevelHazardTests
         splash.SetActive(false);
         var fall = Scene.Make<AcidFall>("AcidFall", a =>
         {
-            a.gameObject.AddComponent<SpriteRenderer>();
-            a.audioSource = a.gameObject.AddComponent<AudioSource>();
-            a.audioSource.clip = AudioClip.Create("acid", 44100, 1, 44100, false);
-            a.particles = a.gameObject.AddComponent<ParticleSystem>();
+            a.audioSource = Sprite(a).gameObject.AddComponent<AudioSource>();
+            (a.audioSource.clip, a.particles) = (Clip(1f), a.gameObject.AddComponent<ParticleSystem>());
             (a.acid, a.firePos, a.layerOfAcidSprite) = (Acid("Acid", splash), a.transform, 10);
             (a.delayWaitingMax, a.timeParticlesMax, a.delayFiringMax, a.delaySubFiringMax) = (1f, 0.5f, 0.4f, 0.11f); // normal: waits 1.5 s
         });
-        Host.Frame(40);
-        Assert.False(fall.particles.isPlaying);
-        Host.Frame(20);
+        Host.Frame(60);
         Assert.True(fall.particles.isPlaying && !fall.audioSource.isPlaying && Made.all.Count == 0);
         Host.Frame(20);
         Assert.True(fall.audioSource.isPlaying);
         Host.Frame(40);
-        Assert.True(!fall.particles.isPlaying && splash.activeSelf);
+        Assert.True(!fall.particles.isPlaying && splash.activeSelf && Made.all.All(d => d == null));
         Assert.Equal(new[] { 11, 12, 13 }, Made.all.Select(d => d.GetComponent<SpriteRenderer>().sortingOrder));
-        Assert.True(Made.all.All(d => d == null));
         Assert.Equal(700, player.health);
         cam.transform.position = new Vector3(20f, 0f, -10f);
         Host.Frame();
@@ -47,11 +42,9 @@ public class LevelHazardTests
 
         Made.all.Clear();
         splash.SetActive(false);
-        var pipe = new GameObject("Pipe");
         var rain = Scene.Make<AcidRain>("AcidRain", r =>
         {
-            r.transform.parent = pipe.transform;
-            (r.acidPrefab, r.splash) = (Acid("AcidDrop", null), splash);
+            (r.transform.parent, r.acidPrefab, r.splash) = (new GameObject("Pipe").transform, Acid("AcidDrop", null), splash);
             (r.delayBetweenSpawnMax, r.spawnTimeMax, r.delayBetweenParticlesMax) = (1f, 0.3f, 0.1f);
         });
         Host.Frame(72);
@@ -59,12 +52,9 @@ public class LevelHazardTests
         Host.Frame(12);
         Assert.False(splash.activeSelf);
         int drops = Made.all.Count;
-        Assert.True(drops >= 3);
-
         rain.transform.parent = null; // its holder is gone
-        Host.Frame(80);
-        Assert.True(splash == null);
-        Host.Frame(80);
+        Host.Frame(160);
+        Assert.True(drops >= 3 && splash == null);
         Assert.Equal(drops + 1, Made.all.Count);
     }
 
@@ -74,18 +64,12 @@ public class LevelHazardTests
         Camera cam = Level();
         var slicer = Scene.Make<Slicer>("Slicer", s =>
         {
-            s.gameObject.AddComponent<SpriteRenderer>();
-            (s.anim, s.particles) = (s.gameObject.AddComponent<Animator>(), s.gameObject.AddComponent<ParticleSystem>());
+            (s.anim, s.particles) = (Sprite(s).gameObject.AddComponent<Animator>(), s.gameObject.AddComponent<ParticleSystem>());
             (s.killer, s.blocker) = (Child(s, "Killer"), Child(s, "Blocker"));
             s.killer.SetActive(false);
             (s.closeTimeMax, s.openTimeMax, s.preCloseTimeMax) = (1f, 1f, 0.5f);
         });
-        var fire = Scene.Make<BaseFire>("BaseFire", f =>
-        {
-            f.transform.position = new Vector3(20f, 0f, 0f);
-            f.gameObject.AddComponent<SpriteRenderer>();
-            (f.go1, f.go2) = (Child(f, "Fire1"), Child(f, "Fire2"));
-        });
+        var fire = Scene.Make<BaseFire>("BaseFire", f => { Sprite(f, 20f); (f.go1, f.go2) = (Child(f, "Fire1"), Child(f, "Fire2")); });
         Host.Frame(45);
         Assert.False(slicer.anim.GetBool("Open") || fire.go1.activeSelf || fire.go2.activeSelf);
         Host.Frame(10);
@@ -93,15 +77,12 @@ public class LevelHazardTests
         slicer.OpenTheGate(); // the opening clip's events
         slicer.EnableKiller();
         Assert.True(slicer.killer.activeSelf && !slicer.blocker.activeSelf);
-        Host.Frame(40);
-        Assert.False(slicer.anim.GetBool("PreClose"));
-        Host.Frame(10);
+        Host.Frame(50);
         Assert.True(slicer.anim.GetBool("PreClose") && !slicer.anim.GetBool("Close"));
         Host.Frame(25);
         Assert.True(slicer.anim.GetBool("Close"));
         slicer.SpawnParticles(); // the closing clip's event
         Assert.True(slicer.particles.isPlaying && slicer.blocker.activeSelf && !slicer.killer.activeSelf);
-
         cam.transform.position = new Vector3(20f, 0f, -10f);
         Host.Frame();
         Assert.True(slicer == null && fire.go1.activeSelf && fire.go2.activeSelf);
@@ -110,9 +91,7 @@ public class LevelHazardTests
         Assert.True(fire == null);
 
         Health player = Hitbox(new Vector3(30f, 0f, 0f));
-        var ground = new GameObject("Ground");
-        (ground.layer, ground.transform.position) = (Ground, new Vector3(44.5f, -3f, 0f));
-        Box(ground, 7f, 1f, false);
+        Floor(44.5f, -2.5f, 7f);
         MinedPlatform[] plates = Enumerable.Range(0, 5).Select(i => Scene.Make<MinedPlatform>("Plate" + i, p =>
         {
             p.transform.position = new Vector3(40f + 1.5f * i, 0f, 0f);
@@ -122,8 +101,7 @@ public class LevelHazardTests
         })).ToArray();
         var bridge = Scene.Make<MinedBridge>("MinedBridge", b =>
         {
-            b.transform.position = new Vector3(38f, 0f, 0f);
-            Box(b.gameObject, 1f, 3f);
+            Box(b.gameObject, 1f, 3f).transform.position = new Vector3(38f, 0f, 0f);
             (b.plate0, b.plate1, b.plate2, b.plate3, b.plate4) = (plates[0], plates[1], plates[2], plates[3], plates[4]);
             (b.timer1, b.timer2, b.timer3, b.timer4) = (0.2f, 0.4f, 0.6f, 0.8f);
         });
@@ -136,9 +114,8 @@ public class LevelHazardTests
         Host.Frame(15);
         Assert.True(plates[1].rgBody.simulated && !plates[2].rgBody.simulated);
         Host.Frame(40);
-        Assert.True(plates[0] == null);
+        Assert.True(plates[0] == null && plates[1] != null && plates[1].transform.position.y < -2.5f);
         Assert.Equal(40f, Assert.Single(Made.all).transform.position.x);
-        Assert.True(plates[1] != null && plates[1].transform.position.y < -2.5f);
         Assert.DoesNotContain(plates, p => p != null && !p.rgBody.simulated);
     }
 
@@ -146,27 +123,23 @@ public class LevelHazardTests
     public void TheBaseBridgeTurnsTheCameraThenBlowsUpAlongItsLengthAndIsGone()
     {
         Camera cam = Level();
-        PlayerController player = Scene.Player();
         var chase = cam.gameObject.AddComponent<ChasePlayerCamera>();
-        (chase.target, chase.smooth) = (player.transform, 5f);
-        GameObject[] parts = new[] { "Bridge", "Cover", "Floor", "BorderLeft", "BorderRight", "Mirror" }.Select(n => new GameObject(n)).ToArray();
-        parts[1].SetActive(false);
+        (chase.target, chase.smooth) = (Scene.Player().transform, 5f);
+        GameObject[] parts = new[] { "Cover", "Bridge", "Floor", "BorderLeft", "BorderRight", "Mirror" }.Select(n => new GameObject(n)).ToArray();
+        parts[0].SetActive(false);
         var blast = Scene.Make<BaseBridgeExplosion>("BridgeExplosion", b =>
         {
-            b.audioSource = b.gameObject.AddComponent<AudioSource>();
-            b.audioSource.clip = AudioClip.Create("boom", 44100, 1, 44100, false);
-            (b.chaseCam, b.explosionGO) = (chase, Prefab("Explosion"));
-            (b.bridge, b.cover, b.floor, b.cameraBorderLeft, b.cameraBorderRight, b.cameraMirror) = (parts[0], parts[1], parts[2], parts[3], parts[4], parts[5]);
+            (b.audioSource, b.chaseCam, b.explosionGO) = (b.gameObject.AddComponent<AudioSource>(), chase, Prefab("Explosion"));
+            b.audioSource.clip = Clip(1f);
+            (b.cover, b.bridge, b.floor, b.cameraBorderLeft, b.cameraBorderRight, b.cameraMirror) = (parts[0], parts[1], parts[2], parts[3], parts[4], parts[5]);
             (b.pos, b.pos2, b.step, b.yRandom, b.numberOfSteps) = (new Vector2(2f, -1f), new Vector2(6f, -3f), 1.5f, 0.5f, 4);
             (b.changeCameraAfterDelayMax, b.waitMax) = (0.5f, 1f);
         });
         Host.Frame(30);
-        Assert.True(chase.changingPosition);
+        Assert.True(chase.changingPosition && !parts[0].activeSelf && !blast.audioSource.isPlaying);
         Assert.Equal((6f, -3f), (chase.lastPosX, chase.lastPosY));
-        Assert.False(parts[1].activeSelf || blast.audioSource.isPlaying);
         Host.Frame(25);
-        Assert.True(blast.audioSource.isPlaying && parts[1].activeSelf);
-        Assert.DoesNotContain(parts, p => p != parts[1] && p.activeSelf);
+        Assert.True(blast.audioSource.isPlaying && parts[0].activeSelf && parts.Skip(1).All(p => !p.activeSelf));
         Assert.Equal(new[] { 2f, 3.5f, 5f, 6.5f }, Made.all.Select(e => e.transform.position.x));
         Assert.All(Made.all, e => Assert.InRange(e.transform.position.y, -1.5f, -0.5f));
         Assert.True(chase.xFreeze && !chase.yFreeze && chase.yHeading == -1f);

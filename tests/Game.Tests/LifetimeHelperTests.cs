@@ -9,7 +9,6 @@ public class LifetimeHelperTests
     {
         Camera cam = Level();
         var check = Scene.Make<CheckVisibilityOnStart>("Check", c => { c.transform.position = new Vector3(15f, 0f, 0f); c.go = new GameObject("Enemy"); });
-        SpriteRenderer Sprite(Component c, float x) { c.transform.position = new Vector3(x, 0f, 0f); return c.gameObject.AddComponent<SpriteRenderer>(); }
         var seen = Scene.Make<CheckVisibilityOverLifetime>("Seen", c => c.spRenderer = Sprite(c, 0f));
         var unseen = Scene.Make<CheckVisibilityOverLifetime>("Unseen", c => c.spRenderer = Sprite(c, -30f));
         var behind = Scene.Make<DestroyOnDistance>("Behind", d => { d.transform.position = new Vector3(-5f, 0f, 0f); d.destroyDistance = 10f; });
@@ -57,7 +56,7 @@ public class LifetimeHelperTests
         Host.Frame(5);
         Assert.Null(loose.transform.parent);
 
-        AudioClip clip = AudioClip.Create("boom", 11025, 1, 44100, false);
+        AudioClip clip = Clip(0.25f);
         var sound = Scene.Make<SelfDestroySound>("Sound", s => s.gameObject.AddComponent<AudioSource>());
         sound.SetUpSound(clip, 0.5f);
         var globalSound = Scene.Make<SelfDestroySound>("GlobalSound");
@@ -70,10 +69,8 @@ public class LifetimeHelperTests
         Host.Frame(13);
         Assert.True(sound == null && globalSound == null && timed == null && random != null);
         Host.Frame(16);
-        Assert.True(random == null && random.childGO != null && random.childGO.transform.parent == null);
+        Assert.True(random == null && random.childGO != null && random.childGO.transform.parent == null && commanded != null);
         Assert.False(random.childGO.GetComponent<ParticleSystem>().isPlaying);
-
-        Assert.True(commanded != null);
         commanded.ActivateSelfDestroy();
         Host.Frame();
         Assert.True(commanded == null);
