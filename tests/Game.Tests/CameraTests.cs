@@ -16,7 +16,7 @@ public class CameraTests
         Scene.Block(-40f, -1f, 100f, 2f);
         Scene.Block(60f, -7f, 100f, 2f);
         player = Scene.Player();
-        player.transform.position = new Vector3(0f, 1.1f, 0f);
+        player.transform.position = new Vector3(0f, 0.5f, 0f);
         Transform target = player.transform;
         var chase = Scene.Make<ChasePlayerCamera>("Main Camera", c =>
         {
@@ -133,7 +133,9 @@ public class CameraTests
     [Fact]
     public void TriggersTheCameraMaskAndTheMirrorWhenThePlayerRunsIn()
     {
-        ChasePlayerCamera chase = Level(out _);
+        ChasePlayerCamera chase = Level(out PlayerController player);
+        player.standCollider.tag = "Player"; // the player's body, what the triggers see
+        player.standCollider.AddComponent<BoxCollider2D>().isTrigger = true;
         T Trigger<T>(float x) where T : MonoBehaviour
         {
             return Scene.Make<T>(typeof(T).Name, t =>

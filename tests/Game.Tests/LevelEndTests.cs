@@ -42,7 +42,8 @@ public class LevelEndTests
         ChasePlayerCamera.inAction = false;
         Scene.Make<DebugUI>("DebugUI");
         PlayerController player = Scene.Player();
-        player.maxSpeed = 1000f;
+        var speeds = player.GetComponent<PlayerDifficulty>();
+        speeds.easySpeed = speeds.normalSpeed = speeds.hardSpeed = 1000f;
         player.rigidBody2D.gravityScale = 0f;
         var camera = Scene.Make<ChasePlayerCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.target = player.transform; c.smooth = 50f; });
         var label = Scene.Make<EndLevelLabel>("LevelCompleted", l =>

@@ -19,7 +19,7 @@ public class PlayerMovementTests
         Manager.difficulty = difficulty;
         Scene.Block(0f, -1f, 200f, 2f);
         PlayerController player = Scene.Player();
-        player.transform.position = new Vector3(0f, 1.1f, 0f);
+        player.transform.position = new Vector3(0f, 0.5f, 0f);
         Host.Frame(5);
         return player;
     }
@@ -67,7 +67,7 @@ public class PlayerMovementTests
         Host.Frame(60);
         Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
         Assert.True(player.IsGrounded());
-        Assert.Equal(3f + 1.1f, player.transform.position.y, 2);
+        Assert.Equal(3f + 0.5f, player.transform.position.y, 2);
     }
 
     [Fact]
@@ -90,7 +90,7 @@ public class PlayerMovementTests
             Host.Frame();
             top = Mathf.Max(top, player.transform.position.y);
         }
-        Assert.InRange(top, 1.1f + 3.5f, 1.1f + 4.1f);
+        Assert.InRange(top, 0.5f + 3.5f, 0.5f + 4.1f);
     }
 
     [Fact]
@@ -105,7 +105,7 @@ public class PlayerMovementTests
 
         // Jump while sitting on solid ground: no drop, no jump.
         Hold(KeyCode.Space, 10);
-        Assert.Equal(1.1f, player.transform.position.y, 2);
+        Assert.Equal(0.5f, player.transform.position.y, 2);
         Host.Release(KeyCode.S);
         Host.Frame();
         Assert.False(player.isSit);
@@ -118,7 +118,7 @@ public class PlayerMovementTests
     {
         PlayerController player = Level();
         Scene.Block(0f, 2.75f, 40f, 0.5f, Scene.PlatformLayer);
-        player.transform.position = new Vector3(0f, 4.1f, 0f);
+        player.transform.position = new Vector3(0f, 3.5f, 0f);
         Host.Frame(5);
         Assert.True(player.IsGrounded());
 
@@ -134,10 +134,10 @@ public class PlayerMovementTests
         Host.Frame(30);
         Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
         Assert.True(player.IsGrounded());
-        Assert.Equal(1.1f, player.transform.position.y, 2);
+        Assert.Equal(0.5f, player.transform.position.y, 2);
 
         // Back up on the platform: Down with Right and Jump drop through as well.
-        player.transform.position = new Vector3(0f, 4.1f, 0f);
+        player.transform.position = new Vector3(0f, 3.5f, 0f);
         Host.Frame(5);
         Host.Press(KeyCode.S); Host.Press(KeyCode.D);
         Host.Press(KeyCode.Space);
@@ -146,7 +146,7 @@ public class PlayerMovementTests
         Host.Frame(40);
         Host.Release(KeyCode.D);
         Assert.Equal(Scene.PlayerGroundLayer, player.groundCollider.gameObject.layer);
-        Assert.Equal(1.1f, player.transform.position.y, 2);
+        Assert.Equal(0.5f, player.transform.position.y, 2);
     }
 
     [Fact]

@@ -61,7 +61,7 @@ static class Scene
     }
 
     // The level's player as the level holds it: PlayerController with its Rigidbody2D and its parts, its ground collider
-    // (feet 1.1 below its position) with the GroundDetector, PlayerDifficulty, LookAtArrows on the armed body with its
+    // (feet 0.5 below its position) with the GroundDetector, PlayerDifficulty, LookAtArrows on the armed body with its
     // pointer and the pointer's positions; the game unpaused.
     public static PlayerController Player()
     {
@@ -76,7 +76,7 @@ static class Scene
             c.standCollider = Part("Stand"); c.sitCollider = Part("Sit"); c.jumpCollider = Part("Jump"); c.sitPositionAsTarget = Part("SitTarget");
             c.sitCollider.SetActive(false); c.jumpCollider.SetActive(false);
             GameObject ground = Part("Ground");
-            ground.tag = "Player"; ground.layer = PlayerGroundLayer; ground.transform.localPosition = new Vector3(0f, -1f, 0f);
+            ground.layer = PlayerGroundLayer; ground.transform.localPosition = new Vector3(0f, -0.4f, 0f);
             c.groundCollider = ground.AddComponent<BoxCollider2D>();
             c.groundCollider.size = new Vector2(0.5f, 0.2f);
             c.groundDetectorScript = ground.AddComponent<GroundDetector>();

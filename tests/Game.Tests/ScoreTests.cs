@@ -12,8 +12,9 @@ public class ScoreTests
         Statisctic.NullPlayerStats();
         Scene.Block(0f, -1f, 200f, 2f);
         PlayerController player = Scene.Player();
-        player.transform.position = new Vector3(0f, 1.1f, 0f);
+        player.transform.position = new Vector3(0f, 0.5f, 0f);
         player.gameObject.SetActive(false);
+        player.gameObject.AddComponent<Health>().customNormalHealth = 100;
         player.gameObject.AddComponent<PlayerHealth>().lives = Manager.lives = 3;
         var bonus = player.gameObject.AddComponent<PlayerBonus>();
         bonus.levelUpSound = player.gameObject.AddComponent<AudioSource>();
