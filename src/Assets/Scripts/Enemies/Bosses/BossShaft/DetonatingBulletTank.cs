@@ -17,6 +17,10 @@ public class DetonatingBulletTank : MonoBehaviour
 
     void Detonate()
     {
+        for (int i = 0; i < angles.Length; i++)
+        {
+            Shoot(angles[i]);
+        }
         particlesGO.transform.parent = null;
         particlesGO.GetComponent<ParticleSystem>().Stop();
         Destroy(gameObject);
