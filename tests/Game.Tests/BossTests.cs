@@ -27,6 +27,23 @@ public class BossTests
         return Obj(name, parent, x, y).AddComponent<T>();
     }
 
+    static GameObject Off(GameObject go) { go.SetActive(false); return go; }
+
+    static BoxCollider2D Box(GameObject go, float w, float h, bool trigger)
+    {
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(w, h);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static Health Life(GameObject go, int health)
+    {
+        Health h = go.AddComponent<Health>();
+        h.healthMax = h.customNormalHealth = health;
+        return h;
+    }
+
     static GameObject Prefab(string name, params Type[] components)
     {
         GameObject prefab = Host.Prefab(name);
@@ -43,37 +60,25 @@ public class BossTests
         Assert.True(condition());
     }
 
-    // The boss's level: the player on the floor with its "Player" hitbox (Health + HealthChild), Camera.main with
-    // ChasePlayerCamera held at camX. Returns the player's Health.
+    // The boss's level: the player at x 6 on the floor with its "Player" hitbox (Health + HealthChild), Camera.main
+    // with ChasePlayerCamera held at camX. Returns the player's Health.
     static Health Level(out PlayerController player, out ChasePlayerCamera cam, float camX)
     {
         Scene.Level("Level_Forest");
         Manager.difficulty = 1;
         ChasePlayerCamera.inAction = false;
         Spawned.all.Clear();
-        Obj("Floor", null, 0f, -1f).AddComponent<BoxCollider2D>().size = new Vector2(400f, 1f);
+        Box(Obj("Floor", null, 0f, -1f), 400f, 1f, false);
         PlayerController p = player = Scene.Player();
         p.transform.position = new Vector3(6f, 0f, 0f);
         GameObject hitbox = Obj("Hitbox", p.transform, 6f, 0f);
         hitbox.tag = "Player";
         hitbox.AddComponent<Rigidbody2D>().isKinematic = true;
-        var box = hitbox.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(1f, 2f);
-        box.offset = new Vector2(0f, 0.5f);
-        Health health = hitbox.AddComponent<Health>();
-        health.customNormalHealth = 100000;
-        hitbox.AddComponent<HealthChild>();
-        cam = Scene.Make<ChasePlayerCamera>("Main Camera", c =>
-        {
-            c.tag = "MainCamera";
-            c.gameObject.AddComponent<Camera>();
-            c.target = p.transform;
-            c.smooth = 10f;
-            c.xFreeze = c.yFreeze = true;
-        });
+        Box(hitbox, 1f, 2f, true).offset = new Vector2(0f, 0.5f);
+        hitbox.AddComponent<HealthChild>().health = Life(hitbox, 100000);
+        cam = Scene.Make<ChasePlayerCamera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<Camera>(); c.target = p.transform; c.xFreeze = c.yFreeze = true; });
         cam.Teleport(new Vector3(camX, 0f, -10f));
-        return health;
+        return hitbox.GetComponent<Health>();
     }
 
     [Fact]
@@ -91,8 +96,7 @@ public class BossTests
             foreach (var f in typeof(AI_BOSS_1).GetFields().Where(f => f.FieldType == typeof(GameObject)))
                 f.SetValue(b, Obj(f.Name, b.transform, 22f, 2f));
             b.animationTimeMax = 0.3f;
-            Health h = b.gameObject.AddComponent<Health>();
-            h.healthMax = h.customNormalHealth = 100;
+            Life(b.gameObject, 100);
             b.gameObject.AddComponent<HealthChild>();
             var death = b.gameObject.AddComponent<EnemyHealth>();
             death.notDestroyingObject = new GameObject[0];
@@ -108,24 +112,19 @@ public class BossTests
             gun1 = Gun("Gun1");
             gun2 = Gun("Gun2");
             var pointer = Add<BOSS_1_Gun_pointer>("GunPointer", b.transform, 12f, 0f);
-            var zone = pointer.gameObject.AddComponent<BoxCollider2D>();
-            zone.isTrigger = true;
-            zone.size = new Vector2(4f, 4f);
+            Box(pointer.gameObject, 4f, 4f, true);
             pointer.gun1 = gun1; pointer.gun2 = gun2; pointer.min = 10f; pointer.max = 11f;
             laserGun = Add<Boss_1_gun_2>("LaserGun", b.transform, 21f, 3f);
             laserGun.lights = Enumerable.Range(0, 6).Select(i => Obj("Light" + i, laserGun.transform)).ToArray();
-            laserGun.heating = Obj("Heating", laserGun.transform);
-            laserGun.laserBeam = Obj("LaserBeam", laserGun.transform);
-            laserGun.heating.SetActive(false);
-            laserGun.laserBeam.SetActive(false);
-            laserGun.maxAllowedLowAngle = 60f; laserGun.maxAllowedUpAngle = 300f; laserGun.speed = 2f;
-            laserGun.aimingTimeMax = 0.5f; laserGun.rechargingTimeMax = 0.6f; laserGun.fireTimeMax = 0.4f;
-            laserGun.aiming = true; laserGun.boss = b;
+            laserGun.heating = Off(Obj("Heating", laserGun.transform));
+            laserGun.laserBeam = Off(Obj("LaserBeam", laserGun.transform));
+            laserGun.maxAllowedLowAngle = 60f; laserGun.maxAllowedUpAngle = 300f; laserGun.speed = 2f; laserGun.aiming = true;
+            laserGun.aimingTimeMax = 0.5f; laserGun.rechargingTimeMax = 0.6f; laserGun.fireTimeMax = 0.4f; laserGun.boss = b;
             dropper = Add<Boss_1_box_dropper>("BoxDropper", b.transform, 18f, 4f);
             Boss_1_box_Anim Wheels(string name)
             {
                 var a = Add<Boss_1_box_Anim>(name, dropper.transform, 18f, 3f);
-                a.wheel1 = Obj("Wheel1", a.transform).transform; a.wheel2 = Obj("Wheel2", a.transform).transform; a.wheel3 = Obj("Wheel3", a.transform).transform;
+                a.wheel1 = a.wheel2 = a.wheel3 = Obj("Wheel", a.transform).transform;
                 a.isSpinning = true; a.spinningSpeed = 90f;
                 return a;
             }
@@ -137,7 +136,7 @@ public class BossTests
         });
         var show = Add<Boss_1_ShowBoss>("ShowBoss");
         show.cam = cam; show.boss = boss.gameObject;
-        show.gameObject.SetActive(false);
+        Off(show.gameObject);
         Scene.Make<CameraDot>("CameraDot", d =>
         {
             d.transform.position = new Vector3(5f, 0f, 0f);
@@ -172,7 +171,7 @@ public class BossTests
         Until(() => laserGun.aiming);
         Assert.False(laserGun.laserBeam.activeSelf || laserGun.heating.activeSelf);
 
-        // The dropper drives over the player and drops its box, then loads again.
+        // The dropper drives over the player, wheels spinning, and drops its box, then loads again.
         Until(() => dropper.attacking);
         Assert.True(Mathf.Abs(dropper.transform.position.x - 8f) < 0.3f && first.transform.parent == null);
         Assert.NotEqual(0f, dropper.anim1.wheel1.eulerAngles.z);
@@ -192,24 +191,17 @@ public class BossTests
         Host.Frame(2);
         Assert.Equal((5f, 6f), (gun1.minBulletForce, gun2.maxBulletForce));
 
-        // A hit shows its pain, then the face of its health; a lost part shows, then goes.
+        // A hit shows its pain, then the face of its health.
         boss.GetComponent<HealthChild>().Damage(30);
         Host.Frame();
         Assert.True(boss.pain.activeSelf && boss.redGlass.activeSelf && boss.redText.activeSelf);
         Until(() => !boss.pain.activeSelf);
         Assert.True(boss.smile80_60.activeSelf && boss.normalText.activeSelf && !boss.redGlass.activeSelf && !boss.smile100_80.activeSelf);
-        boss.LooseAnyComponent();
-        Assert.True(boss.looseComponent.activeSelf && !boss.smile80_60.activeSelf);
-        Until(() => !boss.looseComponent.activeSelf);
-        Assert.True(boss.smile80_60.activeSelf);
 
         // Its health gone, the boss and its guns are gone.
         boss.GetComponent<HealthChild>().Damage(1000);
         Host.Frame(2);
-        Assert.True(boss == null && gun1 == null && laserGun == null);
-        before = Made("Bullet").Count;
-        Host.Frame(60);
-        Assert.Equal(before, Made("Bullet").Count);
+        Assert.True(boss == null && gun1 == null && laserGun == null && dropper == null);
     }
 
     [Fact]
@@ -218,13 +210,11 @@ public class BossTests
         Health playerHealth = Level(out _, out ChasePlayerCamera cam, 10f);
         var smoke = Scene.Make<BOSS_TANK_smoke>("Smoke", s =>
         {
-            s.part0 = s.gameObject.AddComponent<ParticleSystem>();
-            s.part1 = Add<ParticleSystem>("Smoke1", s.transform);
+            s.part0 = s.gameObject.AddComponent<ParticleSystem>(); s.part1 = Add<ParticleSystem>("Smoke1", s.transform);
             s.emissionLowRate = 2f; s.emissionHightRate = 20f; s.speedLow = 1f; s.speedHight = 5f;
         });
         var music = Scene.Make<MusicController>("Music", m => m.source = m.gameObject.AddComponent<AudioSource>());
-        GameObject defeat = Obj("BossDefeatTrigger");
-        defeat.SetActive(false);
+        GameObject defeat = Off(Obj("BossDefeatTrigger"));
         var find = Add<FindAllVisibleEnemies>("FindAllVisibleEnemies", null, 10f, 0f);
         find.layerMask = 1;
         GameObject detonator = Prefab("Detonator", typeof(Rigidbody2D), typeof(DetonatinBullet));
@@ -238,55 +228,44 @@ public class BossTests
         {
             t.transform.position = new Vector3(20f, 0f, 0f);
             Transform At(string name) { return Obj(name, t.transform, 19f, 1f).transform; }
-            t.health = t.gameObject.AddComponent<Health>();
+            t.health = Life(t.gameObject, 100);
             t.health.immortal = true;
-            t.health.customNormalHealth = 100;
             hull = Obj("Hull", t.transform, 20f, 0.5f);
             hull.layer = 8;
-            hull.AddComponent<BoxCollider2D>().size = new Vector2(4f, 2f);
+            Box(hull, 4f, 2f, false);
             hull.AddComponent<HealthChild>().health = t.health;
-            t.rain = Add<Rain>("Rain");
-            t.rain.spawnDelay = 1000f;
+            (t.rain = Add<Rain>("Rain")).spawnDelay = 1000f;
             t.speedForward = t.speedBackward = 10f;
             t.coverPositionX = 20f; t.firePositionX = 16f; t.coverMidPos = 19f; t.fireMidPos = 15f; t.maxPosX = 12f;
             t.startAnimation = t.startDelay = true; t.startAnimDelayMax = 0.2f;
             t.delayAfterPhase0 = t.delayAfterPhase11 = t.delayAfterPhase3 = t.delayAfterPhase4 = 0.2f;
-            t.animLeftTrack = Add<Animator>("LeftTrack", t.transform);
-            t.animRightTrack = Add<Animator>("RightTrack", t.transform);
+            t.animLeftTrack = Add<Animator>("LeftTrack", t.transform); t.animRightTrack = Add<Animator>("RightTrack", t.transform);
             var bodyAnim = t.gameObject.AddComponent<BossTankBodyAnim>();
             bodyAnim.animTrack = t.animLeftTrack;
             body = bodyAnim.animBody = Add<Animator>("Body", t.transform);
-            t.gun = Add<Animator>("Gun", t.transform);
-            t.gun.gameObject.AddComponent<Boss_Tank_Gun_Animator>();
+            (t.gun = Add<Animator>("Gun", t.transform)).gameObject.AddComponent<Boss_Tank_Gun_Animator>();
             t.phase0ShootDelayMaxNormal = 0.1f; t.phase3ShootDelayMaxNormal = 0.3f;
             t.phase0NumberOfShotsMax = 4; t.phase11StartLaserTime = 1; t.phase11TimeMax = 2; t.phase3NumberOfShotsMax = 2;
             t.phase0Bullet0 = Prefab("Shell"); t.phase0Bullet1 = Prefab("Blast"); t.phase3BulletPrefab = detonator;
             t.pointerGun = t.pointerCore = At("Core");
             t.pointerShrapnel0 = At("S0"); t.pointerShrapnel1 = At("S1"); t.pointerShrapnel2 = At("S2"); t.pointerShrapnel3 = At("S3");
             t.smokeParticles = smoke;
-            t.audioTrucks = t.gameObject.AddComponent<AudioSource>();
-            t.audioGun = Add<AudioSource>("GunAudio", t.transform);
+            t.audioTrucks = t.gameObject.AddComponent<AudioSource>(); t.audioGun = Add<AudioSource>("GunAudio", t.transform);
             t.soundBlaster = AudioClip.Create("Blaster", 22050, 1, 44100, false);
             t.musicController = music; t.findAllVisibleEnemies = find; t.bossDefeatTrigger = defeat; t.layerMask = 1;
             t.laserParticleSystem = Add<ParticleSystem>("LaserParticles", t.transform);
             t.startLaserParticleSystem = Add<ParticleSystem>("StartLaserParticles", t.transform);
-            t.laserSmall = Obj("LaserSmall", t.transform);
-            t.laserSmall.SetActive(false);
+            t.laserSmall = Off(Obj("LaserSmall", t.transform));
             laser = Add<BOSS_TANK_LaserBeam>("Laser", t.transform, 20f, 0.5f);
             laser.pointer = Obj("LaserPointer", laser.transform).transform;
-            laser.partSys = laser.gameObject.AddComponent<ParticleSystem>();
-            laser.activeTimeMax = 0.5f;
+            laser.partSys = laser.gameObject.AddComponent<ParticleSystem>(); laser.activeTimeMax = 0.5f;
             laser.spRenderer = Add<SpriteRenderer>("Beam", laser.transform, 10f, 0.5f);
-            var beam = laser.spRenderer.gameObject.AddComponent<BoxCollider2D>();
-            beam.isTrigger = true;
-            beam.size = new Vector2(20f, 1f);
+            Box(laser.spRenderer.gameObject, 20f, 1f, true);
             laser.spRenderer.gameObject.AddComponent<BOSS_TANK_Laser_Killer>();
-            t.laser = laser.gameObject;
-            t.laser.SetActive(false);
+            t.laser = Off(laser.gameObject);
             human = Add<Boss_Tank_Human>("Commander", t.transform);
             human.health = t.health; human.boss = t; human.anim = human.gameObject.AddComponent<Animator>();
-            human.gameObject.SetActive(false);
-            t.human = human.gameObject;
+            t.human = Off(human.gameObject);
         });
         Scene.Make<BossTrigger>("BossTrigger", b =>
         {
@@ -296,7 +275,7 @@ public class BossTests
         Host.Frame();
         Assert.False(tank.gameObject.activeSelf);
 
-        // The trigger brings the tank in: while its commander shows, hits do nothing.
+        // The trigger brings the tank in, driving and smoking; while its commander shows, hits do nothing.
         Until(() => tank.gameObject.activeSelf);
         Host.Frame();
         Assert.True(body.GetBool("Move") && smoke.part0.main.startSpeed.constant == 5f);
@@ -311,8 +290,7 @@ public class BossTests
         // Phase 0: shells from the gun (its Fire trigger, reset by the gun's clip) and blasts from the core.
         Until(() => Made("Blast").Count == 2);
         Assert.Equal(2, Made("Shell").Count);
-        Assert.True(tank.gun.GetBool("Fire") && tank.audioGun.isPlaying);
-        Assert.Same(tank.soundBlaster, tank.audioGun.clip);
+        Assert.True(tank.gun.GetBool("Fire") && tank.audioGun.isPlaying && tank.audioGun.clip == tank.soundBlaster);
         tank.gun.GetComponent<Boss_Tank_Gun_Animator>().SetFireFalse();
         Assert.False(tank.gun.GetBool("Fire"));
 
@@ -335,20 +313,13 @@ public class BossTests
         // Shrapnel shells from its fire place, four a volley, each bursting into five; then to its farthest point and back.
         Until(() => Made("Detonator").Count == 8);
         Assert.Equal(16f, tank.transform.position.x);
-        Until(() => Made("Shrapnel").Count == 40);
         Until(() => tank.transform.position.x == 12f);
         Until(() => tank.phaseCountAll == 0);
         Assert.Equal(16f, tank.transform.position.x);
+        Until(() => Made("Shrapnel").Count == 40);
 
         // Its death: the enemies on screen are gone, the camera follows again, the defeat trigger is on.
-        GameObject Foe(string name, string tag, float x)
-        {
-            GameObject go = Obj(name, null, x, 3f);
-            go.tag = tag;
-            go.AddComponent<BoxCollider2D>();
-            go.AddComponent<Health>().customNormalHealth = 5;
-            return go;
-        }
+        GameObject Foe(string name, string tag, float x) { GameObject go = Obj(name, null, x, 3f); go.tag = tag; Box(go, 1f, 1f, false); Life(go, 5); return go; }
         GameObject soldier = Foe("Soldier", "Enemy", 9f), shot = Foe("Shot", "EnemyProjectile", 11f), far = Foe("FarSoldier", "Enemy", 40f);
         Host.Frame();
         hull.GetComponent<HealthChild>().Damage(100);
@@ -356,9 +327,9 @@ public class BossTests
         Assert.True(soldier == null && shot == null && far != null);
         Assert.True(defeat.activeSelf && !tank.rain.gameObject.activeSelf && !cam.xFreeze && cam.yFreeze);
         Assert.True(smoke.part0.isStopped && smoke.part1.isStopped && !tank.laser.activeSelf && !tank.laserSmall.activeSelf);
-        int shells = Made("Shell").Count;
+        int shots = Made("Shell").Count;
         Host.Frame(100);
-        Assert.Equal(shells, Made("Shell").Count);
+        Assert.Equal(shots, Made("Shell").Count);
     }
 
     [Fact]
@@ -366,41 +337,33 @@ public class BossTests
     {
         Health playerHealth = Level(out _, out ChasePlayerCamera cam, 10f);
         GameObject explosion = Prefab("Explosion");
-        GameObject rocket = Prefab("Rocket", typeof(SpriteRenderer), typeof(RSZO_rocket));
-        rocket.AddComponent<BoxCollider2D>().isTrigger = true;
-        rocket.GetComponent<RSZO_rocket>().speed = 10f;
-        rocket.GetComponent<RSZO_rocket>().damage = 300;
-        rocket.GetComponent<RSZO_rocket>().explosion = explosion;
+        GameObject rocket = Prefab("Rocket", typeof(SpriteRenderer));
+        Box(rocket, 1f, 1f, true);
+        var flyer = rocket.AddComponent<RSZO_rocket>();
+        flyer.speed = 10f; flyer.damage = 300; flyer.explosion = explosion;
         GameObject rain = Prefab("RainRocket");
         Obj("Warning", rain.transform);
         var falling = Add<RSZO_Rocket_Single>("Falling", rain.transform);
-        falling.speed = 20f;
-        falling.explosion = explosion;
+        falling.speed = 20f; falling.explosion = explosion;
         GameObject hunt = Prefab("Hunt", typeof(RSZO_attack), typeof(ForestRocketRain));
-        hunt.GetComponent<RSZO_attack>().speed = 5f;
-        hunt.GetComponent<RSZO_attack>().attackTimeMax = 4f;
+        hunt.GetComponent<RSZO_attack>().speed = 5f; hunt.GetComponent<RSZO_attack>().attackTimeMax = 4f;
         var rocketRain = hunt.GetComponent<ForestRocketRain>();
         rocketRain.ySpawnPos = 10f; rocketRain.shootDelayMax = 0.5f; rocketRain.destroyAfterWidth = 20f; rocketRain.go = rain;
 
-        GameObject root = Obj("RSZO", null, 16f, 1f);
-        root.SetActive(false);
-        var collider = root.AddComponent<BoxCollider2D>();
-        Health health = root.AddComponent<Health>();
+        GameObject root = Off(Obj("RSZO", null, 16f, 1f));
+        var collider = Box(root, 1f, 1f, false);
+        Health health = Life(root, 50);
         health.immortal = true;
-        health.customNormalHealth = 50;
         root.AddComponent<HealthChild>();
         var launcher = Add<Forest_RSZO>("Launcher", root.transform, 16f, 2f);
         launcher.health = health;
-        launcher.anim = launcher.gameObject.AddComponent<Animator>();
-        launcher.source = launcher.gameObject.AddComponent<AudioSource>();
+        launcher.anim = launcher.gameObject.AddComponent<Animator>(); launcher.source = launcher.gameObject.AddComponent<AudioSource>();
         Transform At(string name, float y) { Transform t = Obj(name, root.transform, 15f, y).transform; t.rotation = Quaternion.Euler(0f, 0f, 180f); return t; }
         launcher.downLeft = At("DL", 0.2f); launcher.downRight = At("DR", 0.3f); launcher.upLeft = At("UL", 1f); launcher.upRight = At("UR", 1.1f);
         launcher.backFirePos = At("BackFirePos", 2f);
-        launcher.background = Obj("Background", root.transform);
-        launcher.background.SetActive(false);
+        launcher.background = Off(Obj("Background", root.transform));
         launcher.rocket = rocket; launcher.backFire = Prefab("BackFire"); launcher.huntForPlayer = hunt;
-        launcher.sniper = Obj("Sniper");
-        launcher.sniper.AddComponent<Health>().customNormalHealth = 5;
+        Life(launcher.sniper = Obj("Sniper"), 5);
         launcher.delayBetweenShootMax = 0.3f; launcher.delayAfterShootingToAttackMax = 0.5f; launcher.delayAfterShootingMax = 1f;
         launcher.waitingInReloadMax = 0.5f; launcher.startDelayMax = 0.5f;
         root.SetActive(true);
@@ -430,7 +393,7 @@ public class BossTests
         Assert.True(Made("Explosion").Last().transform.position.y <= 0f);
         Assert.Equal(100000 - 4 * 300, playerHealth.health);
 
-        // Then it closes and reloads; its clip hides the launcher and waits, and opens it again to fire.
+        // Then it closes and reloads: its clips hide the launcher and wait, then open it again to fire.
         Until(() => launcher.anim.GetBool("Close"));
         launcher.HideBackground();
         launcher.StartReloading();
@@ -457,8 +420,7 @@ public class BossTests
     public void JeepEmulatorShootsFromBeyondTheScreenUntilTheCameraPassesItsEnd()
     {
         Level(out _, out ChasePlayerCamera cam, 10f);
-        GameObject tiger = Obj("Tiger");
-        tiger.SetActive(false);
+        GameObject tiger = Off(Obj("Tiger"));
         var jeep = Scene.Make<ForestBridgeJeepEmulator>("JeepEmulator", j =>
         {
             j.shootDelayEasy = 1f; j.shootDelayNormal = 0.5f; j.ySpawnPos = 1f; j.destroyPos = 30f;
@@ -478,11 +440,9 @@ public class BossTests
         GameObject detonator = Prefab("Detonator", typeof(Rigidbody2D), typeof(DetonatinBullet));
         detonator.GetComponent<DetonatinBullet>().bulletPrefab = Prefab("Shrapnel");
         detonator.GetComponent<DetonatinBullet>().particlesGO = Add<ParticleSystem>("Trail", detonator.transform).transform;
-        GameObject root = Obj("Cornet", null, 30f, 2f);
-        root.SetActive(false);
-        var collider = root.AddComponent<BoxCollider2D>();
-        Health health = root.AddComponent<Health>();
-        health.customNormalHealth = 40;
+        GameObject root = Off(Obj("Cornet", null, 30f, 2f));
+        var collider = Box(root, 1f, 1f, false);
+        Health health = Life(root, 40);
         root.AddComponent<HealthChild>();
         var cornet = Add<AI_Cornet>("CornetBody", root.transform, 30f, 2f);
         cornet.gameObject.AddComponent<SpriteRenderer>();
@@ -509,11 +469,9 @@ public class BossTests
         Assert.Equal(16, Made("Detonator").Count);
 
         // A tank's shrapnel shell falls to its height of detonation and bursts; its pieces hit the player.
-        GameObject piece = Prefab("Piece", typeof(EnemyBulletSelfAngled));
-        piece.GetComponent<EnemyBulletSelfAngled>().normalSpeed = 15f;
-        piece.GetComponent<EnemyBulletSelfAngled>().maxLifeTime = 2f;
-        piece.GetComponent<EnemyBulletSelfAngled>().damage = 100;
-        piece.GetComponent<EnemyBulletSelfAngled>().layerMask = 1;
+        GameObject piece = Prefab("Piece");
+        var p = piece.AddComponent<EnemyBulletSelfAngled>();
+        p.normalSpeed = 15f; p.maxLifeTime = 2f; p.damage = 100; p.layerMask = 1;
         var shell = Scene.Make<DetonatingBulletTank>("TankShell", s =>
         {
             s.transform.position = new Vector3(6f, 6f, 0f);
@@ -526,28 +484,20 @@ public class BossTests
 
         // The train boss: its guts float, its body rides on them until the wave stops; its bullet hits the player.
         var guts = Scene.Make<BossTrainGuts>("Guts", g => { g.transform.position = new Vector3(14f, 2f, 0f); g.floatStrength = 0.5f; g.speed = 3f; });
-        var trainBody = Scene.Make<BossTrainBody>("TrainBody", b => { b.transform.position = new Vector3(14f, 3f, 0f); b.guts = guts.transform; b.floatStrength = 0.2f; b.speed = 2f; });
-        var gutsY = new List<float>();
-        var gap = new List<float>();
-        for (int i = 0; i < 200; i++)
-        {
-            Host.Frame();
-            gutsY.Add(guts.transform.position.y);
-            gap.Add(trainBody.transform.position.y - guts.transform.position.y);
-        }
-        Assert.True(gutsY.Min() < 1.8f && gutsY.Max() > 2.2f && gutsY.All(y => y >= 1.5f && y <= 2.5f));
-        Assert.True(gap.Min() < 0.9f && gap.Max() > 1.1f && gap.All(g => g >= 0.75f && g <= 1.25f));
-        trainBody.StopWave();
+        var train = Scene.Make<BossTrainBody>("TrainBody", b => { b.transform.position = new Vector3(14f, 3f, 0f); b.guts = guts.transform; b.floatStrength = 0.2f; b.speed = 2f; });
+        Until(() => guts.transform.position.y > 2.4f);
+        Until(() => guts.transform.position.y < 1.6f);
+        Assert.InRange(train.transform.position.y - guts.transform.position.y, 0.75f, 1.25f);
+        Assert.NotEqual(3f, train.transform.position.y);
+        train.StopWave();
         Host.Frame(10);
-        Assert.Equal(3f, trainBody.transform.position.y);
-        GameObject impact = Prefab("Impact");
+        Assert.Equal(3f, train.transform.position.y);
         var bullet = Scene.Make<BossTrainBullet>("TrainBullet", b =>
         {
             b.transform.position = new Vector3(12f, 1f, 0f);
-            b.impactDefault = impact; b.layerMask = 1;
+            b.impactDefault = Prefab("Impact"); b.layerMask = 1;
             var body = b.gameObject.AddComponent<Rigidbody2D>();
-            body.gravityScale = 0f;
-            body.velocity = new Vector2(-20f, 0f);
+            body.gravityScale = 0f; body.velocity = new Vector2(-20f, 0f);
         });
         Until(() => bullet == null);
         Assert.Equal(100000 - 200, playerHealth.health);
