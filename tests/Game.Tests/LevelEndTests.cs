@@ -68,12 +68,14 @@ public class LevelEndTests
         Host.Frame(45);
         Assert.True(Manager.isPlayerLocked);
         Assert.False(trigger.fanfares.activeSelf || label.gameObject.activeSelf);
+        Host.Press(KeyCode.A); // locked: the player's keys do nothing
         Host.Frame(10);
         Assert.True(trigger.fanfares.activeSelf && label.gameObject.activeSelf);
         Host.Frame(20);
         Assert.Equal((-2f, 2f), (label.leftWord.localPosition.x, label.rightWord.localPosition.x));
         Assert.True(label.leftSpRenderer.sprite == label.leftOn && label.rightSpRenderer.sprite == label.rightOn && label.particles.activeSelf);
         Assert.Equal(0f, player.transform.position.x);
+        Host.Release(KeyCode.A);
 
         trigger.EndFanfares(); // the fanfares clip's last frame
         Host.Frame(40);

@@ -110,6 +110,7 @@ static class Scene
             arrows.pointerJump = Point("PointerJump", 0.5f, 0.2f, 0f);
         });
         Manager.SetPauseOff();
+        Manager.isPlayerLocked = false;
         return player;
     }
 

@@ -137,31 +137,43 @@ public class ControlManager : MonoBehaviour
     {
         if (isKeyRightEmulated)
             return true;
+        if (Manager.isPlayerLocked)
+            return false;
         return inputTypeIsKeyboard ? Input.GetKey(Right) : GetAxis(JoystickRight, inverseX) > axisThreshold;
     }
 
     public bool GetKeyLeft()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return inputTypeIsKeyboard ? Input.GetKey(Left) : GetAxis(JoystickLeft, inverseX) < -axisThreshold;
     }
 
     public bool GetKeyUp()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return inputTypeIsKeyboard ? Input.GetKey(Up) : GetAxis(JoystickUp, inverseY) > axisThreshold;
     }
 
     public bool GetKeyDown()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return inputTypeIsKeyboard ? Input.GetKey(Down) : GetAxis(JoystickDown, inverseY) < -axisThreshold;
     }
 
     public bool GetKeyJump()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return Input.GetKey(inputTypeIsKeyboard ? Jump : JoystickJump);
     }
 
     public bool GetKeyFire()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return Input.GetKey(inputTypeIsKeyboard ? Fire : JoystickFire);
     }
 
@@ -172,6 +184,8 @@ public class ControlManager : MonoBehaviour
 
     public bool GetKeyStop()
     {
+        if (Manager.isPlayerLocked)
+            return false;
         return Input.GetKey(inputTypeIsKeyboard ? Stop : JoystickStop);
     }
 
