@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Marks a prefab so that the test sees each copy made of it.
+public class Spawned : MonoBehaviour
+{
+    public static List<Spawned> all = new List<Spawned>();
+    void Awake() { all.Add(this); }
+    public static int Count(string prefab) { return all.Count(s => s != null && s.name == prefab + "(Clone)"); }
+}
+
+public class BossTests
+{
+    // An object of the boss's level, its inspector fields set before Awake, under a parent when given.
+    static T Make<T>(string name, Transform parent = null, Vector3 at = default, Action<T> inspector = null) where T : Component
+    {
+        return Scene.Make<T>(name, c => { c.transform.parent = parent; c.transform.position = at; inspector?.Invoke(c); });
+    }
+
+    static GameObject Obj(string name, Transform parent = null, Vector3 at = default, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.SetActive(active);
+        go.transform.parent = parent;
+        go.transform.position = at;
+        return go;
+    }
+
+    // A prefab holding T, set up as the asset is.
+    static T Prefab<T>(string name, Action<T> inspector = null) where T : Component
+    {
+        T c = Host.Prefab(name).AddComponent<T>();
+        inspector?.Invoke(c);
+        return c;
+    }
+
+    // A method that an animation clip's event calls by name, at the point the clip would.
+    static void Clip(Component c, string method)
+    {
+        c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(c, null);
+    }
+
+    static GameObject Marked(string name) { return Prefab<Spawned>(name).gameObject; }
+
+    // The level as the boss's fight starts: the player's "Player"-tagged hitbox (Health + HealthChild) and the main camera following it.
+    static Health Start(Vector3 player, out ChasePlayerCamera cam)
+    {
+        Host.Reset();
+        Manager.difficulty = 1;
+        Manager.NullPoints();
+        Spawned.all.Clear();
+        var hitbox = Obj("Player", null, player);
+        hitbox.tag = "Player";
+        hitbox.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+        hitbox.AddComponent<Rigidbody2D>().isKinematic = true;
+        var health = hitbox.AddComponent<Health>();
+        health.customNormalHealth = 1000;
+        hitbox.AddComponent<HealthChild>();
+        Manager.player = hitbox;
+        var target = hitbox.transform;
+        cam = Make<ChasePlayerCamera>("Main Camera", null, new Vector3(player.x, player.y, -10f), c =>
+        {
+            c.gameObject.tag = "MainCamera";
+            c.gameObject.AddComponent<Camera>();
+            c.target = target;
+            c.yFreeze = true;
+        });
+        return health;
+    }
+
+    static GameObject Sound(string name)
+    {
+        var sound = Prefab<SelfDestroySound>(name);
+        sound.gameObject.AddComponent<AudioSource>();
+        return sound.gameObject;
+    }
+
+    static ParticleSystem Particles(string name, Transform parent = null) { return Obj(name, parent).AddComponent<ParticleSystem>(); }
+
+    static T[] Many<T>(int n, Func<int, T> make) { return Enumerable.Range(0, n).Select(make).ToArray(); }
+
+    static ShaftMinibossLaser MinibossLaser(int i, Transform parent)
+    {
+        var laser = Make<ShaftMinibossLaser>("Laser" + i, parent, new Vector3(-4f + 4f * i, 0f, 0f), l =>
+        {
+            l.hitZone = Obj("HitZone", l.transform, l.transform.position, false);
+            l.particles = l.gameObject.AddComponent<ParticleSystem>();
+            l.spRenderer = l.gameObject.AddComponent<SpriteRenderer>();
+        });
+        laser.gameObject.SetActive(false);
+        return laser;
+    }
+
+    // A ball spawner of the miniboss's level: balls and, every plasmaBallNumber-th, a plasma ball, left to right under the destroyable parent.
+    static ShaftMinibossBallSpawner BallSpawner(string name, Transform parent, GameObject destroyable, GameObject explosion, bool active)
+    {
+        var ball = Prefab<Rigidbody2D>("Ball", b => b.gravityScale = 0f).gameObject;
+        ball.AddComponent<Health>().customNormalHealth = 1;
+        ball.AddComponent<ShaftMinibossBall>().speed = 50f;
+        ball.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
+        var plasma = Prefab<ShaftMinibossPlasmaBall>("PlasmaBall", p => p.speed = 2f);
+        plasma.gameObject.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
+        var child = Obj("Plasma", plasma.transform, new Vector3(0f, 0f, 0f)).AddComponent<ShaftMinibossPlasmaBallChild>();
+        (child.up, child.yPos, child.time) = (true, 1f, 0.5f);
+        plasma.childrens = new List<ShaftMinibossPlasmaBallChild> { child };
+        var spawner = Make<ShaftMinibossBallSpawner>(name, parent, new Vector3(-6f, -3f, 0f), s =>
+        {
+            (s.ballPrefab, s.plasmaBallPrefab, s.destroyableParent) = (ball, plasma.gameObject, destroyable);
+            (s.dirX, s.plasmaBallNumber, s.spawnDelayMaxNormal) = (1, 2, 0.5f);
+            s.startPosX = Obj("Start", s.transform, new Vector3(-4f, -3f, 0f)).transform;
+            s.finishPosX = Obj("Finish", s.transform, new Vector3(4f, -3f, 0f)).transform;
+            s.destroyPosX = Obj("Destroy", s.transform, new Vector3(8f, -3f, 0f)).transform;
+        });
+        spawner.gameObject.SetActive(active);
+        return spawner;
+    }
+
+    // J32: the fire trigger lights the fire; the boss trigger puts it out, speaks, and lets the miniboss in; the miniboss runs its
+    // phases (lasers and bullets; balls; doors, turrets and a laser; red lasers and balls), each to its health threshold, and dies.
+    [Fact]
+    public void ShaftMinibossFightFromItsTriggerThroughItsPhasesToItsDeath()
+    {
+        Health player = Start(new Vector3(0f, -4f, 0f), out ChasePlayerCamera cam);
+        cam.gameObject.AddComponent<ChangeScreenSize>().maxTime = 1f;
+        GameObject explosion = Marked("Explosion");
+        var destroyable = Obj("Destroyable");
+
+        // the miniboss's logic, inactive until its trigger lets it in; its hitbox hurts it through HealthChild
+        var boss = Obj("ShaftMiniboss", null, new Vector3(0f, 4f, 0f), false);
+        var health = boss.AddComponent<Health>();
+        health.customNormalHealth = 100;
+        var hitBox = Obj("HitBox", null, boss.transform.position, false);
+        var hurt = hitBox.AddComponent<HealthChild>();
+        hurt.health = health;
+        var mb = boss.AddComponent<ShaftMiniboss>();
+        (mb.health, mb.healthChild, mb.parentOfDestroyable, mb.explosion, mb.corpses) = (health, hurt, destroyable, explosion, Marked("Corpses"));
+        (mb.phase0Max, mb.phaseDelay, mb.phase1Sub1DelayNormal, mb.phase1Sub2DelayNormal) = (1f, 1f, 1f, 4f);
+        (mb.healthStage1_1, mb.healthStage1, mb.healthStage2, mb.healthStage3, mb.healthStage4) = (90, 80, 60, 40, 0);
+        mb.ironCurtain = Obj("IronCurtain").AddComponent<Animator>();
+        mb.movingPlatform = Many(3, i => Obj("Platform" + i, null, default, false));
+        mb.platformAnim = Many(2, i => mb.movingPlatform[i].AddComponent<Animator>());
+        mb.spRenderer = boss.AddComponent<SpriteRenderer>();
+        mb.spritesStages = Many(5, i => new Sprite());
+        (mb.floorByTrigger, mb.floorToHidden) = (Obj("FloorByTrigger", null, default, false), Obj("FloorToHidden"));
+        mb.lasers = Many(3, i => MinibossLaser(i, boss.transform));
+        var bullet = Prefab<ShaftMiniBossBullet>("Bullet", b => (b.speedNormal, b.damage, b.stopDistance, b.maxLifeTime, b.layerMask) = (10f, 5, 0.3f, 5f, 1));
+        bullet.gameObject.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
+        mb.bulletPrefab = bullet.gameObject;
+        mb.bulletStart = Many(6, i => Obj("BulletStart" + i, boss.transform, new Vector3(-2.5f + i, 4f, 0f)).transform);
+        mb.bulletMiddle = Many(6, i => Obj("BulletMiddle" + i, boss.transform, new Vector3(-2.5f + i, 2f, 0f)).transform);
+        mb.phase2 = Obj("Phase2", null, default, false);
+        var balls = BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
+        mb.rightDoor = Make<ShaftMinibossRoborSpawner>("RightDoor", null, new Vector3(7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
+        mb.leftDoor = Make<ShaftMinibossRoborSpawner>("LeftDoor", null, new Vector3(-7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
+        (mb.phase3turret1, mb.phase3turret2, mb.phase3fake) = (Obj("Turret1", null, default, false), Obj("Turret2", null, default, false), Obj("FakeTurrets"));
+        mb.phase3turret1.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
+        mb.phase3turret2.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
+        mb.phase3Laser = Obj("Phase3Laser", null, default, false);
+        var forever = Make<ShaftMinibossLaserForever>("LaserForever", mb.phase3Laser.transform, default, l =>
+        {
+            (l.hitZone, l.warmingTime) = (Obj("HitZone", l.transform, default, false), 1f);
+            (l.particles, l.spRenderer) = (l.gameObject.AddComponent<ParticleSystem>(), l.gameObject.AddComponent<SpriteRenderer>());
+        });
+        mb.phase4 = Obj("Phase4", null, default, false);
+        var redLaser = Prefab<ShaftMinibossRedLaser>("RedLaser", r => r.speed = 5f).gameObject;
+        var red = Make<ShaftMinibossRedLaserSPawner>("RedLasers", mb.phase4.transform, new Vector3(0f, 5f, 0f), r =>
+            (r.spawnPos, r.delayMax, r.lasers) = (r.transform, 0.5f, Many(5, i => redLaser)));
+        mb.ballSpawner1 = BallSpawner("BallSpawner1", null, destroyable, explosion, false).gameObject;
+        mb.ballSpawner2 = BallSpawner("BallSpawner2", null, destroyable, explosion, false).gameObject;
+        mb.ballSpawner3 = BallSpawner("BallSpawner3", null, destroyable, explosion, false).gameObject;
+
+        // the start: the fire trigger where the player stands, and the boss trigger with its effect, smoke, floors, walls and phrase
+        var effect = Make<BossShaftStartEffect>("StartEffect", null, default, e =>
+        {
+            (e.particles, e.sparks, e.smokeParticles, e.fakeAftersmoke) = (Particles("Fire"), Particles("Sparks"), Particles("Smoke"), Particles("Aftersmoke"));
+            (e.fireParticles, e.smokeMaterial) = (e.particles.gameObject, new Material());
+            e.particleRenderer = e.particles.gameObject.AddComponent<ParticleSystemRenderer>();
+        });
+        Make<ShaftBossFireTrigger>("FireTrigger", null, player.transform.position, t =>
+        {
+            t.particles = effect;
+            t.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        });
+        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), AudioClip.Create("Boss", 44100, 1, 44100, false)));
+        var trigger = Make<Shaft_boss_trigger>("BossTrigger", null, default, t =>
+        {
+            (t.particles, t.bossLogic, t.hitBox, t.tempHitBox, t.music) = (effect, boss, hitBox, Obj("TempHitBox"), music);
+            (t.timeFireOffMax, t.timeAfterFireMax, t.timeAfterPhraseMax, t.smokeDissaperSpeed) = (0.5f, 0.5f, 0.5f, 1f);
+            (t.somkeSR, t.helpPhrase) = (Obj("Smoke").AddComponent<SpriteRenderer>(), Obj("Phrase", null, default, false));
+            (t.jumpableFloor, t.solidFloor, t.leftWall, t.rightWall) = (Obj("JumpableFloor"), Obj("SolidFloor", null, default, false), Obj("LeftWall"), Obj("RightWall"));
+        });
+        Host.Frame();
+        Assert.True(effect.particles.isPlaying && effect.sparks.isPlaying);
+        Assert.True(trigger.solidFloor.activeSelf && !trigger.jumpableFloor.activeSelf && !trigger.leftWall.activeSelf);
+        Host.Frame(27);
+        Assert.True(effect.particles.isStopped && effect.smokeParticles.isPlaying && !effect.fireParticles.activeSelf);
+        Assert.Same(effect.smokeMaterial, effect.particleRenderer.material);
+        Host.Frame(26);
+        Assert.True(trigger.helpPhrase.activeSelf && !boss.activeSelf);
+        Host.Frame(26);
+        Assert.True(boss.activeSelf && hitBox.activeSelf && !trigger.tempHitBox.activeSelf && !trigger.helpPhrase.activeSelf && trigger == null);
+        Assert.Same(music.bossMusic, music.source.clip);
+        Assert.True(mb.floorByTrigger.activeSelf && !mb.floorToHidden.activeSelf);
+
+        // phase 0 waits behind the iron curtain; phase 1: two of the three lasers warm up, then the six bullets fly out, wait, and hit the player
+        Host.Frame(52);
+        Assert.Equal(1, mb.currentPhase);
+        Assert.True(mb.ironCurtain.GetBool("Open"));
+        Assert.Equal(2, mb.lasers.Count(l => l.gameObject.activeSelf && l.particles.isPlaying));
+        Host.Frame(52);
+        Assert.Equal(6, destroyable.GetComponentsInChildren<ShaftMiniBossBullet>().Length);
+        Host.Frame(100);
+        Assert.Equal(2, mb.lasers.Count(l => l.hitZone.activeSelf && l.spRenderer.enabled && l.particles.isStopped));
+        Host.Frame(50);
+        Assert.True(player.health < 1000 && (1000 - player.health) % 5 == 0);
+
+        // at its threshold phase 1 hands over: what it spawned is destroyed, the lasers go off, the explosion; phase 2's balls after the pause
+        hurt.Damage(20);
+        Host.Frame();
+        Assert.Equal((2, 0), (mb.currentPhase, destroyable.transform.childCount));
+        Assert.True(mb.lasers.All(l => !l.gameObject.activeSelf) && Spawned.Count("Explosion") >= 7);
+        Host.Frame(52);
+        Assert.Same(mb.spritesStages[1], mb.spRenderer.sprite);
+        Host.Frame(100);
+        Assert.True(mb.phase2.activeSelf);
+        var ball = destroyable.GetComponentInChildren<ShaftMinibossBall>();
+        var plasma = destroyable.GetComponentInChildren<ShaftMinibossPlasmaBall>();
+        Assert.True(ball.transform.position.x > -6f && plasma.transform.position.x > -6f);
+
+        // phase 3: the doors open (a robot runs out at the clip's event), the turrets come out, the laser warms up and stays on
+        hurt.Damage(20);
+        Host.Frame(53);
+        Assert.Equal(3, mb.currentPhase);
+        Assert.True(!mb.phase2.activeSelf && destroyable.GetComponentInChildren<ShaftMinibossBall>() == null);
+        Assert.True(mb.rightDoor.anim.GetBool("Open") && mb.leftDoor.anim.GetBool("Open") && !mb.phase3fake.activeSelf);
+        Assert.Same(destroyable.transform, mb.phase3turret1.transform.parent);
+        Host.Frame(52);
+        Assert.True(forever.hitZone.activeSelf && forever.particles.isStopped);
+
+        // phase 4: red lasers fall, a ball spawner and two lasers at a time
+        hurt.Damage(20);
+        Host.Frame(53);
+        Assert.Equal(4, mb.currentPhase);
+        Assert.True(!mb.phase3Laser.activeSelf && mb.phase3turret1 == null);
+        Host.Frame(60);
+        Assert.True(mb.phase4.activeSelf);
+        Assert.Single(new[] { mb.ballSpawner1, mb.ballSpawner2, mb.ballSpawner3 }, s => s.activeSelf);
+        Assert.Equal(2, mb.lasers.Count(l => l.gameObject.activeSelf));
+
+        // its death: points, the camera free in y, the platforms move, its corpses
+        hurt.Damage(40);
+        Host.Frame(53);
+        Assert.True(boss == null);
+        Assert.Equal(10000, Manager.GetPoints());
+        Assert.False(cam.yFreeze);
+        Assert.True(mb.movingPlatform.All(p => p.activeSelf) && mb.platformAnim[0].GetBool("Move") && mb.platformAnim[1].GetBool("Move"));
+        Assert.Equal(1, Spawned.Count("Corpses"));
+    }
+}
