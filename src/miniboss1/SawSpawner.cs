@@ -35,6 +35,7 @@ public class SawSpawner : MonoBehaviour
     }
     void Update()
     {
+        CheckVisibility();
         spawnDelayCurrent += Time.deltaTime;
         if (spawnDelayCurrent >= spawnDelayMax)
         {

@@ -260,4 +260,106 @@ public class BossTests
         Assert.True(mb.movingPlatform.All(p => p.activeSelf) && mb.platformAnim[0].GetBool("Move") && mb.platformAnim[1].GetBool("Move"));
         Assert.Equal(1, Spawned.Count("Corpses"));
     }
+
+    static BossShaftDangerFlash Danger(string name)
+    {
+        return Make<BossShaftDangerFlash>(name, null, default, d =>
+        {
+            d.stripes = Obj("Stripes", d.transform);
+            (d.spRen, d.spRen1, d.spRen2) = (Obj("0").AddComponent<SpriteRenderer>(), Obj("1").AddComponent<SpriteRenderer>(), Obj("2").AddComponent<SpriteRenderer>());
+        });
+    }
+
+    // J33: phase 1 chases the player and lays two floor fires, docks and fires the two rotating bullets, clears up; phase 2 throws its
+    // jumping balls; the damage shows; at its death the phases stop, the enemies on screen die, and the level ends to "Start".
+    [Fact]
+    public void ShaftBossFightThroughItsFirstPhaseToItsDeathAndTheLevelsEnd()
+    {
+        Start(new Vector3(0f, -4f, 0f), out _);
+        var music = Make<MusicController>("Music", null, default, m => (m.source, m.rollOffSpeed) = (m.gameObject.AddComponent<AudioSource>(), 1f));
+        var spark = Marked("Spark");
+        var boss = Obj("BossShaft", null, new Vector3(0f, 5f, 0f), false);
+        var health = boss.AddComponent<Health>();
+        health.customNormalHealth = 100;
+        var hurt = Obj("HitBox", boss.transform).AddComponent<HealthChild>();
+        hurt.health = health;
+        var bs = boss.AddComponent<BossShaft>();
+        (bs.health, bs.hitBox, bs.destroyedHitBox, bs.mysteryShadow, bs.explosion) = (health, hurt.gameObject, Obj("Destroyed", null, default, false), Obj("Shadow"), Obj("Explosion", null, default, false));
+        (bs.phrase1HP, bs.phrase2HP, bs.phrase3HP, bs.phaseDelay, bs.startEndLabelMax, bs.startScreenTimeMax) = (75f, 50f, 25f, 0.5f, 1f, 2f);
+        (bs.phrase1GO, bs.phrase2GO, bs.phrase3GO) = (Obj("Phrase1", null, default, false), Obj("Phrase2", null, default, false), Obj("Phrase3", null, default, false));
+        (bs.damageRenderer, bs.damage1, bs.damage2, bs.damage3) = (Obj("Damage").AddComponent<SpriteRenderer>(), new Sprite(), new Sprite(), new Sprite());
+        (bs.levelEndLabel, bs.music, bs.layerMask) = (Obj("LevelEnd", null, default, false), music, ~0);
+
+        var fire = Prefab<ShaftBossFloorFire>("FloorFire", f => (f.speed, f.yImpactPos, f.damageGO) = (10f, -5f, Obj("Damage", f.transform)));
+        fire.particles = Obj("Particles", fire.transform).AddComponent<ParticleSystem>();
+        fire.particles.gameObject.AddComponent<ParticleSystemRenderer>();
+        fire.gameObject.AddComponent<Spawned>();
+        var rot = Prefab<ShaftBossBulletRot>("RotBullet", r => (r.starting, r.startSpeed, r.ySpeed, r.xSpeed, r.minXDelta, r.yDestroyPos, r.go) = (true, 10f, 10f, 1f, 0.2f, -4f, spark));
+        rot.health = rot.gameObject.AddComponent<Health>();
+        var arm = Obj("Arm", rot.transform, new Vector3(0f, 0f, 0f)).AddComponent<ShaftBossBulletRotChild>();
+        (arm.parentGO, arm.speed, arm.lenght, arm.startTime) = (rot.gameObject, 90f, 1f, 0.5f);
+        arm.gameObject.AddComponent<Health>();
+        arm.enemyHealth = arm.gameObject.AddComponent<EnemyHealth>();
+        arm.gameObject.AddComponent<SpriteRenderer>();
+        var p1 = Make<ShaftBossPhase1>("Phase1", null, default, p =>
+        {
+            (p.bossShaft, p.gun1, p.gun1Cover, p.gun2, p.gun2Cover) = (bs, Obj("Gun1").AddComponent<Animator>(), Obj("Cover1").AddComponent<Animator>(), Obj("Gun2").AddComponent<Animator>(), Obj("Cover2").AddComponent<Animator>());
+            p.gunHolder = Obj("GunHolder", null, new Vector3(5f, 4f, 0f));
+            (p.firePos1, p.firePos2) = (Obj("FirePos1", p.gunHolder.transform, new Vector3(5f, 4f, 0f)).transform, Obj("FirePos2", p.gunHolder.transform, new Vector3(5f, 4f, 0f)).transform);
+            (p.bulletPrefab, p.complexBulletPrefab, p.fireSound, p.audioClip1, p.audioClip2) = (fire.gameObject, rot.gameObject, Sound("FireSound"), AudioClip.Create("1", 100, 1, 100, false), AudioClip.Create("2", 100, 1, 100, false));
+            (p.speedChase, p.speedDocking, p.minDeltaToFire, p.firingPauseTimeMax, p.fireCounterMaxNormal, p.gun2XCorrection) = (10f, 10f, 0.1f, 0.5f, 2, 2f);
+            p.dockingPos = Obj("Dock", null, new Vector3(5f, 4f, 0f)).transform;
+            (p.bigGunFirePosLeft, p.bigGunFirePosRight) = (Obj("BigLeft", null, new Vector3(-3f, 3f, 0f)).transform, Obj("BigRight", null, new Vector3(3f, 3f, 0f)).transform);
+            (p.bigGunFirePosExitLeft, p.bigGunFirePosExitRight) = (Obj("ExitLeft", null, new Vector3(-3f, 5f, 0f)).transform, Obj("ExitRight", null, new Vector3(3f, 5f, 0f)).transform);
+        });
+        var ball = Prefab<BossShaftJumpingBullet>("JumpingBall", b => (b.startPos, b.speed, b.startSpeed, b.height, b.deltaX, b.minDeltaToStartPos) = (new Vector2(6f, -2f), 2f, 10f, 2f, 1f, 0.2f));
+        (ball.health, ball.particles, ball.sound, ball.audioClip, ball.explosion) = (ball.gameObject.AddComponent<Health>(), ball.gameObject.AddComponent<ParticleSystem>(), Sound("BallSound"), AudioClip.Create("3", 100, 1, 100, false), spark);
+        ball.gameObject.tag = "DamageToPlayer";
+        ball.gameObject.AddComponent<CircleCollider2D>();
+        ball.gameObject.AddComponent<Spawned>();
+        var p2 = Make<ShaftBossPhase2>("Phase2", null, default, p =>
+        {
+            (p.bossShaft, p.ballGO, p.ballDelayMax, p.ballDelayMaxNormal, p.spiderDelayMaxControl, p.phaseActiveTimeMax) = (bs, ball.gameObject, 1f, 1f, 100f, 10f);
+            (p.spawnPose2, p.spawnPose3) = (Obj("Spawn2", null, new Vector3(8f, -2f, 0f)).transform, Obj("Spawn3").transform);
+        });
+        var p3 = Make<ShaftBossPhase3>("Phase3", null, default, p => (p.bossShaft, p.source, p.dangerLeft, p.dangerRight) = (bs, p.gameObject.AddComponent<AudioSource>(), Danger("DangerLeft"), Danger("DangerRight")));
+        var p4 = Make<ShaftBossPhase4>("Phase4", null, default, p => p.bossShaft = bs);
+        foreach (var phase in new MonoBehaviour[] { p1, p2, p3, p4 }) phase.gameObject.SetActive(false);
+        (bs.phase1, bs.phase2, bs.phase3, bs.phase4) = (p1, p2, p3, p4);
+        var enemy = Obj("Enemy", null, new Vector3(2f, 0f, 0f));
+        enemy.tag = "Enemy";
+        enemy.AddComponent<BoxCollider2D>();
+        var enemyHealth = enemy.AddComponent<Health>();
+        boss.SetActive(true);
+
+        Host.Frame(2);
+        Assert.True(p1.gameObject.activeSelf);
+        Host.Frame(35);
+        Assert.True(p1.gun1.GetBool("Fire") && !p1.gun2.GetBool("Fire") && Spawned.Count("FloorFire") == 1);
+        Host.Frame(60);
+        Assert.True(p1.gun2.GetBool("Fire") && Spawned.Count("FloorFire") == 2);
+        Host.Frame(50);
+        Assert.Equal(2, Spawned.all.Count(x => x != null && x.name == "FloorFire(Clone)" && x.transform.position.y == -5f));
+        Host.Frame(30);
+        Assert.True(Spawned.Count("Spark") >= 4);
+        Host.Frame(20);
+        Assert.Equal((1, false), (bs.currentPhase, p1.gameObject.activeSelf));
+        Assert.True(Spawned.all.Where(x => x != null && x.name == "FloorFire(Clone)").All(f => f.GetComponent<ShaftBossFloorFire>().particles.isStopped));
+        Host.Frame(30);
+        Assert.True(p2.gameObject.activeSelf && Spawned.Count("JumpingBall") == 1);
+
+        hurt.Damage(30);
+        Host.Frame();
+        Assert.True(bs.phrase1GO.activeSelf && !bs.phrase2GO.activeSelf);
+        Assert.Same(bs.damage1, bs.damageRenderer.sprite);
+        hurt.Damage(70);
+        Host.Frame(2);
+        Assert.True(bs.phrase3GO.activeSelf && bs.explosion.activeSelf && bs.destroyedHitBox.activeSelf && !bs.hitBox.activeSelf && !bs.mysteryShadow.activeSelf);
+        Assert.Equal(0, enemyHealth.health);
+        Assert.Equal(0, Spawned.Count("JumpingBall"));
+        Host.Frame(52);
+        Assert.True(bs.levelEndLabel.activeSelf && music.source.volume < 1f);
+        Host.Frame(50);
+        Assert.Equal(("LevelTransition", "Start"), (Host.Scene, Statisctic.nextLevelName));
+    }
 }
