@@ -362,4 +362,97 @@ public class BossTests
         Host.Frame(50);
         Assert.Equal(("LevelTransition", "Start"), (Host.Scene, Statisctic.nextLevelName));
     }
+
+    static SpriteRenderer Sprite(Transform parent) { return Obj("Sprite", parent).AddComponent<SpriteRenderer>(); }
+
+    static Collider2D Off(Transform parent) { var c = Obj("Collider", parent).AddComponent<BoxCollider2D>(); c.enabled = false; return c; }
+
+    // A laser prefab of the base midboss, fading in with its sprites and its colliders off.
+    static T MidbossLaser<T>(string name, Action<T> set) where T : Component
+    {
+        T laser = Prefab<T>(name, set);
+        laser.gameObject.AddComponent<Spawned>();
+        return laser;
+    }
+
+    static Transform[] Places(Transform parent, params float[] ys) { return ys.Select(y => Obj("Place", parent, new Vector3(8f, y, 0f)).transform).ToArray(); }
+
+    // J34: the midboss fires its simple lasers, then phase 2 its falling lasers, phase 3 its complex lasers, phase 4 its simple lasers,
+    // and phase 1 again; its head dies: explosion, the cleaner, the laser block fades and frees the camera; the stopper pushes on.
+    [Fact]
+    public void BaseMidbossRunsItsPhasesInTurnUntilItsHeadDies()
+    {
+        Start(new Vector3(0f, -4f, 0f), out ChasePlayerCamera cam);
+        cam.xFreeze = true;
+        BaseMidBossLaser Simple(string name, bool ownSpeed) => MidbossLaser<BaseMidBossLaser>(name, l =>
+            (l.spRenderer, l.spRendererStar0, l.spRendererStar1, l.coll, l.speedNormal, l.startTimeMax, l.fadingTimeMax, l.destroyAfterX, l.doNotUseDifficultySettings) = (Sprite(l.transform), Sprite(l.transform), Sprite(l.transform), Off(l.transform), 5f, 0.1f, 0.1f, 100f, ownSpeed));
+        var simple = Simple("SimpleLaser", false);
+        var falling = MidbossLaser<BaseMidBossLaserUp>("FallingLaser", l =>
+            (l.spRenderer, l.spRendererStar0, l.spRendererStar1, l.spRendererStar2, l.coll, l.speedNormal, l.startTimeMax, l.fadingTimeMax, l.fadingEndTimeMax, l.destroyAfterY) = (Sprite(l.transform), Sprite(l.transform), Sprite(l.transform), Sprite(l.transform), Off(l.transform), 5f, 0.1f, 0.1f, 0.1f, -8f));
+        var low = MidbossLaser<ComplexLaser>("ComplexLaser", l =>
+            (l.upLaser, l.topLaser, l.lowLaser, l.spRenderers, l.coll1, l.coll2, l.coll3, l.coll4, l.speedNormal, l.startTimeMax, l.fadingTimeMax, l.timeToShowMax, l.showingSpeed) =
+            (Obj("Up", l.transform).transform, Obj("Top", l.transform).transform, Obj("Low", l.transform, new Vector3(0f, -2f, 0f)).transform, new[] { Sprite(l.transform) }, Off(l.transform), Off(l.transform), Off(l.transform), Off(l.transform), 2f, 0.1f, 0.1f, 0.2f, 10f));
+        var up = MidbossLaser<ComplexMovingLaser>("MovingLaser", l =>
+            (l.up, l.upLaser, l.topLaser, l.lowLaser, l.upPos, l.topPos, l.lowPos, l.spRenderers, l.coll1, l.coll2, l.coll3, l.coll4, l.speedNormal, l.startTimeMax, l.fadingTimeMax, l.timeToShowMax, l.showingSpeed, l.waitingToAttackMax) =
+            (true, Obj("Up", l.transform).transform, Obj("Top", l.transform).transform, Obj("Low", l.transform).transform, Obj("UpPos", l.transform, new Vector3(0f, 2f, 0f)).transform, Obj("TopPos", l.transform, new Vector3(0f, 4f, 0f)).transform, Obj("LowPos", l.transform).transform,
+             new[] { Sprite(l.transform) }, Off(l.transform), Off(l.transform), Off(l.transform), Off(l.transform), 2f, 0.1f, 0.1f, 0.2f, 10f, 0.1f));
+
+        var boss = Obj("BaseMidBoss", null, default, false);
+        var p2 = boss.AddComponent<BaseMidBossPhase2>();
+        var p3 = boss.AddComponent<BaseMidBossPhase3>();
+        var p4 = boss.AddComponent<BaseMidBossPhase4>();
+        var p1 = boss.AddComponent<BaseMidBoss>();
+        p2.stopped = p3.stopped = p4.stopped = true;
+        Transform[] at = Places(boss.transform, -6f, -4f, -2f, 0f);
+        (p1.phase2, p1.simpleLaser, p1.lowPos, p1.midPos, p1.topPos, p1.endTopPos, p1.phaseDelayMaxNormal, p1.phaseStartWaitngMax) = (p2, simple.gameObject, at[0], at[1], at[2], at[3], 0.2f, 0.2f);
+        (p2.phase3, p2.goLaser, p2.delayMaxNormal, p2.phaseStartWaitngMax) = (p3, falling.gameObject, 0.2f, 0.2f);
+        for (int i = 0; i < 10; i++) typeof(BaseMidBossPhase2).GetField("pos" + i).SetValue(p2, Obj("Pos" + i, boss.transform, new Vector3(-8f + 1.6f * i, 1f, 0f)).transform);
+        (p3.phase4, p3.goLow, p3.goUp, p3.lowPos, p3.midPos, p3.topPos, p3.endTopPos, p3.delayMax, p3.phaseStartWaitngMax) = (p4, low.gameObject, up.gameObject, at[0], at[1], at[2], at[3], 0.2f, 0.2f);
+        (p4.phase1, p4.simpleLaser, p4.lowPos, p4.midPos, p4.topPos, p4.endTopPos, p4.phaseDelayMax, p4.phaseStartWaitngMax) = (p1, simple.gameObject, at[0], at[1], at[2], at[3], 0.2f, 0.2f);
+        var block = Make<BaseLaserBlock>("LaserBlock", null, default, b => (b.laserBlock, b.speedFade, b.delayBeforeStartFadingMax) = (Sprite(b.transform), 2f, 0.2f));
+        var cleaner = Prefab<BaseMidbossCleaner>("Cleaner", c => (c.spRenderer, c.coll, c.speedNormal, c.fadingTimeMax, c.startTimeMax, c.destroyAfterX) = (new[] { Sprite(c.transform) }, Off(c.transform), 5f, 0.1f, 0.1f, 100f));
+        cleaner.gameObject.AddComponent<Spawned>();
+        var head = Make<BaseMidBossHead>("Head", boss.transform, new Vector3(8f, -3f, 0f), h =>
+        {
+            (h.health, h.baseLaserBlock, h.explosion, h.laserCleaner, h.explosionPos, h.cleanerPos) = (h.gameObject.AddComponent<Health>(), block, Marked("Explosion"), cleaner.gameObject, h.transform, h.transform);
+            (h.psGuts, h.psBlood, h.triggerSpawner1, h.triggerSpawner2) = (Particles("Guts"), Particles("Blood"), Obj("Spawner1", null, default, false), Obj("Spawner2", null, default, false));
+            (h.coverSpriteRenderer, h.coverSprite, h.health.customNormalHealth) = (Obj("Cover").AddComponent<SpriteRenderer>(), new Sprite(), 50);
+        });
+        boss.SetActive(true);
+
+        Host.Frame(58);
+        Assert.Equal((12, 0, true, false), (Spawned.Count("SimpleLaser"), Spawned.Count("FallingLaser"), p1.stopped, p2.stopped));
+        var first = Spawned.all.First(x => x != null && x.name == "SimpleLaser(Clone)").GetComponent<BaseMidBossLaser>();
+        Assert.True(first.coll.enabled && first.transform.position.x < 8f);
+        Host.Frame(68);
+        Assert.Equal((43, true, false), (Spawned.Count("FallingLaser"), p2.stopped, p3.stopped));
+        Host.Frame(68);
+        Assert.Equal((3, 2, true, false), (Spawned.Count("ComplexLaser"), Spawned.Count("MovingLaser"), p3.stopped, p4.stopped));
+        Host.Frame(68);
+        Assert.Equal((24, true, false), (Spawned.Count("SimpleLaser"), p4.stopped, p1.stopped));
+
+        head.health.Damage(50);
+        Host.Frame();
+        Assert.True(boss == null && head.triggerSpawner1.activeSelf && head.triggerSpawner2.activeSelf && head.psGuts.isPlaying && head.psBlood.isPlaying);
+        Assert.Equal((1, 1), (Spawned.Count("Explosion"), Spawned.Count("Cleaner")));
+        Assert.Same(head.coverSprite, head.coverSpriteRenderer.sprite);
+        Host.Frame(40);
+        Assert.True(block == null && !cam.xFreeze);
+
+        var stopper = Make<BaseMidBossStopper>("Stopper", null, default, s =>
+        {
+            (s.goPusher, s.pusherSpeed, s.timeToSpawnKillerMax, s.waitTillStopMax, s.speed, s.spriteRenderer) = (Simple("Pusher", true).gameObject, -5f, 0.2f, 0.5f, 2f, Sprite(s.transform));
+            Transform[] back = Places(null, -6f, -4f, -2f, 0f);
+            (s.lowPosBack, s.midPosBack, s.topPosBack, s.endTopPosBack) = (back[0], back[1], back[2], back[3]);
+            (s.ivisibleSpawnerUp, s.invisibleSpawnerDown) = (Obj("SpawnerUp", null, default, false), Obj("SpawnerDown", null, default, false));
+        });
+        cam.xFreeze = true;
+        stopper.StopBoss();
+        Assert.True(!cam.xFreeze && cam.yFreeze && cam.yHeading == 1f && !cam.ySpawnMoveUp);
+        Host.Frame(12);
+        Assert.True(stopper.ivisibleSpawnerUp.activeSelf && stopper.invisibleSpawnerDown.activeSelf);
+        Assert.Equal(4, Spawned.Count("Pusher"));
+        Host.Frame(50);
+        Assert.True(stopper == null);
+    }
 }
