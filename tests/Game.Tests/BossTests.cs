@@ -455,4 +455,84 @@ public class BossTests
         Host.Frame(50);
         Assert.True(stopper == null);
     }
+
+    // J35: the camera reaching the boss's floor lets it in; it walks in rumbling, spits acid (step and acid at the clip's events, with
+    // debris and shaking) and walks on; at its death (and the clip's explosions) its corpses fall, bleed, and end the level to "Start".
+    [Fact]
+    public void BaseBossFightFromTheCameraTriggerThroughItsAcidPhaseToItsDeathAndTheLevelsEnd()
+    {
+        Start(new Vector3(0f, -33f, 0f), out ChasePlayerCamera cam);
+        cam.yFreeze = false;
+        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), AudioClip.Create("Boss", 100, 1, 100, false)));
+        var boss = Obj("BaseBoss", null, new Vector3(12f, -33f, 0f), false);
+        var health = boss.AddComponent<Health>();
+        health.customNormalHealth = 100;
+        var anim = boss.AddComponent<Animator>();
+        var b0 = boss.AddComponent<BaseBoss0>();
+        var bb = boss.AddComponent<BaseBoss>();
+        var b05 = boss.AddComponent<BaseBoss05>();
+        var bh = boss.AddComponent<BaseBossHealth>();
+        (b0.phaseIsActive, b0.phase, b0.speed, b0.stopPosX, b0.rumblingTimeMax, b0.audioSource, b0.music) = (true, bb, 10f, 8f, 0.5f, boss.AddComponent<AudioSource>(), music);
+        var debris = Prefab<BaseBossFalling>("Debris", d => (d.speedMin, d.speedMax, d.lifeTime) = (1f, 1f, 5f)).gameObject;
+        debris.AddComponent<Spawned>();
+        var acid = Prefab<BaseBossVomit>("Acid", v => (v.lifeTime, v.speed) = (5f, 5f)).gameObject;
+        acid.AddComponent<Spawned>();
+        (bb.health, bb.phase05, bb.anim, bb.cam, bb.acid, bb.acidSpawnPos, bb.numberOfShotsMax) = (health, b05, anim, cam.transform, acid, boss.transform, 2);
+        (bb.audioSourceHeavyStep, bb.audioSourceVomit, bb.shakingTimeMax, bb.oneShakeTimeMax, bb.shakeRange) = (boss.AddComponent<AudioSource>(), boss.AddComponent<AudioSource>(), 0.2f, 0.02f, 0.5f);
+        (bb.debrisBig, bb.debrisMedium, bb.debrisSmall, bb.numberOfBigDebris, bb.debrisSpawnPos) = (new[] { debris }, new GameObject[0], new GameObject[0], 2, Obj("DebrisPos", null, new Vector3(0f, -25f, 0f)).transform);
+        (bb.forwardLeftDust, bb.forwardRightDust, bb.backwardLeftDust, bb.backwardRightDust) = (Particles("Dust1"), Particles("Dust2"), Particles("Dust3"), Particles("Dust4"));
+        (b05.health, b05.cameraMain, b05.anim, b05.phase0, b05.walkTimeMax, b05.bossWalkSpeed, b05.cameraSpeedMax, b05.cameraSpeedMin, b05.maxDistanceToCamera, b05.normalDistanceToCamera) = (health, cam.gameObject, anim, bb, 0.2f, 5f, 5f, 2.5f, 10f, 6f);
+        var corpses = Prefab<BaseBossCorpses>("Corpses", c => (c.stopY, c.speed, c.startEndLabelMax, c.startScreenTimeMax, c.levelEndLabel, c.bloodGO) = (-36f, 10f, 0.5f, 1f, Marked("LevelEnd"), Marked("Blood")));
+        corpses.explPos = Obj("Expl", corpses.transform).transform;
+        corpses.explPosBack = Obj("ExplBack", corpses.transform).transform;
+        Obj("1", corpses.explPos);
+        Obj("2", corpses.explPosBack);
+        Obj("3", corpses.explPosBack);
+        corpses.gameObject.AddComponent<Spawned>();
+        var sound = Make<SoundOfManyExplosions>("ExplosionSound", boss.transform, default, e => (e.audioSource, e.soundTimerMax) = (e.gameObject.AddComponent<AudioSource>(), 0.1f));
+        (bh.health, bh.music, bh.corpsesPos, bh.explosionTimeMax, bh.explosionGO, bh.corpses, bh.explosionSound) = (health, music, boss.transform, 0.5f, Obj("Explosions", null, default, false), corpses.gameObject, sound.gameObject);
+        var parallax = Make<BaseBossParallax>("Parallax", null, default, p => (p.baseBoss05, p.temp) = (b05, new Vector3(0f, 1f, 10f)));
+        var trigger = Make<BaseBossCamera>("BossCamera", null, default, c => (c.parallax, c.boss, c.cameraMain, c.yPos) = (parallax.gameObject, boss, cam, -31.75f));
+
+        Host.Frame(2);
+        Assert.True(boss.activeSelf && cam.blocked && parallax.isFollowingCamera && trigger == null);
+        Assert.Equal(-31.75f, cam.transform.position.y);
+        Host.Frame(26);
+        Assert.Same(music.bossMusic, music.source.clip);
+        Host.Frame(22);
+        Assert.True(boss.transform.position.x == 8f && !b0.phaseIsActive && bb.phaseIsActive && anim.GetBool("Phase1"));
+        Assert.Equal(b05.RealCameraPos() + parallax.temp, parallax.transform.position);
+
+        Clip(bb, "PlayStepSound");
+        Host.Frame();
+        Assert.True(bb.isShaking && cam.transform.position != b05.RealCameraPos());
+        Assert.Equal(2, Spawned.Count("Debris"));
+        Host.Frame(15);
+        Assert.True(!bb.isShaking && Spawned.all.Where(x => x != null && x.name == "Debris(Clone)").All(d => d.transform.position.y < -25f));
+        bb.SpawnAcid();
+        Host.Frame(10);
+        Assert.True(Spawned.all.Single(x => x != null && x.name == "Acid(Clone)").transform.position.x < 8f && bb.phaseIsActive);
+        bb.SpawnAcid();
+        Host.Frame();
+        Assert.True(!bb.phaseIsActive && b05.phaseIsActive && anim.GetBool("Walk"));
+        b05.CanMoveCam();
+        Host.Frame(20);
+        Assert.True(boss.transform.position.x < 8f && b05.RealCameraPos().x < 0f);
+        Assert.Equal(b05.RealCameraPos(), cam.transform.position);
+
+        b05.FullStop();
+        bb.Restart();
+        health.Damage(100);
+        Host.Frame();
+        Assert.True(anim.GetBool("IsDead") && !bb.phaseIsActive);
+        bh.StartExplosions();
+        Host.Frame(26);
+        Assert.True(bh.explosionGO.activeSelf && boss == null && sound.stop && sound.transform.parent == null);
+        var fallen = Spawned.all.Single(x => x != null && x.name == "Corpses(Clone)");
+        Assert.Equal(3, Spawned.Count("Blood"));
+        Host.Frame(26);
+        Assert.Equal((-36f, 1), (fallen.transform.position.y, Spawned.Count("LevelEnd")));
+        Host.Frame(26);
+        Assert.Equal(("LevelTransition", "Start"), (Host.Scene, Statisctic.nextLevelName));
+    }
 }
