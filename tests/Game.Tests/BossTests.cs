@@ -119,22 +119,14 @@ public class BossTests
         return spawner;
     }
 
-    // J32: the fire trigger lights the fire; the boss trigger puts it out, speaks, and lets the miniboss in; the miniboss runs its
-    // phases (lasers and bullets; balls; doors, turrets and a laser; red lasers and balls), each to its health threshold, and dies.
-    [Fact]
-    public void ShaftMinibossFightFromItsTriggerThroughItsPhasesToItsDeath()
+    // The shaft miniboss's logic as its level holds it, inactive until its trigger lets it in; its hitbox hurts it through HealthChild.
+    static ShaftMiniboss Miniboss(GameObject destroyable, GameObject explosion, out HealthChild hurt)
     {
-        Health player = Start(new Vector3(0f, -4f, 0f), out ChasePlayerCamera cam);
-        cam.gameObject.AddComponent<ChangeScreenSize>().maxTime = 1f;
-        GameObject explosion = Marked("Explosion");
-        var destroyable = Obj("Destroyable");
-
-        // the miniboss's logic, inactive until its trigger lets it in; its hitbox hurts it through HealthChild
         var boss = Obj("ShaftMiniboss", null, new Vector3(0f, 4f, 0f), false);
         var health = boss.AddComponent<Health>();
         health.customNormalHealth = 100;
         var hitBox = Obj("HitBox", null, boss.transform.position, false);
-        var hurt = hitBox.AddComponent<HealthChild>();
+        hurt = hitBox.AddComponent<HealthChild>();
         hurt.health = health;
         var mb = boss.AddComponent<ShaftMiniboss>();
         (mb.health, mb.healthChild, mb.parentOfDestroyable, mb.explosion, mb.corpses) = (health, hurt, destroyable, explosion, Marked("Corpses"));
@@ -153,25 +145,40 @@ public class BossTests
         mb.bulletStart = Many(6, i => Obj("BulletStart" + i, boss.transform, new Vector3(-2.5f + i, 4f, 0f)).transform);
         mb.bulletMiddle = Many(6, i => Obj("BulletMiddle" + i, boss.transform, new Vector3(-2.5f + i, 2f, 0f)).transform);
         mb.phase2 = Obj("Phase2", null, default, false);
-        var balls = BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
+        BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
         mb.rightDoor = Make<ShaftMinibossRoborSpawner>("RightDoor", null, new Vector3(7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
         mb.leftDoor = Make<ShaftMinibossRoborSpawner>("LeftDoor", null, new Vector3(-7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
         (mb.phase3turret1, mb.phase3turret2, mb.phase3fake) = (Obj("Turret1", null, default, false), Obj("Turret2", null, default, false), Obj("FakeTurrets"));
         mb.phase3turret1.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
         mb.phase3turret2.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
         mb.phase3Laser = Obj("Phase3Laser", null, default, false);
-        var forever = Make<ShaftMinibossLaserForever>("LaserForever", mb.phase3Laser.transform, default, l =>
+        Make<ShaftMinibossLaserForever>("LaserForever", mb.phase3Laser.transform, default, l =>
         {
             (l.hitZone, l.warmingTime) = (Obj("HitZone", l.transform, default, false), 1f);
             (l.particles, l.spRenderer) = (l.gameObject.AddComponent<ParticleSystem>(), l.gameObject.AddComponent<SpriteRenderer>());
         });
         mb.phase4 = Obj("Phase4", null, default, false);
         var redLaser = Prefab<ShaftMinibossRedLaser>("RedLaser", r => r.speed = 5f).gameObject;
-        var red = Make<ShaftMinibossRedLaserSPawner>("RedLasers", mb.phase4.transform, new Vector3(0f, 5f, 0f), r =>
+        Make<ShaftMinibossRedLaserSPawner>("RedLasers", mb.phase4.transform, new Vector3(0f, 5f, 0f), r =>
             (r.spawnPos, r.delayMax, r.lasers) = (r.transform, 0.5f, Many(5, i => redLaser)));
         mb.ballSpawner1 = BallSpawner("BallSpawner1", null, destroyable, explosion, false).gameObject;
         mb.ballSpawner2 = BallSpawner("BallSpawner2", null, destroyable, explosion, false).gameObject;
         mb.ballSpawner3 = BallSpawner("BallSpawner3", null, destroyable, explosion, false).gameObject;
+
+        return mb;
+    }
+
+    // J32: the fire trigger lights the fire; the boss trigger puts it out, speaks, and lets the miniboss in; the miniboss runs its
+    // phases (lasers and bullets; balls; doors, turrets and a laser; red lasers and balls), each to its health threshold, and dies.
+    [Fact]
+    public void ShaftMinibossFightFromItsTriggerThroughItsPhasesToItsDeath()
+    {
+        Health player = Start(new Vector3(0f, -4f, 0f), out ChasePlayerCamera cam);
+        cam.gameObject.AddComponent<ChangeScreenSize>().maxTime = 1f;
+        GameObject explosion = Marked("Explosion");
+        var destroyable = Obj("Destroyable");
+        ShaftMiniboss mb = Miniboss(destroyable, explosion, out HealthChild hurt);
+        GameObject boss = mb.gameObject, hitBox = hurt.gameObject;
 
         // the start: the fire trigger where the player stands, and the boss trigger with its effect, smoke, floors, walls and phrase
         var effect = Make<BossShaftStartEffect>("StartEffect", null, default, e =>
@@ -239,6 +246,7 @@ public class BossTests
         Assert.True(mb.rightDoor.anim.GetBool("Open") && mb.leftDoor.anim.GetBool("Open") && !mb.phase3fake.activeSelf);
         Assert.Same(destroyable.transform, mb.phase3turret1.transform.parent);
         Host.Frame(52);
+        var forever = mb.phase3Laser.GetComponentInChildren<ShaftMinibossLaserForever>();
         Assert.True(forever.hitZone.activeSelf && forever.particles.isStopped);
 
         // phase 4: red lasers fall, a ball spawner and two lasers at a time
@@ -268,6 +276,46 @@ public class BossTests
             d.stripes = Obj("Stripes", d.transform);
             (d.spRen, d.spRen1, d.spRen2) = (Obj("0").AddComponent<SpriteRenderer>(), Obj("1").AddComponent<SpriteRenderer>(), Obj("2").AddComponent<SpriteRenderer>());
         });
+    }
+
+    // The miniboss takes no damage while its HealthChild's multiplier is 0, in the pause between its phases, and again after it.
+    [Fact]
+    public void ShaftMinibossTakesNoDamageWhileItsMultiplierIsZero()
+    {
+        Start(new Vector3(0f, -4f, 0f), out _);
+        ShaftMiniboss mb = Miniboss(Obj("Destroyable"), Marked("Explosion"), out HealthChild hurt);
+        mb.phase0Max = 0f;
+        mb.gameObject.SetActive(true);
+        Host.Frame(2);
+        hurt.Damage(20);
+        Host.Frame(2);
+        hurt.Damage(30);
+        Host.Frame(45);
+        hurt.Damage(30);
+        Assert.Equal((80, 2), (mb.health.health, mb.currentPhase));
+        Host.Frame(10);
+        hurt.Damage(5);
+        Assert.Equal(75, mb.health.health);
+    }
+
+    // A phase hands over at its health threshold, not a point above it.
+    [Fact]
+    public void ShaftMinibossPhaseHandsOverOnlyAtItsHealthThreshold()
+    {
+        Start(new Vector3(0f, -4f, 0f), out _);
+        ShaftMiniboss mb = Miniboss(Obj("Destroyable"), Marked("Explosion"), out HealthChild hurt);
+        mb.phase0Max = 0f;
+        mb.gameObject.SetActive(true);
+        Host.Frame(2);
+        foreach (var (above, phase) in new[] { (81, 1), (61, 2), (41, 3), (1, 4) })
+        {
+            hurt.Damage(mb.health.health - above);
+            Host.Frame(5);
+            Assert.Equal((above, phase), (mb.health.health, mb.currentPhase));
+            hurt.Damage(1);
+            Host.Frame(60);
+            Assert.Equal(phase + 1, mb.currentPhase);
+        }
     }
 
     // J33: phase 1 chases the player and lays two floor fires, docks and fires the two rotating bullets, clears up; phase 2 throws its
