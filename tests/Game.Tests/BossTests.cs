@@ -267,6 +267,16 @@ public class BossTests
         Assert.False(cam.yFreeze);
         Assert.True(mb.movingPlatform.All(p => p.activeSelf) && mb.platformAnim[0].GetBool("Move") && mb.platformAnim[1].GetBool("Move"));
         Assert.Equal(1, Spawned.Count("Corpses"));
+
+        // on after it, the player's way shrinks the view and closes behind
+        var after = Make<ShaftAfterMidboss>("AfterMidboss", null, player.transform.position, a =>
+        {
+            a.block = Obj("Block", null, default, false);
+            a.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        });
+        Host.Frame();
+        var size = cam.GetComponent<ChangeScreenSize>();
+        Assert.True(after == null && after.block.activeSelf && size.changing && !size.bigSizeIsActive);
     }
 
     static BossShaftDangerFlash Danger(string name)
@@ -316,6 +326,31 @@ public class BossTests
             Host.Frame(60);
             Assert.Equal(phase + 1, mb.currentPhase);
         }
+    }
+
+    // Saws: one a spawn delay, each runs from its spawn point to its start and falls from there, hurts the player it falls through,
+    // and goes far below the camera; the spawner goes when the camera is yDistanceToDestroy above it.
+    [Fact]
+    public void SawSpawnerSawsFallFromTheirStartHurtThePlayerAndGoFarBelowTheCamera()
+    {
+        Health player = Start(new Vector3(0f, -4f, 0f), out ChasePlayerCamera cam);
+        var saw = Prefab<Saw>("Saw", s => (s.speed, s.damage, s.yDistanceToDestroy) = (10f, 7, 12f));
+        saw.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        saw.gameObject.AddComponent<Spawned>();
+        var spawner = Make<SawSpawner>("SawSpawner", null, default, s => (s.saw, s.spawnDelayNormal, s.yDistanceToDestroy, s.spawnPos, s.startPos) =
+            (saw.gameObject, 1f, 20f, Obj("SpawnPos", null, new Vector3(-3f, 2f, 0f)).transform, Obj("StartPos", null, new Vector3(0f, 2f, 0f)).transform));
+        Host.Frame(70);
+        var first = Spawned.all.Single();
+        Assert.True(first.transform.position.x == 0f && first.transform.position.y < 2f);
+        Assert.Equal(1000, player.health);
+        Host.Frame(35);
+        Assert.True(first.transform.position.y < -5f);
+        Assert.Equal(993, player.health);
+        Host.Frame(40);
+        Assert.True(first == null && spawner != null);
+        cam.Teleport(new Vector3(0f, 20f, -10f));
+        Host.Frame(2);
+        Assert.True(spawner == null);
     }
 
     // J33: phase 1 chases the player and lays two floor fires, docks and fires the two rotating bullets, clears up; phase 2 throws its
