@@ -22,7 +22,7 @@ public class ShaftBossCleanerGun : MonoBehaviour
         GameObject go = Instantiate(bulletGO, transform.position, fireRotation);
 
         go.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
-        go.GetComponent<EnemyBulletSelfAngled>().speed = bulletSpeed;
+        go.GetComponent<EnemyBulletSelfAngled>().SetSpeed(bulletSpeed);
     }
 
     void Update()

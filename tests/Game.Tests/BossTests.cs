@@ -277,6 +277,18 @@ public class BossTests
         Host.Frame();
         var size = cam.GetComponent<ChangeScreenSize>();
         Assert.True(after == null && after.block.activeSelf && size.changing && !size.bigSizeIsActive);
+
+        // the cleaner comes down, and its guns fire both ways at their bullet speed
+        var shot = Prefab<EnemyBulletSelfAngled>("Shot", b => (b.normalSpeed, b.maxLifeTime) = (1f, 5f));
+        shot.gameObject.AddComponent<Spawned>();
+        var cleaner = Make<ShaftBossCleaner>("Cleaner", null, new Vector3(0f, 8f, 0f), c => (c.speed, c.yImpactPos, c.laserLeft, c.laserRight) =
+            (10f, 2f, Make<ShaftBossCleanerGun>("Left", c.transform, new Vector3(0f, 8f, 0f), g => (g.bulletGO, g.bulletSpeed, g.shotDelayMax) = (shot.gameObject, 6f, 0.5f)),
+             Make<ShaftBossCleanerGun>("Right", c.transform, new Vector3(0f, 8f, 0f), g => (g.right, g.bulletGO, g.bulletSpeed, g.shotDelayMax) = (true, shot.gameObject, 6f, 0.5f))));
+        Host.Frame(35);
+        Assert.Equal(2f, cleaner.transform.position.y);
+        Host.Frame(51);
+        var shots = Spawned.all.Where(x => x != null && x.name == "Shot(Clone)").Select(x => x.transform.position.x).ToArray();
+        Assert.True(shots.Min() < -3f && shots.Max() > 3f);
     }
 
     static BossShaftDangerFlash Danger(string name)
