@@ -552,9 +552,10 @@ public class BossTests
     }
 
     // J35: the camera reaching the boss's floor lets it in; it walks in rumbling, spits acid (step and acid at the clip's events, with
-    // debris and shaking) and walks on; at its death (and the clip's explosions) its corpses fall, bleed, and end the level to "Start".
+    // debris and shaking) and walks on to its tail phases, and back; at its death (and the clip's explosions) its corpses fall, bleed,
+    // and end the level to "Start".
     [Fact]
-    public void BaseBossFightFromTheCameraTriggerThroughItsAcidPhaseToItsDeathAndTheLevelsEnd()
+    public void BaseBossFightFromTheCameraTriggerThroughItsPhasesToItsDeathAndTheLevelsEnd()
     {
         Start(new Vector3(0f, -33f, 0f), out ChasePlayerCamera cam);
         cam.yFreeze = false;
@@ -576,7 +577,26 @@ public class BossTests
         (bb.audioSourceHeavyStep, bb.audioSourceVomit, bb.shakingTimeMax, bb.oneShakeTimeMax, bb.shakeRange) = (boss.AddComponent<AudioSource>(), boss.AddComponent<AudioSource>(), 0.2f, 0.02f, 0.5f);
         (bb.debrisBig, bb.debrisMedium, bb.debrisSmall, bb.numberOfBigDebris, bb.debrisSpawnPos) = (new[] { debris }, new GameObject[0], new GameObject[0], 2, Obj("DebrisPos", null, new Vector3(0f, -25f, 0f)).transform);
         (bb.forwardLeftDust, bb.forwardRightDust, bb.backwardLeftDust, bb.backwardRightDust) = (Particles("Dust1"), Particles("Dust2"), Particles("Dust3"), Particles("Dust4"));
-        (b05.health, b05.cameraMain, b05.anim, b05.phase0, b05.walkTimeMax, b05.bossWalkSpeed, b05.cameraSpeedMax, b05.cameraSpeedMin, b05.maxDistanceToCamera, b05.normalDistanceToCamera) = (health, cam.gameObject, anim, bb, 0.2f, 5f, 5f, 2.5f, 10f, 6f);
+        (b05.health, b05.cameraMain, b05.anim, b05.phase0, b05.walkTimeMax, b05.bossWalkSpeed, b05.cameraSpeedMax, b05.cameraSpeedMin, b05.maxDistanceToCamera, b05.normalDistanceToCamera) = (health, cam.gameObject, anim, bb, 0.2f, 5f, 5f, 2.5f, 10f, 9f);
+        var b1 = boss.AddComponent<BaseBoss1>();
+        var b2 = boss.AddComponent<BaseBoss2>();
+        (b05.phase1, b05.phase2, b05.snapValue) = (b1, b2, 0.0625f);
+        var chunk = Marked("Chunk");
+        chunk.AddComponent<ExplosionParticles>();
+        var tailAttack = Prefab<BaseBossTailAttack>("TailAttack", t => (t.rumblingSound, t.strikeSound, t.posOfParticles, t.particles, t.numberOfParticlesInBurst) = (t.gameObject.AddComponent<AudioSource>(), t.gameObject.AddComponent<AudioSource>(), t.transform, new List<GameObject> { chunk }, 2));
+        (tailAttack.speed, tailAttack.waitTillAttackMax, tailAttack.heightMin, tailAttack.heightMax, tailAttack.waitToHideMax, tailAttack.particlesDelayMax) = (20f, 0.1f, -38f, -33f, 0.1f, 0.05f);
+        tailAttack.gameObject.AddComponent<Spawned>();
+        (b1.health, b1.anim, b1.phase, b1.baseBoss, b1.tailAttack, b1.bullet, b1.tailSpawnY, b1.numberOfTailAttackMax) = (health, anim, b05, bb, tailAttack.gameObject, Marked("Bullet"), -38f, 1);
+        (b1.tailFullMovingSpeed, b1.timeBetweenAttacksMax, b1.shootDelayMax, b1.startDelayMax, b1.tailFull) = (20f, 0.2f, 1f, 0.1f, Obj("TailFull", null, default, false));
+        (b1.startPos, b1.endPos, b1.bulletPos1, b1.bulletPos2) = (Obj("TailStart", null, new Vector3(14f, -36f, 0f)).transform, Obj("TailEnd", null, new Vector3(20f, -36f, 0f)).transform, boss.transform, boss.transform);
+        var tail = Obj("Tail", null, new Vector3(6f, -34f, 0f), false);
+        var tailHead = Make<BaseBossTailHead>("TailHead", tail.transform, tail.transform.position, h => h.BaseBoss2 = b2);
+        var fireParticles = Make<BaseBossTailFireParticles>("FireParticles", tailHead.transform, tail.transform.position, f => (f.particles, f.layerMask) = (Obj("Sparks").transform, ~0));
+        var sparkles = Make<BaseBossSparklsRotator>("Sparkles", null, default, r => (r.parentTransform, r.changePos) = (tailHead.transform, true));
+        Obj("Floor", null, new Vector3(0f, -40f, 0f)).AddComponent<BoxCollider2D>().size = new Vector2(100f, 1f);
+        (b2.health, b2.phase, b2.anim, b2.tail, b2.tailHead, b2.tailAnim, b2.fire, b2.gutsSound) = (health, b05, anim, tail, tailHead.transform, tail.AddComponent<Animator>(), Obj("Fire", null, default, false), tail.AddComponent<AudioSource>());
+        (b2.impactParticles, b2.sparks, b2.guts, b2.bigGutsParticles, b2.impactBloodParticles) = (Particles("Impact"), Particles("Sparks"), Particles("Guts"), Particles("BigGuts"), Particles("Blood"));
+        (b2.delayFireMax, b2.rotationSpeed, b2.maxAttackAngle, b2.waitingInMiddleOfAttackMax, b2.waitingToFinishMax) = (0.1f, 200f, 300f, 0.1f, 0.1f);
         var corpses = Prefab<BaseBossCorpses>("Corpses", c => (c.stopY, c.speed, c.startEndLabelMax, c.startScreenTimeMax, c.levelEndLabel, c.bloodGO) = (-36f, 10f, 0.5f, 1f, Marked("LevelEnd"), Marked("Blood")));
         corpses.explPos = Obj("Expl", corpses.transform).transform;
         corpses.explPosBack = Obj("ExplBack", corpses.transform).transform;
@@ -615,8 +635,42 @@ public class BossTests
         Assert.True(boss.transform.position.x < 8f && b05.RealCameraPos().x < 0f);
         Assert.Equal(b05.RealCameraPos(), cam.transform.position);
 
+        // phase 1: its tail comes out behind it (clip events), it shoots, its tail strikes up under the player and hides, the tail goes back
         b05.FullStop();
-        bb.Restart();
+        Assert.True(b1.phaseIsActive && !b05.phaseIsActive && anim.GetBool("Phase2") && b1.tailFull.activeSelf);
+        b1.HideTail();
+        Host.Frame(36);
+        Assert.Equal(1, Spawned.Count("Bullet"));
+        var strike = Spawned.all.Single(x => x != null && x.name == "TailAttack(Clone)");
+        Assert.Equal(Manager.player.transform.position.x, strike.transform.position.x);
+        Host.Frame(15);
+        Assert.True(Spawned.Count("Chunk") >= 2 && strike.transform.position.y == -33f);
+        Host.Frame(50);
+        Assert.True(strike == null && b1.tailFull.transform.position.x == 14f);
+        b1.ShowTail();
+        b1.HideTailPhase1();
+        Assert.True(!b1.phaseIsActive && b05.phaseIsActive && b05.nextPhase == 2);
+
+        // walking on to phase 2: its tail opens, fires down to the floor, sweeps and comes back; at the clip's end it walks on to the acid again
+        b05.CanMoveCam();
+        Host.Frame(15);
+        b05.FullStop();
+        Assert.True(b2.phaseIsActive && tail.activeSelf && b2.tailAnim.GetBool("Open"));
+        tailHead.TailIsOpen();
+        Host.Frame(8);
+        Assert.True(b2.fire.activeSelf && b2.guts.isPlaying && fireParticles.particles.position.y == -39.5f);
+        Host.Frame(15);
+        Assert.True(b2.waitingInMiddleOfAttack && sparkles.transform.eulerAngles == tailHead.transform.eulerAngles);
+        Assert.Equal(300f, tailHead.transform.rotation.eulerAngles.z, 3);
+        Host.Frame(25);
+        Assert.True(!b2.fire.activeSelf && b2.tailAnim.GetBool("Close"));
+        tailHead.FinishPhase();
+        Host.Frame(6);
+        Assert.True(!tail.activeSelf && b05.phaseIsActive && b05.nextPhase == 0);
+        b05.CanMoveCam();
+        Host.Frame(15);
+        b05.FullStop();
+        Assert.True(bb.phaseIsActive);
         health.Damage(100);
         Host.Frame();
         Assert.True(anim.GetBool("IsDead") && !bb.phaseIsActive);
