@@ -44,6 +44,13 @@ public class BossTests
         c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(c, null);
     }
 
+    // Frames run until the scripts have done what is awaited, as long as a fight's step lasts at most.
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++) Host.Frame();
+        Assert.True(done());
+    }
+
     static GameObject Marked(string name) { return Prefab<Spawned>(name).gameObject; }
 
     // The level as the boss's fight starts: the player's "Player"-tagged hitbox (Health + HealthChild) and the main camera following it.
@@ -366,9 +373,10 @@ public class BossTests
     }
 
     // J33: phase 1 chases the player and lays two floor fires, docks and fires the two rotating bullets, clears up; phase 2 throws its
-    // jumping balls; the damage shows; at its death the phases stop, the enemies on screen die, and the level ends to "Start".
+    // jumping balls; phase 3 sweeps and fires its big lasers; phase 4 drops roof bullets; then phase 1 again; the damage shows;
+    // at its death the phases stop, the enemies on screen die, and the level ends to "Start".
     [Fact]
-    public void ShaftBossFightThroughItsFirstPhaseToItsDeathAndTheLevelsEnd()
+    public void ShaftBossFightThroughItsPhasesToItsDeathAndTheLevelsEnd()
     {
         Start(new Vector3(0f, -4f, 0f), out _);
         var music = Make<MusicController>("Music", null, default, m => (m.source, m.rollOffSpeed) = (m.gameObject.AddComponent<AudioSource>(), 1f));
@@ -414,11 +422,28 @@ public class BossTests
         ball.gameObject.AddComponent<Spawned>();
         var p2 = Make<ShaftBossPhase2>("Phase2", null, default, p =>
         {
-            (p.bossShaft, p.ballGO, p.ballDelayMax, p.ballDelayMaxNormal, p.spiderDelayMaxControl, p.phaseActiveTimeMax) = (bs, ball.gameObject, 1f, 1f, 100f, 10f);
+            (p.bossShaft, p.ballGO, p.ballDelayMax, p.ballDelayMaxNormal, p.spiderDelayMaxControl, p.phaseActiveTimeMax) = (bs, ball.gameObject, 1f, 1f, 100f, 1f);
             (p.spawnPose2, p.spawnPose3) = (Obj("Spawn2", null, new Vector3(8f, -2f, 0f)).transform, Obj("Spawn3").transform);
         });
-        var p3 = Make<ShaftBossPhase3>("Phase3", null, default, p => (p.bossShaft, p.source, p.dangerLeft, p.dangerRight) = (bs, p.gameObject.AddComponent<AudioSource>(), Danger("DangerLeft"), Danger("DangerRight")));
-        var p4 = Make<ShaftBossPhase4>("Phase4", null, default, p => p.bossShaft = bs);
+        ShaftBossBigLaser Big(string name) => Make<ShaftBossBigLaser>(name, null, default, l => (l.source, l.particles, l.sparks, l.smokeParticles, l.particleRenderer, l.damageCollider, l.smokeMaterial) =
+            (l.gameObject.AddComponent<AudioSource>(), Particles("Laser"), Particles("Sparks"), Particles("Smoke"), l.gameObject.AddComponent<ParticleSystemRenderer>(), Obj("Damage", null, default, false), new Material()));
+        var docker = p1.gunHolder.AddComponent<ShaftBossAutodocker>();
+        (docker.dockPosRight, docker.firePosLight, docker.firePosDark, docker.floorLight, docker.floorDark, docker.speed, docker.minXDelta, docker.smoke, docker.numberOfSmokes) =
+            (p1.dockingPos, p1.firePos1, p1.firePos2, bs.phrase1GO.transform, bs.phrase2GO.transform, 20f, 0.1f, Marked("DockSmoke"), 3);
+        var p3 = Make<ShaftBossPhase3>("Phase3", null, default, p =>
+        {
+            (p.bossShaft, p.source, p.dangerLeft, p.dangerRight, p.docker, p.gunHolder, p.gunHolderTargetingLaser) = (bs, p.gameObject.AddComponent<AudioSource>(), Danger("DangerLeft"), Danger("DangerRight"), docker, p1.gunHolder, Obj("Targeting", null, default, false));
+            (p.dockingPos, p.endFirePos, p.bigLaserWarmingUpLeft, p.bigLaserWarmingUpRight, p.bigLaserFireLeft, p.bigLaserFireRight) = (Obj("Dock3", null, new Vector3(-6f, 4f, 0f)).transform, Obj("End3", null, new Vector3(6f, 4f, 0f)).transform, Particles("WarmLeft"), Particles("WarmRight"), Big("BigLeft"), Big("BigRight"));
+            (p.speedDocking, p.speed, p.minDeltaToTarget, p.dangerShowMax, p.bigLaserWarminUpMax, p.bigLaserFireMax, p.fasterLeftBigGunFire) = (20f, 10f, 0.1f, 0.2f, 0.2f, 0.2f, 0.1f);
+        });
+        var roof = Prefab<BossShaftBulletRotRoof>("RoofBullet", r => (r.ySpeed, r.startSpeed, r.startY, r.minDeltaToStart, r.yDestroyPos, r.go, r.starting) = (10f, 10f, 1f, 0.1f, -4f, spark, true));
+        roof.health = roof.gameObject.AddComponent<Health>();
+        roof.gameObject.AddComponent<Spawned>();
+        var p4 = Make<ShaftBossPhase4>("Phase4", null, default, p =>
+        {
+            (p.bossShaft, p.gun1, p.gun1Cover, p.gunHolder, p.bulletPrefabNormal, p.firePos1, p.dockingPos) = (bs, p1.gun1, p1.gun1Cover, p1.gunHolder, roof.gameObject, p1.firePos1, Obj("Dock4", null, new Vector3(-6f, 4f, 0f)).transform);
+            (p.minDeltaToFire, p.speed, p.firingPauseTimeMax, p.bulletPos1, p.bulletPos2, p.bulletPos3, p.bulletPos4, p.bulletPos5) = (0.1f, 20f, 0.1f, 4f, 2f, 0f, -2f, -4f);
+        });
         foreach (var phase in new MonoBehaviour[] { p1, p2, p3, p4 }) phase.gameObject.SetActive(false);
         (bs.phase1, bs.phase2, bs.phase3, bs.phase4) = (p1, p2, p3, p4);
         var enemy = Obj("Enemy", null, new Vector3(2f, 0f, 0f));
@@ -442,6 +467,23 @@ public class BossTests
         Assert.True(Spawned.all.Where(x => x != null && x.name == "FloorFire(Clone)").All(f => f.GetComponent<ShaftBossFloorFire>().particles.isStopped));
         Host.Frame(30);
         Assert.True(p2.gameObject.activeSelf && Spawned.Count("JumpingBall") == 1);
+
+        // phase 3: danger shown, the gun docks and sweeps with its targeting laser, docks back in smoke; the big lasers fire left, then right
+        Until(() => p3.gameObject.activeSelf);
+        Host.Frame(2);
+        Assert.True(p3.dangerLeft.stripes.activeSelf && !p3.gunHolderTargetingLaser.activeSelf);
+        Until(() => p3.gunHolderTargetingLaser.activeSelf);
+        Until(() => p3.bigLaserFireLeft.damageCollider.activeSelf);
+        Assert.True(Spawned.Count("DockSmoke") == 6 && !p3.gunHolderTargetingLaser.activeSelf && p3.bigLaserFireLeft.particles.isPlaying && !p3.bigLaserFireRight.damageCollider.activeSelf);
+        Until(() => p3.bigLaserFireRight.damageCollider.activeSelf);
+        Assert.True(!p3.bigLaserFireLeft.damageCollider.activeSelf && p3.bigLaserFireLeft.smokeParticles.isPlaying);
+
+        // phase 4: the gun runs back, firing a roof bullet at each mark; when they have all fallen, phase 1 again
+        Until(() => p4.gameObject.activeSelf);
+        Assert.True(!p3.gameObject.activeSelf && !p3.bigLaserFireRight.damageCollider.activeSelf);
+        Until(() => Spawned.Count("RoofBullet") == 5);
+        Until(() => p1.gameObject.activeSelf);
+        Assert.Equal(0, Spawned.Count("RoofBullet"));
 
         hurt.Damage(30);
         Host.Frame();
