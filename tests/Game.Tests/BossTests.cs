@@ -10,7 +10,8 @@ public class Spawned : MonoBehaviour
 {
     public static List<Spawned> all = new List<Spawned>();
     void Awake() { all.Add(this); }
-    public static int Count(string prefab) { return all.Count(s => s != null && s.name == prefab + "(Clone)"); }
+    public static IEnumerable<Spawned> Of(string prefab) { return all.Where(s => s != null && s.name == prefab + "(Clone)"); }
+    public static int Count(string prefab) { return Of(prefab).Count(); }
 }
 
 public class BossTests
@@ -79,6 +80,12 @@ public class BossTests
         return health;
     }
 
+    static GameObject Hidden(string name) { return Obj(name, null, default, false); }
+
+    static Transform At(string name, float x, float y) { return Obj(name, null, new Vector3(x, y, 0f)).transform; }
+
+    static AudioClip Sound(string name, float length) { return AudioClip.Create(name, (int)(length * 100), 1, 100, false); }
+
     static GameObject Sound(string name)
     {
         var sound = Prefab<SelfDestroySound>(name);
@@ -144,27 +151,27 @@ public class BossTests
         mb.platformAnim = Many(2, i => mb.movingPlatform[i].AddComponent<Animator>());
         mb.spRenderer = boss.AddComponent<SpriteRenderer>();
         mb.spritesStages = Many(5, i => new Sprite());
-        (mb.floorByTrigger, mb.floorToHidden) = (Obj("FloorByTrigger", null, default, false), Obj("FloorToHidden"));
+        (mb.floorByTrigger, mb.floorToHidden) = (Hidden("FloorByTrigger"), Obj("FloorToHidden"));
         mb.lasers = Many(3, i => MinibossLaser(i, boss.transform));
         var bullet = Prefab<ShaftMiniBossBullet>("Bullet", b => (b.speedNormal, b.damage, b.stopDistance, b.maxLifeTime, b.layerMask) = (10f, 5, 0.3f, 5f, 1));
         bullet.gameObject.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
         mb.bulletPrefab = bullet.gameObject;
         mb.bulletStart = Many(6, i => Obj("BulletStart" + i, boss.transform, new Vector3(-2.5f + i, 4f, 0f)).transform);
         mb.bulletMiddle = Many(6, i => Obj("BulletMiddle" + i, boss.transform, new Vector3(-2.5f + i, 2f, 0f)).transform);
-        mb.phase2 = Obj("Phase2", null, default, false);
+        mb.phase2 = Hidden("Phase2");
         BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
         mb.rightDoor = Make<ShaftMinibossRoborSpawner>("RightDoor", null, new Vector3(7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
         mb.leftDoor = Make<ShaftMinibossRoborSpawner>("LeftDoor", null, new Vector3(-7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
-        (mb.phase3turret1, mb.phase3turret2, mb.phase3fake) = (Obj("Turret1", null, default, false), Obj("Turret2", null, default, false), Obj("FakeTurrets"));
+        (mb.phase3turret1, mb.phase3turret2, mb.phase3fake) = (Hidden("Turret1"), Hidden("Turret2"), Obj("FakeTurrets"));
         mb.phase3turret1.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
         mb.phase3turret2.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
-        mb.phase3Laser = Obj("Phase3Laser", null, default, false);
+        mb.phase3Laser = Hidden("Phase3Laser");
         Make<ShaftMinibossLaserForever>("LaserForever", mb.phase3Laser.transform, default, l =>
         {
             (l.hitZone, l.warmingTime) = (Obj("HitZone", l.transform, default, false), 1f);
             (l.particles, l.spRenderer) = (l.gameObject.AddComponent<ParticleSystem>(), l.gameObject.AddComponent<SpriteRenderer>());
         });
-        mb.phase4 = Obj("Phase4", null, default, false);
+        mb.phase4 = Hidden("Phase4");
         var redLaser = Prefab<ShaftMinibossRedLaser>("RedLaser", r => r.speed = 5f).gameObject;
         Make<ShaftMinibossRedLaserSPawner>("RedLasers", mb.phase4.transform, new Vector3(0f, 5f, 0f), r =>
             (r.spawnPos, r.delayMax, r.lasers) = (r.transform, 0.5f, Many(5, i => redLaser)));
@@ -199,13 +206,13 @@ public class BossTests
             t.particles = effect;
             t.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         });
-        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), AudioClip.Create("Boss", 44100, 1, 44100, false)));
+        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), Sound("Boss", 1f)));
         var trigger = Make<Shaft_boss_trigger>("BossTrigger", null, default, t =>
         {
             (t.particles, t.bossLogic, t.hitBox, t.tempHitBox, t.music) = (effect, boss, hitBox, Obj("TempHitBox"), music);
             (t.timeFireOffMax, t.timeAfterFireMax, t.timeAfterPhraseMax, t.smokeDissaperSpeed) = (0.5f, 0.5f, 0.5f, 1f);
-            (t.somkeSR, t.helpPhrase) = (Obj("Smoke").AddComponent<SpriteRenderer>(), Obj("Phrase", null, default, false));
-            (t.jumpableFloor, t.solidFloor, t.leftWall, t.rightWall) = (Obj("JumpableFloor"), Obj("SolidFloor", null, default, false), Obj("LeftWall"), Obj("RightWall"));
+            (t.somkeSR, t.helpPhrase) = (Obj("Smoke").AddComponent<SpriteRenderer>(), Hidden("Phrase"));
+            (t.jumpableFloor, t.solidFloor, t.leftWall, t.rightWall) = (Obj("JumpableFloor"), Hidden("SolidFloor"), Obj("LeftWall"), Obj("RightWall"));
         });
         Host.Frame();
         Assert.True(effect.particles.isPlaying && effect.sparks.isPlaying);
@@ -278,7 +285,7 @@ public class BossTests
         // on after it, the player's way shrinks the view and closes behind
         var after = Make<ShaftAfterMidboss>("AfterMidboss", null, player.transform.position, a =>
         {
-            a.block = Obj("Block", null, default, false);
+            a.block = Hidden("Block");
             a.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         });
         Host.Frame();
@@ -294,7 +301,7 @@ public class BossTests
         Host.Frame(35);
         Assert.Equal(2f, cleaner.transform.position.y);
         Host.Frame(51);
-        var shots = Spawned.all.Where(x => x != null && x.name == "Shot(Clone)").Select(x => x.transform.position.x).ToArray();
+        var shots = Spawned.Of("Shot").Select(x => x.transform.position.x).ToArray();
         Assert.True(shots.Min() < -3f && shots.Max() > 3f);
     }
 
@@ -357,7 +364,7 @@ public class BossTests
         saw.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         saw.gameObject.AddComponent<Spawned>();
         var spawner = Make<SawSpawner>("SawSpawner", null, default, s => (s.saw, s.spawnDelayNormal, s.yDistanceToDestroy, s.spawnPos, s.startPos) =
-            (saw.gameObject, 1f, 20f, Obj("SpawnPos", null, new Vector3(-3f, 2f, 0f)).transform, Obj("StartPos", null, new Vector3(0f, 2f, 0f)).transform));
+            (saw.gameObject, 1f, 20f, At("SpawnPos", -3f, 2f), At("StartPos", 0f, 2f)));
         Host.Frame(70);
         var first = Spawned.all.Single();
         Assert.True(first.transform.position.x == 0f && first.transform.position.y < 2f);
@@ -387,11 +394,11 @@ public class BossTests
         var hurt = Obj("HitBox", boss.transform).AddComponent<HealthChild>();
         hurt.health = health;
         var bs = boss.AddComponent<BossShaft>();
-        (bs.health, bs.hitBox, bs.destroyedHitBox, bs.mysteryShadow, bs.explosion) = (health, hurt.gameObject, Obj("Destroyed", null, default, false), Obj("Shadow"), Obj("Explosion", null, default, false));
+        (bs.health, bs.hitBox, bs.destroyedHitBox, bs.mysteryShadow, bs.explosion) = (health, hurt.gameObject, Hidden("Destroyed"), Obj("Shadow"), Hidden("Explosion"));
         (bs.phrase1HP, bs.phrase2HP, bs.phrase3HP, bs.phaseDelay, bs.startEndLabelMax, bs.startScreenTimeMax) = (75f, 50f, 25f, 0.5f, 1f, 2f);
-        (bs.phrase1GO, bs.phrase2GO, bs.phrase3GO) = (Obj("Phrase1", null, default, false), Obj("Phrase2", null, default, false), Obj("Phrase3", null, default, false));
+        (bs.phrase1GO, bs.phrase2GO, bs.phrase3GO) = (Hidden("Phrase1"), Hidden("Phrase2"), Hidden("Phrase3"));
         (bs.damageRenderer, bs.damage1, bs.damage2, bs.damage3) = (Obj("Damage").AddComponent<SpriteRenderer>(), new Sprite(), new Sprite(), new Sprite());
-        (bs.levelEndLabel, bs.music, bs.layerMask) = (Obj("LevelEnd", null, default, false), music, ~0);
+        (bs.levelEndLabel, bs.music, bs.layerMask) = (Hidden("LevelEnd"), music, ~0);
 
         var fire = Prefab<ShaftBossFloorFire>("FloorFire", f => (f.speed, f.yImpactPos, f.damageGO) = (10f, -5f, Obj("Damage", f.transform)));
         fire.particles = Obj("Particles", fire.transform).AddComponent<ParticleSystem>();
@@ -409,31 +416,31 @@ public class BossTests
             (p.bossShaft, p.gun1, p.gun1Cover, p.gun2, p.gun2Cover) = (bs, Obj("Gun1").AddComponent<Animator>(), Obj("Cover1").AddComponent<Animator>(), Obj("Gun2").AddComponent<Animator>(), Obj("Cover2").AddComponent<Animator>());
             p.gunHolder = Obj("GunHolder", null, new Vector3(5f, 4f, 0f));
             (p.firePos1, p.firePos2) = (Obj("FirePos1", p.gunHolder.transform, new Vector3(5f, 4f, 0f)).transform, Obj("FirePos2", p.gunHolder.transform, new Vector3(5f, 4f, 0f)).transform);
-            (p.bulletPrefab, p.complexBulletPrefab, p.fireSound, p.audioClip1, p.audioClip2) = (fire.gameObject, rot.gameObject, Sound("FireSound"), AudioClip.Create("1", 100, 1, 100, false), AudioClip.Create("2", 100, 1, 100, false));
+            (p.bulletPrefab, p.complexBulletPrefab, p.fireSound, p.audioClip1, p.audioClip2) = (fire.gameObject, rot.gameObject, Sound("FireSound"), Sound("1", 1f), Sound("2", 1f));
             (p.speedChase, p.speedDocking, p.minDeltaToFire, p.firingPauseTimeMax, p.fireCounterMaxNormal, p.gun2XCorrection) = (10f, 10f, 0.1f, 0.5f, 2, 2f);
-            p.dockingPos = Obj("Dock", null, new Vector3(5f, 4f, 0f)).transform;
-            (p.bigGunFirePosLeft, p.bigGunFirePosRight) = (Obj("BigLeft", null, new Vector3(-3f, 3f, 0f)).transform, Obj("BigRight", null, new Vector3(3f, 3f, 0f)).transform);
-            (p.bigGunFirePosExitLeft, p.bigGunFirePosExitRight) = (Obj("ExitLeft", null, new Vector3(-3f, 5f, 0f)).transform, Obj("ExitRight", null, new Vector3(3f, 5f, 0f)).transform);
+            p.dockingPos = At("Dock", 5f, 4f);
+            (p.bigGunFirePosLeft, p.bigGunFirePosRight) = (At("BigLeft", -3f, 3f), At("BigRight", 3f, 3f));
+            (p.bigGunFirePosExitLeft, p.bigGunFirePosExitRight) = (At("ExitLeft", -3f, 5f), At("ExitRight", 3f, 5f));
         });
         var ball = Prefab<BossShaftJumpingBullet>("JumpingBall", b => (b.startPos, b.speed, b.startSpeed, b.height, b.deltaX, b.minDeltaToStartPos) = (new Vector2(6f, -2f), 2f, 10f, 2f, 1f, 0.2f));
-        (ball.health, ball.particles, ball.sound, ball.audioClip, ball.explosion) = (ball.gameObject.AddComponent<Health>(), ball.gameObject.AddComponent<ParticleSystem>(), Sound("BallSound"), AudioClip.Create("3", 100, 1, 100, false), spark);
+        (ball.health, ball.particles, ball.sound, ball.audioClip, ball.explosion) = (ball.gameObject.AddComponent<Health>(), ball.gameObject.AddComponent<ParticleSystem>(), Sound("BallSound"), Sound("3", 1f), spark);
         ball.gameObject.tag = "DamageToPlayer";
         ball.gameObject.AddComponent<CircleCollider2D>();
         ball.gameObject.AddComponent<Spawned>();
         var p2 = Make<ShaftBossPhase2>("Phase2", null, default, p =>
         {
             (p.bossShaft, p.ballGO, p.ballDelayMax, p.ballDelayMaxNormal, p.spiderDelayMaxControl, p.phaseActiveTimeMax) = (bs, ball.gameObject, 1f, 1f, 100f, 1f);
-            (p.spawnPose2, p.spawnPose3) = (Obj("Spawn2", null, new Vector3(8f, -2f, 0f)).transform, Obj("Spawn3").transform);
+            (p.spawnPose2, p.spawnPose3) = (At("Spawn2", 8f, -2f), Obj("Spawn3").transform);
         });
         ShaftBossBigLaser Big(string name) => Make<ShaftBossBigLaser>(name, null, default, l => (l.source, l.particles, l.sparks, l.smokeParticles, l.particleRenderer, l.damageCollider, l.smokeMaterial) =
-            (l.gameObject.AddComponent<AudioSource>(), Particles("Laser"), Particles("Sparks"), Particles("Smoke"), l.gameObject.AddComponent<ParticleSystemRenderer>(), Obj("Damage", null, default, false), new Material()));
+            (l.gameObject.AddComponent<AudioSource>(), Particles("Laser"), Particles("Sparks"), Particles("Smoke"), l.gameObject.AddComponent<ParticleSystemRenderer>(), Hidden("Damage"), new Material()));
         var docker = p1.gunHolder.AddComponent<ShaftBossAutodocker>();
         (docker.dockPosRight, docker.firePosLight, docker.firePosDark, docker.floorLight, docker.floorDark, docker.speed, docker.minXDelta, docker.smoke, docker.numberOfSmokes) =
             (p1.dockingPos, p1.firePos1, p1.firePos2, bs.phrase1GO.transform, bs.phrase2GO.transform, 20f, 0.1f, Marked("DockSmoke"), 3);
         var p3 = Make<ShaftBossPhase3>("Phase3", null, default, p =>
         {
-            (p.bossShaft, p.source, p.dangerLeft, p.dangerRight, p.docker, p.gunHolder, p.gunHolderTargetingLaser) = (bs, p.gameObject.AddComponent<AudioSource>(), Danger("DangerLeft"), Danger("DangerRight"), docker, p1.gunHolder, Obj("Targeting", null, default, false));
-            (p.dockingPos, p.endFirePos, p.bigLaserWarmingUpLeft, p.bigLaserWarmingUpRight, p.bigLaserFireLeft, p.bigLaserFireRight) = (Obj("Dock3", null, new Vector3(-6f, 4f, 0f)).transform, Obj("End3", null, new Vector3(6f, 4f, 0f)).transform, Particles("WarmLeft"), Particles("WarmRight"), Big("BigLeft"), Big("BigRight"));
+            (p.bossShaft, p.source, p.dangerLeft, p.dangerRight, p.docker, p.gunHolder, p.gunHolderTargetingLaser) = (bs, p.gameObject.AddComponent<AudioSource>(), Danger("DangerLeft"), Danger("DangerRight"), docker, p1.gunHolder, Hidden("Targeting"));
+            (p.dockingPos, p.endFirePos, p.bigLaserWarmingUpLeft, p.bigLaserWarmingUpRight, p.bigLaserFireLeft, p.bigLaserFireRight) = (At("Dock3", -6f, 4f), At("End3", 6f, 4f), Particles("WarmLeft"), Particles("WarmRight"), Big("BigLeft"), Big("BigRight"));
             (p.speedDocking, p.speed, p.minDeltaToTarget, p.dangerShowMax, p.bigLaserWarminUpMax, p.bigLaserFireMax, p.fasterLeftBigGunFire) = (20f, 10f, 0.1f, 0.2f, 0.2f, 0.2f, 0.1f);
         });
         var roof = Prefab<BossShaftBulletRotRoof>("RoofBullet", r => (r.ySpeed, r.startSpeed, r.startY, r.minDeltaToStart, r.yDestroyPos, r.go, r.starting) = (10f, 10f, 1f, 0.1f, -4f, spark, true));
@@ -441,7 +448,7 @@ public class BossTests
         roof.gameObject.AddComponent<Spawned>();
         var p4 = Make<ShaftBossPhase4>("Phase4", null, default, p =>
         {
-            (p.bossShaft, p.gun1, p.gun1Cover, p.gunHolder, p.bulletPrefabNormal, p.firePos1, p.dockingPos) = (bs, p1.gun1, p1.gun1Cover, p1.gunHolder, roof.gameObject, p1.firePos1, Obj("Dock4", null, new Vector3(-6f, 4f, 0f)).transform);
+            (p.bossShaft, p.gun1, p.gun1Cover, p.gunHolder, p.bulletPrefabNormal, p.firePos1, p.dockingPos) = (bs, p1.gun1, p1.gun1Cover, p1.gunHolder, roof.gameObject, p1.firePos1, At("Dock4", -6f, 4f));
             (p.minDeltaToFire, p.speed, p.firingPauseTimeMax, p.bulletPos1, p.bulletPos2, p.bulletPos3, p.bulletPos4, p.bulletPos5) = (0.1f, 20f, 0.1f, 4f, 2f, 0f, -2f, -4f);
         });
         foreach (var phase in new MonoBehaviour[] { p1, p2, p3, p4 }) phase.gameObject.SetActive(false);
@@ -459,12 +466,12 @@ public class BossTests
         Host.Frame(60);
         Assert.True(p1.gun2.GetBool("Fire") && Spawned.Count("FloorFire") == 2);
         Host.Frame(50);
-        Assert.Equal(2, Spawned.all.Count(x => x != null && x.name == "FloorFire(Clone)" && x.transform.position.y == -5f));
+        Assert.Equal(2, Spawned.Of("FloorFire").Count(x => x.transform.position.y == -5f));
         Host.Frame(30);
         Assert.True(Spawned.Count("Spark") >= 4);
         Host.Frame(20);
         Assert.Equal((1, false), (bs.currentPhase, p1.gameObject.activeSelf));
-        Assert.True(Spawned.all.Where(x => x != null && x.name == "FloorFire(Clone)").All(f => f.GetComponent<ShaftBossFloorFire>().particles.isStopped));
+        Assert.True(Spawned.Of("FloorFire").All(f => f.GetComponent<ShaftBossFloorFire>().particles.isStopped));
         Host.Frame(30);
         Assert.True(p2.gameObject.activeSelf && Spawned.Count("JumpingBall") == 1);
 
@@ -534,7 +541,7 @@ public class BossTests
             (true, Obj("Up", l.transform).transform, Obj("Top", l.transform).transform, Obj("Low", l.transform).transform, Obj("UpPos", l.transform, new Vector3(0f, 2f, 0f)).transform, Obj("TopPos", l.transform, new Vector3(0f, 4f, 0f)).transform, Obj("LowPos", l.transform).transform,
              new[] { Sprite(l.transform) }, Off(l.transform), Off(l.transform), Off(l.transform), Off(l.transform), 2f, 0.1f, 0.1f, 0.2f, 10f, 0.1f));
 
-        var boss = Obj("BaseMidBoss", null, default, false);
+        var boss = Hidden("BaseMidBoss");
         var p2 = boss.AddComponent<BaseMidBossPhase2>();
         var p3 = boss.AddComponent<BaseMidBossPhase3>();
         var p4 = boss.AddComponent<BaseMidBossPhase4>();
@@ -552,14 +559,14 @@ public class BossTests
         var head = Make<BaseMidBossHead>("Head", boss.transform, new Vector3(8f, -3f, 0f), h =>
         {
             (h.health, h.baseLaserBlock, h.explosion, h.laserCleaner, h.explosionPos, h.cleanerPos) = (h.gameObject.AddComponent<Health>(), block, Marked("Explosion"), cleaner.gameObject, h.transform, h.transform);
-            (h.psGuts, h.psBlood, h.triggerSpawner1, h.triggerSpawner2) = (Particles("Guts"), Particles("Blood"), Obj("Spawner1", null, default, false), Obj("Spawner2", null, default, false));
+            (h.psGuts, h.psBlood, h.triggerSpawner1, h.triggerSpawner2) = (Particles("Guts"), Particles("Blood"), Hidden("Spawner1"), Hidden("Spawner2"));
             (h.coverSpriteRenderer, h.coverSprite, h.health.customNormalHealth) = (Obj("Cover").AddComponent<SpriteRenderer>(), new Sprite(), 50);
         });
         boss.SetActive(true);
 
         Host.Frame(58);
         Assert.Equal((12, 0, true, false), (Spawned.Count("SimpleLaser"), Spawned.Count("FallingLaser"), p1.stopped, p2.stopped));
-        var first = Spawned.all.First(x => x != null && x.name == "SimpleLaser(Clone)").GetComponent<BaseMidBossLaser>();
+        var first = Spawned.Of("SimpleLaser").First().GetComponent<BaseMidBossLaser>();
         Assert.True(first.coll.enabled && first.transform.position.x < 8f);
         Host.Frame(68);
         Assert.Equal((43, true, false), (Spawned.Count("FallingLaser"), p2.stopped, p3.stopped));
@@ -581,7 +588,7 @@ public class BossTests
             (s.goPusher, s.pusherSpeed, s.timeToSpawnKillerMax, s.waitTillStopMax, s.speed, s.spriteRenderer) = (Simple("Pusher", true).gameObject, -5f, 0.2f, 0.5f, 2f, Sprite(s.transform));
             Transform[] back = Places(null, -6f, -4f, -2f, 0f);
             (s.lowPosBack, s.midPosBack, s.topPosBack, s.endTopPosBack) = (back[0], back[1], back[2], back[3]);
-            (s.ivisibleSpawnerUp, s.invisibleSpawnerDown) = (Obj("SpawnerUp", null, default, false), Obj("SpawnerDown", null, default, false));
+            (s.ivisibleSpawnerUp, s.invisibleSpawnerDown) = (Hidden("SpawnerUp"), Hidden("SpawnerDown"));
         });
         cam.xFreeze = true;
         stopper.StopBoss();
@@ -601,7 +608,7 @@ public class BossTests
     {
         Start(new Vector3(0f, -33f, 0f), out ChasePlayerCamera cam);
         cam.yFreeze = false;
-        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), AudioClip.Create("Boss", 100, 1, 100, false)));
+        var music = Make<MusicController>("Music", null, default, m => (m.source, m.bossMusic) = (m.gameObject.AddComponent<AudioSource>(), Sound("Boss", 1f)));
         var boss = Obj("BaseBoss", null, new Vector3(12f, -33f, 0f), false);
         var health = boss.AddComponent<Health>();
         health.customNormalHealth = 100;
@@ -617,7 +624,7 @@ public class BossTests
         acid.AddComponent<Spawned>();
         (bb.health, bb.phase05, bb.anim, bb.cam, bb.acid, bb.acidSpawnPos, bb.numberOfShotsMax) = (health, b05, anim, cam.transform, acid, boss.transform, 2);
         (bb.audioSourceHeavyStep, bb.audioSourceVomit, bb.shakingTimeMax, bb.oneShakeTimeMax, bb.shakeRange) = (boss.AddComponent<AudioSource>(), boss.AddComponent<AudioSource>(), 0.2f, 0.02f, 0.5f);
-        (bb.debrisBig, bb.debrisMedium, bb.debrisSmall, bb.numberOfBigDebris, bb.debrisSpawnPos) = (new[] { debris }, new GameObject[0], new GameObject[0], 2, Obj("DebrisPos", null, new Vector3(0f, -25f, 0f)).transform);
+        (bb.debrisBig, bb.debrisMedium, bb.debrisSmall, bb.numberOfBigDebris, bb.debrisSpawnPos) = (new[] { debris }, new GameObject[0], new GameObject[0], 2, At("DebrisPos", 0f, -25f));
         (bb.forwardLeftDust, bb.forwardRightDust, bb.backwardLeftDust, bb.backwardRightDust) = (Particles("Dust1"), Particles("Dust2"), Particles("Dust3"), Particles("Dust4"));
         (b05.health, b05.cameraMain, b05.anim, b05.phase0, b05.walkTimeMax, b05.bossWalkSpeed, b05.cameraSpeedMax, b05.cameraSpeedMin, b05.maxDistanceToCamera, b05.normalDistanceToCamera) = (health, cam.gameObject, anim, bb, 0.2f, 5f, 5f, 2.5f, 10f, 9f);
         var b1 = boss.AddComponent<BaseBoss1>();
@@ -629,14 +636,14 @@ public class BossTests
         (tailAttack.speed, tailAttack.waitTillAttackMax, tailAttack.heightMin, tailAttack.heightMax, tailAttack.waitToHideMax, tailAttack.particlesDelayMax) = (20f, 0.1f, -38f, -33f, 0.1f, 0.05f);
         tailAttack.gameObject.AddComponent<Spawned>();
         (b1.health, b1.anim, b1.phase, b1.baseBoss, b1.tailAttack, b1.bullet, b1.tailSpawnY, b1.numberOfTailAttackMax) = (health, anim, b05, bb, tailAttack.gameObject, Marked("Bullet"), -38f, 1);
-        (b1.tailFullMovingSpeed, b1.timeBetweenAttacksMax, b1.shootDelayMax, b1.startDelayMax, b1.tailFull) = (20f, 0.2f, 1f, 0.1f, Obj("TailFull", null, default, false));
-        (b1.startPos, b1.endPos, b1.bulletPos1, b1.bulletPos2) = (Obj("TailStart", null, new Vector3(14f, -36f, 0f)).transform, Obj("TailEnd", null, new Vector3(20f, -36f, 0f)).transform, boss.transform, boss.transform);
+        (b1.tailFullMovingSpeed, b1.timeBetweenAttacksMax, b1.shootDelayMax, b1.startDelayMax, b1.tailFull) = (20f, 0.2f, 1f, 0.1f, Hidden("TailFull"));
+        (b1.startPos, b1.endPos, b1.bulletPos1, b1.bulletPos2) = (At("TailStart", 14f, -36f), At("TailEnd", 20f, -36f), boss.transform, boss.transform);
         var tail = Obj("Tail", null, new Vector3(6f, -34f, 0f), false);
         var tailHead = Make<BaseBossTailHead>("TailHead", tail.transform, tail.transform.position, h => h.BaseBoss2 = b2);
         var fireParticles = Make<BaseBossTailFireParticles>("FireParticles", tailHead.transform, tail.transform.position, f => (f.particles, f.layerMask) = (Obj("Sparks").transform, ~0));
         var sparkles = Make<BaseBossSparklsRotator>("Sparkles", null, default, r => (r.parentTransform, r.changePos) = (tailHead.transform, true));
         Obj("Floor", null, new Vector3(0f, -40f, 0f)).AddComponent<BoxCollider2D>().size = new Vector2(100f, 1f);
-        (b2.health, b2.phase, b2.anim, b2.tail, b2.tailHead, b2.tailAnim, b2.fire, b2.gutsSound) = (health, b05, anim, tail, tailHead.transform, tail.AddComponent<Animator>(), Obj("Fire", null, default, false), tail.AddComponent<AudioSource>());
+        (b2.health, b2.phase, b2.anim, b2.tail, b2.tailHead, b2.tailAnim, b2.fire, b2.gutsSound) = (health, b05, anim, tail, tailHead.transform, tail.AddComponent<Animator>(), Hidden("Fire"), tail.AddComponent<AudioSource>());
         (b2.impactParticles, b2.sparks, b2.guts, b2.bigGutsParticles, b2.impactBloodParticles) = (Particles("Impact"), Particles("Sparks"), Particles("Guts"), Particles("BigGuts"), Particles("Blood"));
         (b2.delayFireMax, b2.rotationSpeed, b2.maxAttackAngle, b2.waitingInMiddleOfAttackMax, b2.waitingToFinishMax) = (0.1f, 200f, 300f, 0.1f, 0.1f);
         var corpses = Prefab<BaseBossCorpses>("Corpses", c => (c.stopY, c.speed, c.startEndLabelMax, c.startScreenTimeMax, c.levelEndLabel, c.bloodGO) = (-36f, 10f, 0.5f, 1f, Marked("LevelEnd"), Marked("Blood")));
@@ -647,7 +654,7 @@ public class BossTests
         Obj("3", corpses.explPosBack);
         corpses.gameObject.AddComponent<Spawned>();
         var sound = Make<SoundOfManyExplosions>("ExplosionSound", boss.transform, default, e => (e.audioSource, e.soundTimerMax) = (e.gameObject.AddComponent<AudioSource>(), 0.1f));
-        (bh.health, bh.music, bh.corpsesPos, bh.explosionTimeMax, bh.explosionGO, bh.corpses, bh.explosionSound) = (health, music, boss.transform, 0.5f, Obj("Explosions", null, default, false), corpses.gameObject, sound.gameObject);
+        (bh.health, bh.music, bh.corpsesPos, bh.explosionTimeMax, bh.explosionGO, bh.corpses, bh.explosionSound) = (health, music, boss.transform, 0.5f, Hidden("Explosions"), corpses.gameObject, sound.gameObject);
         var parallax = Make<BaseBossParallax>("Parallax", null, default, p => (p.baseBoss05, p.temp) = (b05, new Vector3(0f, 1f, 10f)));
         var trigger = Make<BaseBossCamera>("BossCamera", null, default, c => (c.parallax, c.boss, c.cameraMain, c.yPos) = (parallax.gameObject, boss, cam, -31.75f));
 
@@ -665,10 +672,10 @@ public class BossTests
         Assert.True(bb.isShaking && cam.transform.position != b05.RealCameraPos());
         Assert.Equal(2, Spawned.Count("Debris"));
         Host.Frame(15);
-        Assert.True(!bb.isShaking && Spawned.all.Where(x => x != null && x.name == "Debris(Clone)").All(d => d.transform.position.y < -25f));
+        Assert.True(!bb.isShaking && Spawned.Of("Debris").All(d => d.transform.position.y < -25f));
         bb.SpawnAcid();
         Host.Frame(10);
-        Assert.True(Spawned.all.Single(x => x != null && x.name == "Acid(Clone)").transform.position.x < 8f && bb.phaseIsActive);
+        Assert.True(Spawned.Of("Acid").Single().transform.position.x < 8f && bb.phaseIsActive);
         bb.SpawnAcid();
         Host.Frame();
         Assert.True(!bb.phaseIsActive && b05.phaseIsActive && anim.GetBool("Walk"));
@@ -683,7 +690,7 @@ public class BossTests
         b1.HideTail();
         Host.Frame(36);
         Assert.Equal(1, Spawned.Count("Bullet"));
-        var strike = Spawned.all.Single(x => x != null && x.name == "TailAttack(Clone)");
+        var strike = Spawned.Of("TailAttack").Single();
         Assert.Equal(Manager.player.transform.position.x, strike.transform.position.x);
         Host.Frame(15);
         Assert.True(Spawned.Count("Chunk") >= 2 && strike.transform.position.y == -33f);
@@ -719,7 +726,7 @@ public class BossTests
         bh.StartExplosions();
         Host.Frame(26);
         Assert.True(bh.explosionGO.activeSelf && boss == null && sound.stop && sound.transform.parent == null);
-        var fallen = Spawned.all.Single(x => x != null && x.name == "Corpses(Clone)");
+        var fallen = Spawned.Of("Corpses").Single();
         Assert.Equal(3, Spawned.Count("Blood"));
         Host.Frame(26);
         Assert.Equal((-36f, 1), (fallen.transform.position.y, Spawned.Count("LevelEnd")));
