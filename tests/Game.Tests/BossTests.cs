@@ -5,17 +5,17 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Marks a prefab so that the test sees each copy made of it.
-public class Spawned : MonoBehaviour
-{
-    public static List<Spawned> all = new List<Spawned>();
-    void Awake() { all.Add(this); }
-    public static IEnumerable<Spawned> Of(string prefab) { return all.Where(s => s != null && s.name == prefab + "(Clone)"); }
-    public static int Count(string prefab) { return Of(prefab).Count(); }
-}
-
 public class BossTests
 {
+    // Marks a prefab so that the test sees each copy made of it.
+    public class Spawned : MonoBehaviour
+    {
+        public static List<Spawned> all = new List<Spawned>();
+        void Awake() { all.Add(this); }
+        public static IEnumerable<Spawned> Of(string prefab) { return all.Where(s => s != null && s.name == prefab + "(Clone)"); }
+        public static int Count(string prefab) { return Of(prefab).Count(); }
+    }
+
     // An object of the boss's level, its inspector fields set before Awake, under a parent when given.
     static T Make<T>(string name, Transform parent = null, Vector3 at = default, Action<T> inspector = null) where T : Component
     {
@@ -160,7 +160,14 @@ public class BossTests
         mb.bulletMiddle = Many(6, i => Obj("BulletMiddle" + i, boss.transform, new Vector3(-2.5f + i, 2f, 0f)).transform);
         mb.phase2 = Hidden("Phase2");
         BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
-        mb.rightDoor = Make<ShaftMinibossRoborSpawner>("RightDoor", null, new Vector3(7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
+        var bazooker = Prefab<Shaft_Miniboss_SuperBazooker>("Bazooker", z => (z.shootPos, z.shootingDelayMaxNormal) = (z.transform, 0.5f)).gameObject;
+        bazooker.AddComponent<Health>();
+        bazooker.AddComponent<Animator>();
+        var runner = Prefab<Rigidbody2D>("Runner", r => r.gravityScale = 0f).gameObject;
+        runner.AddComponent<Health>();
+        (runner.AddComponent<Shaft_Miniboss_Runner_To>().newEnemy, runner.GetComponent<Shaft_Miniboss_Runner_To>().speed) = (bazooker, 250f);
+        mb.rightDoor = Make<ShaftMinibossRoborSpawner>("RightDoor", null, new Vector3(7f, -4f, 0f), d => (d.anim, d.enemyPrefab, d.destroyableParent, d.spawnPos, d.stopPos, d.dirX) =
+            (d.gameObject.AddComponent<Animator>(), runner, destroyable, d.transform, At("Stop", 4f, -4f), -1f));
         mb.leftDoor = Make<ShaftMinibossRoborSpawner>("LeftDoor", null, new Vector3(-7f, -4f, 0f), d => d.anim = d.gameObject.AddComponent<Animator>());
         (mb.phase3turret1, mb.phase3turret2, mb.phase3fake) = (Hidden("Turret1"), Hidden("Turret2"), Obj("FakeTurrets"));
         mb.phase3turret1.AddComponent<ShaftMinibossDestroyByCommand>().explosion = explosion;
@@ -252,13 +259,18 @@ public class BossTests
         var plasma = destroyable.GetComponentInChildren<ShaftMinibossPlasmaBall>();
         Assert.True(ball.transform.position.x > -6f && plasma.transform.position.x > -6f);
 
-        // phase 3: the doors open (a robot runs out at the clip's event), the turrets come out, the laser warms up and stays on
+        // phase 3: the doors open (a robot runs out at the clip's event and stops as a bazooker), the turrets come out, the laser stays on
         hurt.Damage(20);
         Host.Frame(53);
         Assert.Equal(3, mb.currentPhase);
         Assert.True(!mb.phase2.activeSelf && destroyable.GetComponentInChildren<ShaftMinibossBall>() == null);
         Assert.True(mb.rightDoor.anim.GetBool("Open") && mb.leftDoor.anim.GetBool("Open") && !mb.phase3fake.activeSelf);
         Assert.Same(destroyable.transform, mb.phase3turret1.transform.parent);
+        Clip(mb.rightDoor, "Spawn");
+        Until(() => destroyable.GetComponentInChildren<Shaft_Miniboss_SuperBazooker>() != null);
+        var robot = destroyable.GetComponentInChildren<Shaft_Miniboss_SuperBazooker>();
+        Host.Frame();
+        Assert.True(robot.transform.position.x <= 4f && robot.transform.localScale.x == -1f && destroyable.GetComponentInChildren<Shaft_Miniboss_Runner_To>() == null);
         Host.Frame(52);
         var forever = mb.phase3Laser.GetComponentInChildren<ShaftMinibossLaserForever>();
         Assert.True(forever.hitZone.activeSelf && forever.particles.isStopped);
