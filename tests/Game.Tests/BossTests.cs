@@ -160,6 +160,7 @@ public class BossTests
         mb.bulletMiddle = Many(6, i => Obj("BulletMiddle" + i, boss.transform, new Vector3(-2.5f + i, 2f, 0f)).transform);
         mb.phase2 = Hidden("Phase2");
         BallSpawner("BallSpawner", mb.phase2.transform, destroyable, explosion, true);
+        Obj("FireHole", mb.phase2.transform).AddComponent<Animator>().gameObject.AddComponent<ShaftMinibossFireHole>();
         var bazooker = Prefab<Shaft_Miniboss_SuperBazooker>("Bazooker", z => (z.shootPos, z.shootingDelayMaxNormal) = (z.transform, 0.5f)).gameObject;
         bazooker.AddComponent<Health>();
         bazooker.AddComponent<Animator>();
@@ -180,6 +181,7 @@ public class BossTests
         });
         mb.phase4 = Hidden("Phase4");
         var redLaser = Prefab<ShaftMinibossRedLaser>("RedLaser", r => r.speed = 5f).gameObject;
+        redLaser.AddComponent<Spawned>();
         Make<ShaftMinibossRedLaserSPawner>("RedLasers", mb.phase4.transform, new Vector3(0f, 5f, 0f), r =>
             (r.spawnPos, r.delayMax, r.lasers) = (r.transform, 0.5f, Many(5, i => redLaser)));
         mb.ballSpawner1 = BallSpawner("BallSpawner1", null, destroyable, explosion, false).gameObject;
@@ -254,7 +256,7 @@ public class BossTests
         Host.Frame(52);
         Assert.Same(mb.spritesStages[1], mb.spRenderer.sprite);
         Host.Frame(100);
-        Assert.True(mb.phase2.activeSelf);
+        Assert.True(mb.phase2.activeSelf && mb.phase2.GetComponentInChildren<Animator>().GetBool("Open"));
         var ball = destroyable.GetComponentInChildren<ShaftMinibossBall>();
         var plasma = destroyable.GetComponentInChildren<ShaftMinibossPlasmaBall>();
         Assert.True(ball.transform.position.x > -6f && plasma.transform.position.x > -6f);
@@ -281,7 +283,7 @@ public class BossTests
         Assert.Equal(4, mb.currentPhase);
         Assert.True(!mb.phase3Laser.activeSelf && mb.phase3turret1 == null);
         Host.Frame(60);
-        Assert.True(mb.phase4.activeSelf);
+        Assert.True(mb.phase4.activeSelf && Spawned.Of("RedLaser").Count(r => r.transform.position.y < 5f) >= 2);
         Assert.Single(new[] { mb.ballSpawner1, mb.ballSpawner2, mb.ballSpawner3 }, s => s.activeSelf);
         Assert.Equal(2, mb.lasers.Count(l => l.gameObject.activeSelf));
 
