@@ -94,7 +94,7 @@ public class HomingMissleHalf : MonoBehaviour
         pos += transform.right * speed * Time.deltaTime;
 
         transform.position = pos;
-        if (Vector2.Angle(transform.right, transform.position - lastPlayerPos) < angleMax)
+        if (Vector2.Angle(transform.right, lastPlayerPos - transform.position) < angleMax)
         {
             straightToLastPlayerPos = true;
         }

@@ -1,0 +1,111 @@
+using UnityEngine;
+using Xunit;
+
+public class ThrowerTests
+{
+    static GameObject Grenade()
+    {
+        GameObject grenade = Arena.Prefab<GrenadeContact>("Grenade", g => { g.explosion = Arena.Prefab<Transform>("Explosion"); g.soundObj = Arena.Sound(); g.sound = Arena.Sfx(); g.lifeTime = 5f; });
+        grenade.AddComponent<Rigidbody2D>();
+        grenade.AddComponent<CircleCollider2D>().radius = 0.2f;
+        return grenade;
+    }
+
+    [Fact]
+    public void AGrenadeThrowerWakesOnScreenTurnsToThePlayerAndItsGrenadeHurtsIt()
+    {
+        Health player = Arena.Player(new Vector3(3f, 0f, 0f));
+        var thrower = Scene.Make<AI_Grenade_Thrower>("Thrower", t =>
+        {
+            t.gameObject.AddComponent<SpriteRenderer>();
+            t.gameObject.AddComponent<Animator>();
+            t.transform.position = new Vector3(-3f, 0f, 0f);
+            t.transform.localScale = new Vector3(-1f, 1f, 1f);
+            t.shootingDelayMaxNormal = 0.5f;
+            t.throwPoint = Arena.Child(t, "ThrowPoint");
+            t.grenade = Grenade();
+            t.throwPower = 5f;
+            t.gravityScale = 1f;
+        });
+        Host.Frame();
+        Assert.True(thrower.enabled);
+        var anim = thrower.GetComponent<Animator>();
+        Arena.FrameUntil(() => anim.GetBool("Shooting"));
+        Assert.Equal(1f, thrower.transform.localScale.x);
+        Assert.InRange(Time.timeSinceLevelLoad, 0.5f, 0.6f);
+
+        Arena.ClipEvent(thrower, "Shoot");
+        thrower.EndShoot();
+        GameObject grenade = Arena.Live("Grenade")[0];
+        Assert.Equal(new Vector2(5f, 5f), grenade.GetComponent<Rigidbody2D>().velocity);
+        Arena.FrameUntil(() => grenade == null, 100);
+        Assert.Equal(9000, player.health);
+        Assert.Single(Arena.Live("Explosion"));
+        Assert.True(Arena.Live("Sound")[0].GetComponent<AudioSource>().isPlaying);
+
+        // Off the screen it is gone.
+        thrower.transform.position = new Vector3(-20f, 0f, 0f);
+        Host.Frame();
+        Assert.True(thrower == null);
+    }
+
+    static AI_Bazooker Bazooker(float x, float y, GameObject rocket, bool shitting)
+    {
+        return Scene.Make<AI_Bazooker>("Bazooker", b =>
+        {
+            b.gameObject.AddComponent<SpriteRenderer>();
+            b.gameObject.AddComponent<Animator>();
+            b.transform.position = new Vector3(x, y, 0f);
+            b.shootPos = Arena.Child(b, "ShootPos", 0f, 0.5f);
+            b.rocket = rocket;
+            b.shootingDelayMax = 0.5f;
+            b.shittingrocket = shitting;
+        });
+    }
+
+    [Fact]
+    public void ABazookerWaitsForItsHalfHomingMissileWhichArcsOverOntoThePlayerAndItsShittingMissileDropsBullets()
+    {
+        Health player = Arena.Player(new Vector3(-4f, -1f, 0f));
+        GameObject impact = Arena.Prefab<Transform>("Impact");
+        GameObject half = Arena.Prefab<HomingMissleHalf>("Half", m =>
+        {
+            m.layerMask = Arena.Mask; m.speed = 5f; m.rotationSpeed = 90f; m.rotationSpeedFast = 120f; m.angleMax = 5f; m.impactDefault = impact;
+            m.spRotator = Arena.Child(m, "Sprite").gameObject.AddComponent<SpriteRotator>();
+            m.particles = Arena.Child(m, "Smoke").gameObject;
+            m.particles.AddComponent<ParticleSystem>().Play();
+        });
+        AI_Bazooker bazooker = Bazooker(4f, -1f, half, false);
+        GameObject dropping = Arena.Prefab<ShittingMissleBullet>("Dropping", b => b.speed = 5f);
+        AI_Bazooker shitter = Bazooker(6f, 3f, Arena.Prefab<ShittingMissle>("Shitting", m => { m.speed = 4f; m.lifeTimeMax = 2f; m.spawnTimeMaxNormal = 0.25f; m.bullet = dropping; m.explosion = Arena.Prefab<Transform>("Blast"); }), true);
+        Host.Frame();
+        Assert.Equal(-1f, bazooker.transform.localScale.x);
+        Arena.FrameUntil(() => Arena.Live("Half").Count > 0);
+        GameObject missile = Arena.Live("Half")[0];
+        GameObject shit = Arena.Live("Shitting")[0];
+        GameObject smoke = missile.GetComponent<HomingMissleHalf>().particles;
+        Assert.Equal(0f, missile.transform.eulerAngles.z);
+
+        float highest = -1f;
+        for (int i = 0; i < 200 && missile != null; i++)
+        {
+            Host.Frame();
+            if (missile != null) highest = Mathf.Max(highest, missile.transform.position.y);
+            Assert.Equal(missile != null ? 1 : 0, Arena.Live("Half").Count);
+        }
+        Assert.True(missile == null);
+        Assert.True(highest > 2f);
+        Assert.Equal(9000, player.health);
+        Assert.InRange(Arena.Live("Impact")[0].transform.position.x, -3.6f, -3.4f);
+        Assert.True(smoke != null && smoke.transform.parent == null && smoke.GetComponent<ParticleSystem>().isStopped);
+
+        Arena.FrameUntil(() => Arena.Live("Half").Count > 0, 30);
+        Assert.Single(Arena.Live("Half"));
+
+        // The shitting missile flew left, dropping bullets that fall, and exploded at its life's end.
+        Assert.True(shit == null);
+        Assert.InRange(Arena.Live("Blast")[0].transform.position.x, -2.1f, -1.9f);
+        Assert.True(Arena.Live("Dropping").Count >= 3);
+        Assert.Contains(Arena.Live("Dropping"), d => d.transform.position.y < 0f && d.transform.position.x < 5f);
+    }
+}
