@@ -79,6 +79,8 @@ namespace UnityEngine
                 StartPending();
             }
             ForEach(mb => Call(mb, "Update"), true);
+            // As Unity: what was made during Update is started in the same frame, before its LateUpdate and its drawing.
+            StartPending();
             ForEach(mb => { foreach (Coroutine c in mb.coroutines.ToList()) c.Step(); mb.coroutines.RemoveAll(c => c.done); }, false);
             ForEach(mb => Call(mb, "LateUpdate"), true);
             Renderer.UpdateVisibility();

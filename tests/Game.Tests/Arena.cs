@@ -56,6 +56,18 @@ static class Arena
         return go;
     }
 
+    // Health and EnemyHealth (its lists empty as the inspector leaves them).
+    public static Health Mortal(GameObject go, int health, GameObject corpses = null)
+    {
+        Health h = go.AddComponent<Health>();
+        h.customNormalHealth = health;
+        var e = go.AddComponent<EnemyHealth>();
+        e.corpses = corpses;
+        e.notDestroyingObject = new GameObject[0];
+        e.listOfTagsToChangeAfterDeath = new List<Transform>();
+        return h;
+    }
+
     public static GameObject Sound()
     {
         GameObject go = Prefab<SelfDestroySound>("Sound");
