@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+public class GunnerTests
+{
+    static GameObject Shot(int damage)
+    {
+        return Arena.Prefab<EnemyBulletDestroyable>("Shot", b => { b.speed = 10f; b.maxLifeTime = 5f; b.damage = damage; b.layerMask = Arena.Mask; });
+    }
+
+    [Fact]
+    public void ARobotGunnerTurnsToThePlayerAsItsClipEndsAndShootsAtItUntilItIsDead()
+    {
+        Health player = Arena.Player(new Vector3(-4f, 2f, 0f));
+        var gunner = Scene.Make<AI_RobotGunner>("Gunner", g =>
+        {
+            g.gameObject.AddComponent<Animator>();
+            g.gameObject.AddComponent<AI_basic>().aggred = true;
+            Arena.Mortal(g.gameObject, 30);
+            g.enemyHealth = g.GetComponent<EnemyHealth>();
+            g.enemyHealth.saveGameObject = true;
+            g.transform.position = new Vector3(3f, -1f, 0f);
+            g.shootingPos = Arena.Child(g, "Muzzle", 0f, 1f);
+            g.goBullet = Shot(10);
+            g.shootingDelayMax = 0.5f;
+        });
+        Host.Frame();
+        var anim = gunner.GetComponent<Animator>();
+        Assert.True(anim.GetBool("Turning"));
+        Assert.Equal(1f, gunner.transform.localScale.x);
+        gunner.EndRotateTowardsPlayer();
+        Assert.Equal((false, -1f), (anim.GetBool("Turning"), gunner.transform.localScale.x));
+
+        Arena.FrameUntil(() => Arena.Live("Shot").Count > 0);
+        Assert.Equal(Mathf.Atan2(2f, -7f) * Mathf.Rad2Deg, Arena.Live("Shot")[0].transform.eulerAngles.z, 2);
+        Arena.FrameUntil(() => player.health < 10000);
+        Assert.Equal(9990, player.health);
+
+        Manager.player.transform.position = new Vector3(6f, -1f, 0f);
+        Host.Frame();
+        Assert.True(anim.GetBool("Turning"));
+        gunner.GetComponent<Health>().Damage(30);
+        Host.Frame();
+        Host.Frame(60);
+        Assert.Equal(9990, player.health);
+    }
+
+    [Fact]
+    public void AHellHoundSeesThePlayerRunsAtItAndItsJumpBitesItOnce()
+    {
+        Health player = Arena.Player(new Vector3(-4f, -1f, 0f));
+        AudioClip sound = Arena.Sfx();
+        var hound = Scene.Make<HellHoundAI>("HellHound", h =>
+        {
+            h.gameObject.AddComponent<SpriteRenderer>();
+            h.gameObject.AddComponent<AudioSource>();
+            h.gameObject.AddComponent<Health>().customNormalHealth = 30;
+            h.gameObject.AddComponent<AI_basic>();
+            h.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            h.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(new AnimationClip("Hell_Hound_Jump", 0.5f));
+            h.transform.position = new Vector3(5f, -1f, 0f);
+            h.breatheSounds = h.sniffingSounds = new[] { sound };
+            h.attackSound = sound;
+            h.layerPlayerObstacles = Arena.Mask;
+            h.layerObstacles = 1 << Arena.GroundLayer;
+            h.runSpeed = 4f; h.walkSpeed = 1f; h.jumpDistance = 2f; h.afterJumpRunTimeMax = 0.5f; h.idleTimeMax = 1f;
+        });
+        Host.Frame();
+        Assert.True(hound.aiBasic.aggred);
+        var anim = hound.GetComponent<Animator>();
+        Arena.FrameUntil(() => anim.GetBool("Attacking"));
+        Assert.InRange(hound.transform.position.x, -2.3f, -1.9f);
+        Assert.Equal(1f, hound.transform.localScale.x);
+        Assert.Equal(10000, player.health);
+
+        hound.StartAttack();
+        Arena.FrameUntil(() => !anim.GetBool("Attacking"));
+        Assert.Equal(9990, player.health);
+        Assert.True(hound.afterJumpRun);
+        Host.Frame(20);
+        Assert.True(hound.transform.position.x < -4.5f);
+        Assert.Equal(9990, player.health);
+    }
+}
