@@ -81,4 +81,57 @@ public class GunnerTests
         Assert.True(hound.transform.position.x < -4.5f);
         Assert.Equal(9990, player.health);
     }
+
+    [Fact]
+    public void ASkullRisesOnItsSwayingSpinesShootsAfterItsTelegraphAndDiesOfTheirDamage()
+    {
+        Arena.Player(new Vector3(-4f, -1f, 0f));
+        GameObject spine = Arena.Prefab<Spine>("Spine", s => s.speed = 3f);
+        spine.AddComponent<HealthChild>();
+        spine.AddComponent<ColorDamageDetector>().lerpSpeed = 5f;
+        spine.AddComponent<Animator>();
+        GameObject explosion = Arena.Prefab<Transform>("Explosion");
+        var skull = Scene.Make<Skull>("Skull", s =>
+        {
+            s.gameObject.AddComponent<Health>().customNormalHealth = 30;
+            s.transform.position = new Vector3(0f, -3f, 0f);
+            s.skull = Arena.Child(s, "Head", 0f, -1f);
+            s.skull.gameObject.AddComponent<Spine>().speed = 3f;
+            s.skullStop = Arena.Child(s, "Stop", 0f, 4f);
+            s.spineStartPos = Arena.Child(s, "SpineStart", 0f, -2f);
+            s.corpsesPos = Arena.Child(s, "CorpsesPos");
+            s.shootPos = Arena.Child(s.skull, "Mouth");
+            s.numberOfSpines = 3; s.spine = spine; s.skullSpeed = 4f; s.moveSize = 3f; s.startPosStep = 0.5f;
+            s.spines = new System.Collections.Generic.List<GameObject>();
+            s.corpses = Arena.Prefab<Transform>("Corpses");
+            s.explosion = explosion; s.soundOfExplosion = Arena.Sound(); s.audioClip = Arena.Sfx();
+            s.anim = s.gameObject.AddComponent<Animator>();
+            s.bullet = Arena.Prefab<Transform>("Bullet");
+            s.shootDelayNormal = 1f; s.telegraphDelay = 0.3f;
+        });
+        Host.Frame();
+        Assert.Equal(3, skull.spines.Count);
+        Assert.True(skull.spines.TrueForAll(s => s.transform.parent == skull.transform));
+        Arena.FrameUntil(() => skull.skull.position.y >= 1f);
+        Assert.Equal(1f, skull.skull.position.y);
+        Assert.True(skull.spines[2].transform.position.y > skull.spines[1].transform.position.y);
+
+        float min = 0f, max = 0f, still = skull.spines[0].transform.position.x;
+        for (int i = 0; i < 140; i++)
+        {
+            Host.Frame();
+            min = Mathf.Min(min, skull.spines[2].transform.position.x);
+            max = Mathf.Max(max, skull.spines[2].transform.position.x);
+            Assert.Equal(still, skull.spines[0].transform.position.x);
+            if (i == 40) Assert.True(skull.anim.GetBool("Shoot") && Arena.Live("Bullet").Count == 0);
+        }
+        Assert.Equal((-2f, 2f), (min, max));
+        Assert.Equal(2, Arena.Live("Bullet").Count);
+
+        foreach (GameObject s in skull.spines) s.GetComponent<HealthChild>().Damage(10, s.transform.position);
+        Host.Frame();
+        Assert.True(skull == null);
+        Assert.Equal(4, Arena.Live("Explosion").Count);
+        Assert.Single(Arena.Live("Corpses"));
+    }
 }
