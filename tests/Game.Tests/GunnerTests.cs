@@ -134,4 +134,49 @@ public class GunnerTests
         Assert.Equal(4, Arena.Live("Explosion").Count);
         Assert.Single(Arena.Live("Corpses"));
     }
+
+    [Fact]
+    public void ATigerCrusherShellsUntilItsGunStopperLeavesTheScreenRollsOnceAggroedAndDiesFreeingTheCamera()
+    {
+        Arena.Player(new Vector3(-4f, -1f, 0f));
+        var chase = Camera.main.gameObject.AddComponent<ChasePlayerCamera>();
+        chase.xFreeze = chase.blocked = true;
+        var wheels = Scene.Make<AI_Tiger_Wheel_Master>("Wheels", w => w.anim0 = w.anim1 = w.anim2 = w.anim3 = w.anim4 = w.anim5 = w.gameObject.AddComponent<Animator>());
+        GameObject ball = Arena.Prefab<Rigidbody2D>("Ball");
+        var tiger = Scene.Make<AI_Tiger_Crusher>("Tiger", t =>
+        {
+            t.gameObject.AddComponent<AI_basic>();
+            t.gameObject.AddComponent<Health>().customNormalHealth = 30;
+            t.transform.position = new Vector3(6f, -1f, 0f);
+            t.anim = t.gameObject.AddComponent<Animator>();
+            t.bullet = ball;
+            t.gun = Arena.Child(t, "Gun", -1f, 1f);
+            t.gunFirePos = Arena.Child(t.gun, "FirePos", -1f, 0f);
+            t.mainspRenderer = Arena.Child(t, "Body").gameObject.AddComponent<SpriteRenderer>();
+            t.wheels = wheels;
+            t.speedNormal = 2f; t.waitingTimeMax = 0.5f; t.movingUpTimeMax = 0.3f; t.upDownMovingDelta = 0.2f; t.shootDelayMax = 0.5f;
+        });
+        var stopper = Scene.Make<ForestTigerCrusherGunStopper>("Stopper", s => { s.gameObject.AddComponent<SpriteRenderer>(); s.tiger = tiger; });
+        Host.Frame(30);
+        Assert.Equal(6f, tiger.transform.position.x);
+        Assert.Equal(-7f, Arena.Live("Ball")[0].GetComponent<Rigidbody2D>().velocity.x, 3);
+
+        tiger.GetComponent<AI_basic>().aggred = true;
+        Host.Frame(24);
+        Assert.False(wheels.anim0.GetBool("Moving"));
+        float low = 0f;
+        for (int i = 0; i < 20; i++) { Host.Frame(); low = Mathf.Min(low, tiger.mainspRenderer.transform.position.y); }
+        Assert.True(wheels.anim0.GetBool("Moving") && tiger.transform.position.x < 6f);
+        Assert.Equal(-1.2f, low, 3);
+
+        stopper.transform.position = new Vector3(30f, 0f, 0f);
+        Host.Frame();
+        int balls = Arena.Live("Ball").Count;
+        Host.Frame(30);
+        Assert.Equal(balls, Arena.Live("Ball").Count);
+
+        tiger.GetComponent<Health>().Damage(30);
+        Host.Frame();
+        Assert.True(tiger.dead && !wheels.anim0.GetBool("Moving") && !chase.xFreeze);
+    }
 }
