@@ -108,4 +108,71 @@ public class ThrowerTests
         Assert.True(Arena.Live("Dropping").Count >= 3);
         Assert.Contains(Arena.Live("Dropping"), d => d.transform.position.y < 0f && d.transform.position.x < 5f);
     }
+
+    [Fact]
+    public void AnUnseenThrowerWakesWithItsMarkerItsGrenadeBouncesTowardsThePlayerAndExplodesAndItGoesWithTheMarker()
+    {
+        Arena.Player(new Vector3(-4f, -1f, 0f));
+        var ground = new GameObject("Ground");
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
+        ground.transform.position = new Vector3(0f, -2.5f, 0f);
+        GameObject grenade = Arena.Prefab<EnemyGrenade>("Grenade", g => { g.lifeTimeMax = 3f; g.forceAddedAtCollision = 5f; g.goExplosions = new[] { Arena.Prefab<Transform>("Explosion") }; g.soundsToPlay = new[] { Arena.Sfx() }; });
+        grenade.AddComponent<Rigidbody2D>();
+        grenade.AddComponent<CircleCollider2D>().radius = 0.2f;
+        grenade.AddComponent<AudioSource>();
+        var throwers = new GameObject("Throwers");
+        throwers.SetActive(false);
+        throwers.transform.position = new Vector3(8f, 0f, 0f);
+        var t = throwers.AddComponent<GrenadeThrowerInvis>();
+        t.attackDelayMax = 0.5f; t.grenade = grenade; t.throwPowerY = 4f; t.gravityScale = 1f; t.grenadeOrderInLayer = 5;
+        Scene.Make<InvisGrenadeThrowerHolder>("Marker", h => { h.gameObject.AddComponent<SpriteRenderer>(); h.holder = throwers; h.gameObject.AddComponent<InvisGrenadeThrowerDestroyer>().go = throwers; h.transform.position = new Vector3(12f, 0f, 0f); });
+        Host.Frame(5);
+        Assert.False(throwers.activeSelf);
+        Camera.main.transform.position = new Vector3(4f, 0f, -10f);
+        Host.Frame();
+        Assert.True(throwers.activeSelf);
+
+        Arena.FrameUntil(() => Arena.Live("Grenade").Count > 0);
+        GameObject first = Arena.Live("Grenade")[0];
+        Rigidbody2D body = first.GetComponent<Rigidbody2D>();
+        Assert.Equal((-3f, 4f, 5), (body.velocity.x, body.velocity.y, first.GetComponent<SpriteRenderer>().sortingOrder));
+        Arena.FrameUntil(() => first.GetComponent<AudioSource>().isPlaying);
+        Assert.InRange(body.velocity.x, -8.5f, -7.5f);
+        Arena.FrameUntil(() => first == null);
+        Assert.Single(Arena.Live("Explosion"));
+
+        Camera.main.transform.position = new Vector3(-10f, 0f, -10f);
+        Host.Frame();
+        Assert.True(throwers == null);
+    }
+
+    [Fact]
+    public void VomitersThrowAsTheirClipFiresAndAFlaskLetsOutItsCrawler()
+    {
+        Arena.Player(new Vector3(-4f, -1f, 0f));
+        GameObject vomit = Arena.Prefab<Rigidbody2D>("Vomit");
+        var one = Scene.Make<Womiter>("Womiter", w => { w.animator = w.gameObject.AddComponent<Animator>(); w.delayMax = 0.5f; w.throwPower = 3f; w.sign = -1f; w.bullet = vomit; w.firePos = Arena.Child(w, "Mouth"); });
+        var three = Scene.Make<WomiterMultiple>("WomiterMultiple", w =>
+        {
+            w.gameObject.AddComponent<SpriteRenderer>();
+            w.animator = w.gameObject.AddComponent<Animator>();
+            w.numberOfBullets = 3; w.delayMaxNormal = 0.5f; w.sign = -1f; w.bullet = vomit; w.firePos = Arena.Child(w, "Mouth");
+            w.minThrowPower = 3f; w.maxThrowPower = 4f; w.minThrowPowerLeft = w.minThrowPowerRight = 1f; w.maxThrowPowerLeft = w.maxThrowPowerRight = 2f;
+            w.midY = 2f; w.leftY = 1f; w.rightY = 3f;
+        });
+        Host.Frame(27);
+        Assert.True(one.animator.GetBool("Fire") && three.animator.GetBool("Fire"));
+        one.Fire();
+        three.Fire();
+        Vector2[] v = Arena.Live("Vomit").ConvertAll(g => g.GetComponent<Rigidbody2D>().velocity).ToArray();
+        Assert.Equal((4, new Vector2(-3f, 0f)), (v.Length, v[0]));
+        Assert.Equal((2f, 1f, 3f), (v[1].y, v[2].y, v[3].y));
+        Assert.True(v[1].x <= -3f && v[1].x >= -4f && v[2].x > v[1].x && v[3].x < v[1].x);
+
+        GameObject crawler = Arena.Prefab<Transform>("Crawler");
+        var flask = Scene.Make<Flask>("Flask", f => { f.crawler = crawler; f.spawnPos = Arena.Child(f, "Neck", 1f, 0f); });
+        Host.Frame();
+        Assert.True(flask == null);
+        Assert.Equal(new Vector2(1f, 0f), (Vector2)Arena.Live("Crawler")[0].transform.position);
+    }
 }
