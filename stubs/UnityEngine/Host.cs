@@ -79,9 +79,8 @@ namespace UnityEngine
                 StartPending();
             }
             ForEach(mb => Call(mb, "Update"), true);
-            // As Unity: what was made during Update is started in the same frame, before its LateUpdate and its drawing.
-            StartPending();
             ForEach(mb => { foreach (Coroutine c in mb.coroutines.ToList()) c.Step(); mb.coroutines.RemoveAll(c => c.done); }, false);
+            StartPending(); // as Unity: what Update made starts before LateUpdate
             ForEach(mb => Call(mb, "LateUpdate"), true);
             Renderer.UpdateVisibility();
             // OnGUI every frame as in Unity: a Repaint first, then each pending input event

@@ -7,11 +7,11 @@ using UnityEngine;
 // The host's part for fights: a level with its camera at the origin, the player as the enemies find it, prefabs.
 static class Arena
 {
-    public const int PlayerLayer = 8, GroundLayer = 9, Mask = (1 << PlayerLayer) | (1 << GroundLayer);
+    public const int GroundLayer = 8, PlayerLayer = 11, Mask = (1 << PlayerLayer) | (1 << GroundLayer);
 
     // Scene.Player() held at `at`; its root is the "Player"-tagged hitbox (a trigger box 1x2) with Health + HealthChild,
     // where hit.transform (the body's), the colliders met and Manager.player lead the enemies' shots.
-    public static Health Player(Vector3 at, int health = 10000)
+    public static Health Player(Vector3 at)
     {
         Scene.Level("Level_Forest");
         Manager.difficulty = 1;
@@ -28,7 +28,7 @@ static class Arena
         box.isTrigger = true;
         box.size = new Vector2(1f, 2f);
         Health h = go.AddComponent<Health>();
-        h.customNormalHealth = h.healthMax = health;
+        h.customNormalHealth = h.healthMax = 10000;
         go.AddComponent<HealthChild>();
         Host.Frame();
         return h;
