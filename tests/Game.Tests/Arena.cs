@@ -15,7 +15,7 @@ static class Arena
     {
         Scene.Level("Level_Forest");
         Manager.difficulty = 1;
-        Spawned.all.Clear();
+        Made.all.Clear();
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
         PlayerController player = Scene.Player();
         player.transform.position = at;
@@ -39,7 +39,7 @@ static class Arena
     {
         GameObject go = Host.Prefab(name);
         go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Spawned>();
+        go.AddComponent<Made>();
         T c = go.AddComponent<T>();
         inspector?.Invoke(c);
         return go;
@@ -93,28 +93,28 @@ static class Arena
 
     public static List<GameObject> Live(string name)
     {
-        return Spawned.all.Where(s => s != null && s.name.StartsWith(name)).Select(s => s.gameObject).ToList();
+        return Made.all.Where(s => s != null && s.name.StartsWith(name)).Select(s => s.gameObject).ToList();
     }
 
     public static void FrameUntil(Func<bool> done, int max = 500)
     {
         for (int i = 0; i < max && !done(); i++) Host.Frame();
     }
-}
 
-// Marks what a prefab's clones are, to find them in the scene.
-class Spawned : MonoBehaviour
-{
-    public static List<Spawned> all = new List<Spawned>();
+    // Marks what a prefab's clones are, to find them in the scene.
+    public class Made : MonoBehaviour
+    {
+        public static List<Made> all = new List<Made>();
 
-    void Awake() { all.Add(this); }
-}
+        void Awake() { all.Add(this); }
+    }
 
-// Positions compared within a distance.
-class Near : System.Collections.Generic.IEqualityComparer<Vector2>
-{
-    readonly float d;
-    public Near(float d) { this.d = d; }
-    public bool Equals(Vector2 a, Vector2 b) { return (a - b).magnitude <= d; }
-    public int GetHashCode(Vector2 v) { return 0; }
+    // Positions compared within a distance.
+    public class Near : IEqualityComparer<Vector2>
+    {
+        readonly float d;
+        public Near(float d) { this.d = d; }
+        public bool Equals(Vector2 a, Vector2 b) { return (a - b).magnitude <= d; }
+        public int GetHashCode(Vector2 v) { return 0; }
+    }
 }

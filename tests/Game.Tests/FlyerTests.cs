@@ -33,10 +33,10 @@ public class FlyerTests
 
         Arena.FrameUntil(() => spawner.spawnedEnemy != null);
         GameObject first = spawner.spawnedEnemy;
-        Assert.Equal(new Vector2(4f, 2f), (Vector2)first.transform.position, new Near(0.1f));
+        Assert.Equal(new Vector2(4f, 2f), (Vector2)first.transform.position, new Arena.Near(0.1f));
         Assert.Equal(SpriteMaskInteraction.VisibleOutsideMask, first.GetComponent<SpriteRenderer>().maskInteraction);
         Arena.FrameUntil(() => first.layer == 20);
-        Assert.Equal(new Vector2(3f, 1f), (Vector2)first.transform.position, new Near(0.5f));
+        Assert.Equal(new Vector2(3f, 1f), (Vector2)first.transform.position, new Arena.Near(0.5f));
         Assert.Equal(SpriteMaskInteraction.None, first.GetComponent<SpriteRenderer>().maskInteraction);
         Host.Frame(60);
         Assert.True(Vector2.Distance(first.transform.position, new Vector2(-4f, -2f)) < 3f);
@@ -52,6 +52,6 @@ public class FlyerTests
         spawner.GetComponent<Health>().Damage(50);
         Host.Frame(2);
         Assert.True(spawner == null);
-        Assert.Equal(new Vector2(4f, 0f), (Vector2)Arena.Live("LowGate")[0].transform.position, new Near(0.01f));
+        Assert.Equal(new Vector2(4f, 0f), (Vector2)Arena.Live("LowGate")[0].transform.position, new Arena.Near(0.01f));
     }
 }

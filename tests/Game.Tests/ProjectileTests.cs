@@ -75,7 +75,7 @@ public class ProjectileTests
         {
             Host.Frame();
             highest = Mathf.Max(highest, missile.transform.position.y);
-            if (i == 50) Assert.Equal(new Vector2(2f, 2f), (Vector2)simple.transform.position, new Near(0.2f));
+            if (i == 50) Assert.Equal(new Vector2(2f, 2f), (Vector2)simple.transform.position, new Arena.Near(0.2f));
         }
         Assert.InRange(highest, 2.5f, 3.5f);
         Assert.True(missile.transform.position.x < -2f);
