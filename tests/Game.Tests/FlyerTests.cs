@@ -54,4 +54,36 @@ public class FlyerTests
         Assert.True(spawner == null);
         Assert.Equal(new Vector2(4f, 0f), (Vector2)Arena.Live("LowGate")[0].transform.position, new Arena.Near(0.01f));
     }
+
+    [Fact]
+    public void ABotFliesAtThePlayerShootingAndCarsBombOnTheirWayAcrossTheScreenAndBack()
+    {
+        Arena.Player(new Vector3(-4f, -3f, 0f));
+        GameObject shot = Arena.Prefab<Transform>("Shot");
+        var bot = Scene.Make<AI_FlyingBot>("Bot", b => { b.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0f; b.gameObject.AddComponent<Animator>(); b.transform.position = new Vector3(5f, 3f, 0f); b.velocityMax = 3f; b.speed = 10f; b.shootingDelayMax = 0.5f; b.goBullet = shot; b.shootingPos = Arena.Child(b, "Gun"); });
+        var car = Scene.Make<FlyingCar>("Car", c => { c.transform.position = new Vector3(-8f, 3f, 0f); c.bomb = Arena.Prefab<Transform>("Bomb"); c.shootingPos = Arena.Child(c, "Hatch"); });
+        var sniper = Scene.Make<FlyingCarSniper>("Sniper", c => { c.transform.position = new Vector3(-8f, 2f, 0f); c.spriteLeft = Arena.Child(c, "Left").gameObject.AddComponent<SpriteRenderer>(); c.spriteDown = Arena.Child(c, "Down").gameObject.AddComponent<SpriteRenderer>(); c.anim = c.animDown = c.gameObject.AddComponent<Animator>(); c.bomb = shot; c.shootingPosDown = Arena.Child(c, "GunDown"); c.shootingPosLeft = Arena.Child(c, "GunLeft"); });
+        foreach (dynamic c in new object[] { car, sniper })
+        {
+            c.endScreenPos = new Vector2(1500f, 0f); c.startScreenPos = new Vector2(300f, 0f); c.speedX = 5f; c.waitingTimeMax = 0.5f; c.amplitude = 0.5f; c.period = 1f;
+            c.bombingDelayMax = 1f; c.delayBetweenBombsMax = 0.1f; c.numberOfBombsMax = 3;
+        }
+        var straight = Scene.Make<FlyStraight>("FlyStraight", f => { f.gameObject.AddComponent<SpriteRenderer>(); f.transform.position = new Vector3(-7f, 0f, 0f); f.speedNormal = 5f; f.floatStrength = 0.5f; f.sinusSpeed = 3f; });
+        Host.Frame(20);
+        Assert.Equal((0f, 1f), (sniper.spriteLeft.color.a, sniper.spriteDown.color.a));
+        Host.Frame(40);
+        Assert.Equal((1f, 0f), (sniper.spriteLeft.color.a, sniper.spriteDown.color.a));
+        Assert.True(Vector2.Distance(bot.transform.position, new Vector2(-4f, -3f)) < 7f && bot.transform.localScale.x == -1f);
+        Assert.Equal(Mathf.Atan2(-4.8f, -7.4f) * Mathf.Rad2Deg + 360f, Arena.Live("Shot")[0].transform.eulerAngles.z, 0);
+        Assert.Single(Arena.Live("Bomb"));
+        Assert.True(straight.transform.position.x > -1.5f && Mathf.Abs(straight.transform.position.y) <= 0.5f);
+
+        float right = 0f;
+        for (int i = 0; i < 240; i++) { Host.Frame(); right = Mathf.Max(right, car.transform.position.x); }
+        Assert.Equal(5f, right, 1);
+        Assert.InRange(car.transform.position.x, -6.2f, -5f);
+        Assert.Equal(12, Arena.Live("Bomb").Count);
+        Assert.True(Arena.Live("Shot").Count > 20);
+        Assert.True(straight == null);
+    }
 }

@@ -84,4 +84,50 @@ public class ProjectileTests
         Assert.True(missile == null && simple == null);
         Assert.Equal(10000 - 2000, player.health);
     }
+
+    [Fact]
+    public void ShellsBurstIntoBulletsAndBillboardsTurnTheirSprites()
+    {
+        Health player = Arena.Player(new Vector3(2f, -3f, 0f));
+        GameObject bullet = Arena.Prefab<EnemyBulletSelfAngled>("Splinter", b => { b.normalSpeed = 5f; b.maxLifeTime = 3f; b.damage = 10; b.layerMask = Arena.Mask; });
+        GameObject aimed = Arena.Prefab<EnemyBulletSelfAngled>("Aimed", b => { b.normalSpeed = 5f; b.maxLifeTime = 3f; b.damage = 10; b.layerMask = Arena.Mask; b.selfGuidedAtSpawn = true; });
+        Fire(Arena.Prefab<Shrapnel>("Shrapnel", s => { s.angles = new[] { 0f, 90f, 200f }; s.bulletPrefab = bullet; }), -3f, 0f, 45f);
+        GameObject shell = Fire(Arena.Flying<CollisionDetonatingBullet>("Shell", s => { s.particles = Arena.Child(s, "Smoke").gameObject.AddComponent<ParticleSystem>(); s.bulletPrefab = aimed; s.heightOfDetonating = -1f; }), 2f, 3f);
+        shell.GetComponent<Rigidbody2D>().gravityScale = 1f;
+        Host.Frame();
+        Assert.Equal(new[] { 0f, 90f, 200f }, Arena.Live("Splinter").ConvertAll(b => Mathf.Round(b.transform.eulerAngles.z)));
+        Arena.FrameUntil(() => shell == null, 100);
+        Transform splinter = Arena.Live("Aimed")[0].transform;
+        Assert.Equal((2f, -1f, 270f), (splinter.position.x, splinter.position.y, Mathf.Round(splinter.eulerAngles.z)));
+        Arena.FrameUntil(() => player.health < 10000, 100);
+        Assert.Equal(9990, player.health);
+
+        var sprites = new Sprite[8];
+        for (int i = 0; i < 8; i++) sprites[i] = new Sprite();
+        var rocket = new GameObject("Rocket").transform;
+        var board = Scene.Make<BillboardRocketRotator>("RocketSprite", r =>
+        {
+            r.transform.parent = rocket;
+            r.gameObject.AddComponent<SpriteRenderer>();
+            (r.sprite0, r.sprite45, r.sprite90, r.sprite135, r.sprite180, r.sprite225, r.sprite270, r.sprite315) = (sprites[0], sprites[1], sprites[2], sprites[3], sprites[4], sprites[5], sprites[6], sprites[7]);
+            (r.particles0, r.particles45, r.particles90, r.particles135) = (Arena.Child(r, "0"), Arena.Child(r, "45", 1f, 1f), Arena.Child(r, "90"), Arena.Child(r, "135"));
+            (r.particles180, r.particles225, r.particles270, r.particles315) = (Arena.Child(r, "180"), Arena.Child(r, "225"), Arena.Child(r, "270"), Arena.Child(r, "315"));
+            r.trackedTransform = rocket;
+            r.particlesPos = Arena.Child(r, "Flame");
+        });
+        var upright = Scene.Make<Billboard>("Upright", b => b.transform.parent = rocket);
+        rocket.rotation = Quaternion.Euler(0f, 0f, 50f);
+        Host.Frame();
+        Assert.Equal(0f, upright.transform.eulerAngles.z);
+        Assert.Same(sprites[1], board.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(board.particles45.gameObject.activeSelf && !board.particles90.gameObject.activeSelf);
+        Assert.Equal((Vector2)board.particles45.position, (Vector2)board.particlesPos.position, new Arena.Near(0.001f));
+        rocket.rotation = Quaternion.Euler(0f, 0f, 250f);
+        Host.Frame();
+        Assert.Same(sprites[6], board.GetComponent<SpriteRenderer>().sprite);
+
+        var second = Scene.Make<HomingMissleSecondAtack>("SecondAttack", m => m.transform.parent = rocket);
+        Host.Frame();
+        Assert.True(second.transform.parent == null);
+    }
 }
