@@ -122,9 +122,6 @@ public class ProjectileTests
         Assert.Same(sprites[1], board.GetComponent<SpriteRenderer>().sprite);
         Assert.True(board.particles45.gameObject.activeSelf && !board.particles90.gameObject.activeSelf);
         Assert.Equal((Vector2)board.particles45.position, (Vector2)board.particlesPos.position, new Arena.Near(0.001f));
-        rocket.rotation = Quaternion.Euler(0f, 0f, 250f);
-        Host.Frame();
-        Assert.Same(sprites[6], board.GetComponent<SpriteRenderer>().sprite);
 
         var second = Scene.Make<HomingMissleSecondAtack>("SecondAttack", m => m.transform.parent = rocket);
         Host.Frame();

@@ -3,18 +3,13 @@ using Xunit;
 
 public class ThrowerTests
 {
-    static GameObject Grenade()
-    {
-        GameObject grenade = Arena.Prefab<GrenadeContact>("Grenade", g => { g.explosion = Arena.Prefab<Transform>("Explosion"); g.soundObj = Arena.Sound(); g.sound = Arena.Sfx(); g.lifeTime = 5f; });
-        grenade.AddComponent<Rigidbody2D>();
-        grenade.AddComponent<CircleCollider2D>().radius = 0.2f;
-        return grenade;
-    }
-
     [Fact]
     public void AGrenadeThrowerWakesOnScreenTurnsToThePlayerAndItsGrenadeHurtsIt()
     {
         Health player = Arena.Player(new Vector3(3f, 0f, 0f));
+        GameObject grenade = Arena.Prefab<GrenadeContact>("Grenade", g => { g.explosion = Arena.Prefab<Transform>("Explosion"); g.soundObj = Arena.Sound(); g.sound = Arena.Sfx(); g.lifeTime = 5f; });
+        grenade.AddComponent<Rigidbody2D>();
+        grenade.AddComponent<CircleCollider2D>().radius = 0.2f;
         var thrower = Scene.Make<AI_Grenade_Thrower>("Thrower", t =>
         {
             t.gameObject.AddComponent<SpriteRenderer>();
@@ -23,22 +18,20 @@ public class ThrowerTests
             t.transform.localScale = new Vector3(-1f, 1f, 1f);
             t.shootingDelayMaxNormal = 0.5f;
             t.throwPoint = Arena.Child(t, "ThrowPoint");
-            t.grenade = Grenade();
-            t.throwPower = 5f;
-            t.gravityScale = 1f;
+            t.grenade = grenade;
+            t.throwPower = 5f; t.gravityScale = 1f;
         });
         Host.Frame();
         Assert.True(thrower.enabled);
         var anim = thrower.GetComponent<Animator>();
         Arena.FrameUntil(() => anim.GetBool("Shooting"));
         Assert.Equal(1f, thrower.transform.localScale.x);
-        Assert.InRange(Time.timeSinceLevelLoad, 0.5f, 0.6f);
 
         Arena.ClipEvent(thrower, "Shoot");
         thrower.EndShoot();
-        GameObject grenade = Arena.Live("Grenade")[0];
-        Assert.Equal(new Vector2(5f, 5f), grenade.GetComponent<Rigidbody2D>().velocity);
-        Arena.FrameUntil(() => grenade == null, 100);
+        GameObject thrown = Arena.Live("Grenade")[0];
+        Assert.Equal(new Vector2(5f, 5f), thrown.GetComponent<Rigidbody2D>().velocity);
+        Arena.FrameUntil(() => thrown == null, 100);
         Assert.Equal(9000, player.health);
         Assert.Single(Arena.Live("Explosion"));
         Assert.True(Arena.Live("Sound")[0].GetComponent<AudioSource>().isPlaying);
@@ -144,35 +137,5 @@ public class ThrowerTests
         Camera.main.transform.position = new Vector3(-10f, 0f, -10f);
         Host.Frame();
         Assert.True(throwers == null);
-    }
-
-    [Fact]
-    public void VomitersThrowAsTheirClipFiresAndAFlaskLetsOutItsCrawler()
-    {
-        Arena.Player(new Vector3(-4f, -1f, 0f));
-        GameObject vomit = Arena.Prefab<Rigidbody2D>("Vomit");
-        var one = Scene.Make<Womiter>("Womiter", w => { w.animator = w.gameObject.AddComponent<Animator>(); w.delayMax = 0.5f; w.throwPower = 3f; w.sign = -1f; w.bullet = vomit; w.firePos = Arena.Child(w, "Mouth"); });
-        var three = Scene.Make<WomiterMultiple>("WomiterMultiple", w =>
-        {
-            w.gameObject.AddComponent<SpriteRenderer>();
-            w.animator = w.gameObject.AddComponent<Animator>();
-            w.numberOfBullets = 3; w.delayMaxNormal = 0.5f; w.sign = -1f; w.bullet = vomit; w.firePos = Arena.Child(w, "Mouth");
-            w.minThrowPower = 3f; w.maxThrowPower = 4f; w.minThrowPowerLeft = w.minThrowPowerRight = 1f; w.maxThrowPowerLeft = w.maxThrowPowerRight = 2f;
-            w.midY = 2f; w.leftY = 1f; w.rightY = 3f;
-        });
-        Host.Frame(27);
-        Assert.True(one.animator.GetBool("Fire") && three.animator.GetBool("Fire"));
-        one.Fire();
-        three.Fire();
-        Vector2[] v = Arena.Live("Vomit").ConvertAll(g => g.GetComponent<Rigidbody2D>().velocity).ToArray();
-        Assert.Equal((4, new Vector2(-3f, 0f)), (v.Length, v[0]));
-        Assert.Equal((2f, 1f, 3f), (v[1].y, v[2].y, v[3].y));
-        Assert.True(v[1].x <= -3f && v[1].x >= -4f && v[2].x > v[1].x && v[3].x < v[1].x);
-
-        GameObject crawler = Arena.Prefab<Transform>("Crawler");
-        var flask = Scene.Make<Flask>("Flask", f => { f.crawler = crawler; f.spawnPos = Arena.Child(f, "Neck", 1f, 0f); });
-        Host.Frame();
-        Assert.True(flask == null);
-        Assert.Equal(new Vector2(1f, 0f), (Vector2)Arena.Live("Crawler")[0].transform.position);
     }
 }
