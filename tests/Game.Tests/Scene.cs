@@ -27,6 +27,7 @@ static class Scene
         Host.Reset();
         ControlManager.controlManager = null;
         Languages.instance = null;
+        Manager.isPlayerLocked = false;
         Host.DataPath = dataPath;
         var controls = Make<ControlManager>("ControlManager", c => c.masterMixer = new AudioMixer());
         var languages = Make<Languages>("Languages", l =>
@@ -110,7 +111,6 @@ static class Scene
             arrows.pointerJump = Point("PointerJump", 0.5f, 0.2f, 0f);
         });
         Manager.SetPauseOff();
-        Manager.isPlayerLocked = false;
         return player;
     }
 
