@@ -28,6 +28,8 @@ static class Scene
         ControlManager.controlManager = null;
         Languages.instance = null;
         Manager.isPlayerLocked = false;
+        ChasePlayerCamera.inAction = false;
+        Manager.difficulty = 1;
         Host.DataPath = dataPath;
         var controls = Make<ControlManager>("ControlManager", c => c.masterMixer = new AudioMixer());
         var languages = Make<Languages>("Languages", l =>

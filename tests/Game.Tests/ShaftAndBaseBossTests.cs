@@ -57,7 +57,7 @@ public class ShaftAndBaseBossTests
     // The level as the boss's fight starts: the player's "Player"-tagged hitbox (Health + HealthChild) and the main camera following it.
     static Health Start(Vector3 player, out ChasePlayerCamera cam)
     {
-        Host.Reset();
+        Scene.Level("Level_Shaft");
         Manager.difficulty = 1;
         Manager.NullPoints();
         Spawned.all.Clear();
