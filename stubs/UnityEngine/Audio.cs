@@ -24,8 +24,8 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        // Plays its clip when its object is activated. Unity's default is true; here false, so a scene states it.
-        public bool playOnAwake { get; set; }
+        // Plays its clip when its object is activated, as Unity's default.
+        public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying
         {

@@ -130,7 +130,7 @@ public class LevelHazardTests
         var blast = Scene.Make<BaseBridgeExplosion>("BridgeExplosion", b =>
         {
             (b.audioSource, b.chaseCam, b.explosionGO) = (b.gameObject.AddComponent<AudioSource>(), chase, Prefab("Explosion"));
-            b.audioSource.clip = Clip(1f);
+            (b.audioSource.clip, b.audioSource.playOnAwake) = (Clip(1f), false);
             (b.cover, b.bridge, b.floor, b.cameraBorderLeft, b.cameraBorderRight, b.cameraMirror) = (parts[0], parts[1], parts[2], parts[3], parts[4], parts[5]);
             (b.pos, b.pos2, b.step, b.yRandom, b.numberOfSteps) = (new Vector2(2f, -1f), new Vector2(6f, -3f), 1.5f, 0.5f, 4);
             (b.changeCameraAfterDelayMax, b.waitMax) = (0.5f, 1f);

@@ -19,6 +19,7 @@ public class ScoreTests
         var bonus = player.gameObject.AddComponent<PlayerBonus>();
         bonus.levelUpSound = player.gameObject.AddComponent<AudioSource>();
         bonus.levelUpSound.clip = AudioClip.Create("LevelUp", 44100, 1, 44100, false);
+        bonus.levelUpSound.playOnAwake = false;
         player.gameObject.SetActive(true);
         Host.Frame(3);
         return player;
