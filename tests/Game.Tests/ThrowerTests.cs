@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -137,5 +138,53 @@ public class ThrowerTests
         Camera.main.transform.position = new Vector3(-10f, 0f, -10f);
         Host.Frame();
         Assert.True(throwers == null);
+    }
+
+    [Fact]
+    public void VomitersThrowByTheirDelaysInTheirFlipsDirectionOnesSeenThrowThreeAndTheirVomitHurtsThePlayer()
+    {
+        Health player = Arena.Player(new Vector3(3f, 0f, 0f));
+        GameObject vomit = Arena.Flying<BulletBallistic>("Vomit", b => { b.damage = 100; b.layerMask = Arena.Mask; });
+        var womiter = Scene.Make<Womiter>("Womiter", w =>
+        {
+            w.animator = w.gameObject.AddComponent<Animator>();
+            w.transform.position = new Vector3(0f, 0.5f, 0f);
+            (w.delayMax, w.gravityScale, w.throwPower, w.sign, w.bullet, w.firePos) = (0.5f, 1f, 6f, 1f, vomit, Arena.Child(w, "FirePos"));
+        });
+        Host.Frame(24);
+        Assert.False(womiter.animator.GetBool("Fire"));
+        Host.Frame();
+        Assert.True(womiter.animator.GetBool("Fire"));
+        Arena.ClipEvent(womiter, "Fire");
+        Assert.Equal(new Vector2(6f, 0f), Arena.Live("Vomit")[0].GetComponent<Rigidbody2D>().velocity);
+        Arena.FrameUntil(() => player.health < 10000, 100);
+        Assert.Equal(9900, player.health);
+
+        // Unseen it waits; seen, it throws three at once, faster, slower and the main power between.
+        var multiple = Scene.Make<WomiterMultiple>("WomiterMultiple", w =>
+        {
+            w.gameObject.AddComponent<SpriteRenderer>();
+            w.animator = w.gameObject.AddComponent<Animator>();
+            w.transform.position = new Vector3(30f, 0f, 0f);
+            (w.numberOfBullets, w.delayMaxNormal, w.sign, w.bullet, w.firePos) = (3, 0.2f, -1f, vomit, Arena.Child(w, "FirePos"));
+            (w.minThrowPower, w.maxThrowPower, w.minThrowPowerLeft, w.maxThrowPowerLeft, w.minThrowPowerRight, w.maxThrowPowerRight) = (4f, 4f, 1f, 1f, 2f, 2f);
+            (w.leftY, w.midY, w.rightY) = (1f, 2f, 3f);
+        });
+        Host.Frame(20);
+        Assert.False(multiple.enabled || multiple.animator.GetBool("Fire"));
+        multiple.transform.position = new Vector3(6f, 0f, 0f);
+        Host.Frame(12);
+        Assert.True(multiple.animator.GetBool("Fire"));
+        int before = Arena.Live("Vomit").Count;
+        Arena.ClipEvent(multiple, "Fire");
+        Assert.Equal(new[] { new Vector2(-4f, 2f), new Vector2(-3f, 1f), new Vector2(-6f, 3f) },
+            Arena.Live("Vomit").Skip(before).Select(v => v.GetComponent<Rigidbody2D>().velocity));
+
+        // A flask breaks into its crawler.
+        GameObject crawler = Arena.Prefab<Transform>("Crawler");
+        var flask = Scene.Make<Flask>("Flask", f => { f.crawler = crawler; f.spawnPos = Arena.Child(f, "SpawnPos", 1f, 0f); });
+        Host.Frame();
+        Assert.True(flask == null);
+        Assert.Equal(new Vector3(1f, 0f, 0f), Arena.Live("Crawler")[0].transform.position);
     }
 }
