@@ -21,9 +21,7 @@ static class Enemies
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.transform.position = new Vector3(0f, 0f, -10f);
-        var floor = new GameObject("Floor") { layer = GroundLayer };
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(200f, 1f);
-        floor.transform.position = new Vector3(0f, -1f, 0f);
+        Scene.Block(0f, -1f, 200f, 1f, GroundLayer);
 
         PlayerController player = Scene.Player();
         player.transform.position = new Vector3(playerX, 0f, 0f);

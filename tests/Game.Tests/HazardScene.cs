@@ -68,9 +68,7 @@ static class HazardScene
     // Solid ground on its layer, its top at y = top.
     public static void Floor(float x, float top, float width)
     {
-        var ground = new GameObject("Ground") { layer = Ground };
-        ground.transform.position = new Vector3(x, top - 0.5f, 0f);
-        Box(ground, width, 1f, false);
+        Scene.Block(x, top - 0.5f, width, 1f, Ground);
     }
 
     public static AudioClip Clip(float seconds) { return AudioClip.Create("clip", (int)(44100 * seconds), 1, 44100, false); }

@@ -68,9 +68,7 @@ public class PlayerWeaponTests
         Statisctic.NullPlayerStats();
         Statisctic.livesLost = 0;
         Manager.difficulty = 1;
-        var floor = new GameObject("Floor") { layer = FloorLayer };
-        floor.transform.position = new Vector3(0f, -1f, 0f);
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
+        Scene.Block(0f, -1f, 60f, 1f, FloorLayer);
 
         PlayerController c = Scene.Player();
         GameObject player = c.gameObject;

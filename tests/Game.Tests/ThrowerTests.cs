@@ -107,9 +107,7 @@ public class ThrowerTests
     public void AnUnseenThrowerWakesWithItsMarkerItsGrenadeBouncesTowardsThePlayerAndExplodesAndItGoesWithTheMarker()
     {
         Arena.Player(new Vector3(-4f, -1f, 0f));
-        var ground = new GameObject("Ground");
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
-        ground.transform.position = new Vector3(0f, -2.5f, 0f);
+        Scene.Block(0f, -2.5f, 40f, 1f, 0);
         GameObject grenade = Arena.Prefab<EnemyGrenade>("Grenade", g => { g.lifeTimeMax = 3f; g.forceAddedAtCollision = 5f; g.goExplosions = new[] { Arena.Prefab<Transform>("Explosion") }; g.soundsToPlay = new[] { Arena.Sfx() }; });
         grenade.AddComponent<Rigidbody2D>();
         grenade.AddComponent<CircleCollider2D>().radius = 0.2f;
