@@ -15,7 +15,7 @@ static class Arena
     {
         Scene.Level("Level_Forest");
         Manager.difficulty = 1;
-        Made.all.Clear();
+        Spawned.all.Clear();
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
         PlayerController player = Scene.Player();
         player.transform.position = at;
@@ -39,7 +39,7 @@ static class Arena
     {
         GameObject go = Host.Prefab(name);
         go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Made>();
+        go.AddComponent<Spawned>();
         T c = go.AddComponent<T>();
         inspector?.Invoke(c);
         return go;
@@ -93,20 +93,12 @@ static class Arena
 
     public static List<GameObject> Live(string name)
     {
-        return Made.all.Where(s => s != null && s.name.StartsWith(name)).Select(s => s.gameObject).ToList();
+        return Spawned.all.Where(go => go != null && go.name.StartsWith(name)).ToList();
     }
 
     public static void FrameUntil(Func<bool> done, int max = 500)
     {
         for (int i = 0; i < max && !done(); i++) Host.Frame();
-    }
-
-    // Marks what a prefab's clones are, to find them in the scene.
-    public class Made : MonoBehaviour
-    {
-        public static List<Made> all = new List<Made>();
-
-        void Awake() { all.Add(this); }
     }
 
     // Positions compared within a distance.

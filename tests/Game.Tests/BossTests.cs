@@ -4,14 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// On a prefab: each object made from it is listed, so that a test finds what a boss spawned.
-public class Spawned : MonoBehaviour
-{
-    public static readonly List<GameObject> all = new List<GameObject>();
-
-    void Awake() { all.Add(gameObject); }
-}
-
 public class BossTests
 {
     static GameObject Obj(string name, Transform parent = null, float x = 0f, float y = 0f)

@@ -16,8 +16,8 @@ public class DecorationTests
             Host.Resource("SpritePrefabs/" + name, Prefab(name));
         Scene.Make<WireGenerator>("WireGenerator");
         Host.Frame();
-        var at = Made.all.ToDictionary(p => ((int)Math.Round(p.transform.position.x * 2f), (int)Math.Round(p.transform.position.y * -2f)), p => p.name.Replace("(Clone)", ""));
-        Assert.Equal(400, Made.all.Count);
+        var at = Spawned.all.ToDictionary(p => ((int)Math.Round(p.transform.position.x * 2f), (int)Math.Round(p.transform.position.y * -2f)), p => p.name.Replace("(Clone)", ""));
+        Assert.Equal(400, Spawned.all.Count);
         Assert.Equal(new[] { "Empty", "Corner_U", "Corner_L", "Corner_R", "Corner_D", "Empty" }, new[] { at[(0, 0)], at[(7, 0)], at[(0, 7)], at[(19, 7)], at[(7, 19)], at[(19, 19)] });
         bool Full(int x, int y) => at[(x, y)].StartsWith("_F_");
         bool Open(int x, int y, char side) => x == 0 || y == 0 || x == 19 || y == 19 || Full(x, y) || at[(x, y)].Contains(side);
@@ -116,13 +116,13 @@ public class DecorationTests
         var smoke = Scene.Make<SmokeMoveUp>("Smoke", s => (s.speedMinX, s.speedMaxX, s.speedMinY, s.speedMaxY) = (0.5f, 0.5f, 1f, 1f));
         var slow = Scene.Make<SlowUp>("SlowUp", s => (s.speed, s.minus) = (2f, 1f));
         Host.Frame(8);
-        LineRenderer trail = Made.all[0].GetComponent<RainDrop>().lineRenderer;
-        Assert.Equal((0.2f, 0.05f, Made.all[0].transform.position), (rain.spawnDelay, trail.startWidth, trail.GetPosition(5)));
+        LineRenderer trail = Spawned.all[0].GetComponent<RainDrop>().lineRenderer;
+        Assert.Equal((0.2f, 0.05f, Spawned.all[0].transform.position), (rain.spawnDelay, trail.startWidth, trail.GetPosition(5)));
         Assert.Equal(0.4f, trail.GetPosition(4).y - trail.GetPosition(5).y, 3);
         Host.Frame(32);
         Assert.False(rail.lights.activeSelf || rail.particlesGO1.isPlaying);
-        Transform splash = Made.all.First(m => m.name == "Impact(Clone)").transform;
-        Assert.True(Made.all[0] == null && Mathf.Abs(splash.position.x + 80f) <= 1f);
+        Transform splash = Spawned.all.First(m => m.name == "Impact(Clone)").transform;
+        Assert.True(Spawned.all[0] == null && Mathf.Abs(splash.position.x + 80f) <= 1f);
         Assert.Equal(0.1f, splash.position.y, 3);
 
         Host.Frame(6);

@@ -1,14 +1,8 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-
-// The spawned enemy prefab's script, standing in for the enemy's own: notes the clone made.
-class SpawnedEnemy : MonoBehaviour
-{
-    public static GameObject last;
-    void Awake() { last = gameObject; }
-}
 
 public class DialogueTests
 {
@@ -112,8 +106,8 @@ public class DialogueTests
         var camera = Scene.Make<Camera>("Main Camera", c => c.tag = "MainCamera");
         camera.transform.position = new Vector3(0f, 0f, -10f);
         GameObject prefab = Host.Prefab("Runner");
-        prefab.AddComponent<SpawnedEnemy>();
-        SpawnedEnemy.last = null;
+        prefab.AddComponent<Spawned>();
+        Spawned.all.Clear();
         Host.Resource("Enemies/Runner", prefab);
         ChasePlayerCamera.inAction = false;
         Manager.isPlayerLocked = false;
@@ -133,11 +127,11 @@ public class DialogueTests
         Assert.True(window.gameObject.activeSelf && !Manager.GetPauseState());
         Assert.Equal("Look there!", window.dialogueText.text);
         Host.Frame(20);
-        Assert.Null(SpawnedEnemy.last);
+        Assert.Empty(Spawned.all);
 
         Fire();
         Assert.False(window.gameObject.activeSelf);
-        GameObject runner = SpawnedEnemy.last;
+        GameObject runner = Spawned.all.Last();
         Assert.Equal(new Vector3(12f, 1f, 0f), runner.transform.position);
         Assert.Equal(-1f, runner.transform.localScale.x);
     }

@@ -7,20 +7,12 @@ static class HazardScene
 {
     public const int Ground = 8, PlayerLayer = 9;
 
-    // On a prefab: every clone made of it is listed in order.
-    public class Made : MonoBehaviour
-    {
-        public static readonly List<GameObject> all = new List<GameObject>();
-
-        void Awake() { all.Add(gameObject); }
-    }
-
     // A level scene (normal difficulty) and its main camera at x.
     public static Camera Level(float x = 0f)
     {
         Scene.Level("Level_Base");
         Manager.difficulty = 1;
-        Made.all.Clear();
+        Spawned.all.Clear();
         var cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(x, 0f, -10f);
@@ -47,7 +39,7 @@ static class HazardScene
     {
         GameObject prefab = Host.Prefab(name);
         foreach (Type part in parts) prefab.AddComponent(part);
-        prefab.AddComponent<Made>();
+        prefab.AddComponent<Spawned>();
         return prefab;
     }
 

@@ -70,7 +70,7 @@ public class LaserTests
         Assert.True(shaft.particles.isPlaying && shaft.holeLeft.GetBool("Fire") && shaft.holeRight.GetBool("Fire") && !shaft.laser.activeSelf);
         Host.Frame(20);
         Assert.True(liner == null);
-        Assert.Equal(2f, Assert.Single(Made.all).transform.position.x, 1);
+        Assert.Equal(2f, Assert.Single(Spawned.all).transform.position.x, 1);
         Host.Frame(10);
         Assert.True(shaft.laser.activeSelf);
         Host.Frame(55);

@@ -29,18 +29,18 @@ public class LevelHazardTests
             (a.delayWaitingMax, a.timeParticlesMax, a.delayFiringMax, a.delaySubFiringMax) = (1f, 0.5f, 0.4f, 0.11f); // normal: waits 1.5 s
         });
         Host.Frame(60);
-        Assert.True(fall.particles.isPlaying && !fall.audioSource.isPlaying && Made.all.Count == 0);
+        Assert.True(fall.particles.isPlaying && !fall.audioSource.isPlaying && Spawned.all.Count == 0);
         Host.Frame(20);
         Assert.True(fall.audioSource.isPlaying);
         Host.Frame(40);
-        Assert.True(!fall.particles.isPlaying && splash.activeSelf && Made.all.All(d => d == null));
-        Assert.Equal(new[] { 11, 12, 13 }, Made.all.Select(d => d.GetComponent<SpriteRenderer>().sortingOrder));
+        Assert.True(!fall.particles.isPlaying && splash.activeSelf && Spawned.all.All(d => d == null));
+        Assert.Equal(new[] { 11, 12, 13 }, Spawned.all.Select(d => d.GetComponent<SpriteRenderer>().sortingOrder));
         Assert.Equal(700, player.health);
         cam.transform.position = new Vector3(20f, 0f, -10f);
         Host.Frame();
         Assert.True(fall == null);
 
-        Made.all.Clear();
+        Spawned.all.Clear();
         splash.SetActive(false);
         var rain = Scene.Make<AcidRain>("AcidRain", r =>
         {
@@ -51,11 +51,11 @@ public class LevelHazardTests
         Assert.True(splash.activeSelf);
         Host.Frame(12);
         Assert.False(splash.activeSelf);
-        int drops = Made.all.Count;
+        int drops = Spawned.all.Count;
         rain.transform.parent = null; // its holder is gone
         Host.Frame(160);
         Assert.True(drops >= 3 && splash == null);
-        Assert.Equal(drops + 1, Made.all.Count);
+        Assert.Equal(drops + 1, Spawned.all.Count);
     }
 
     [Fact]
@@ -115,7 +115,7 @@ public class LevelHazardTests
         Assert.True(plates[1].rgBody.simulated && !plates[2].rgBody.simulated);
         Host.Frame(40);
         Assert.True(plates[0] == null && plates[1] != null && plates[1].transform.position.y < -2.5f);
-        Assert.Equal(40f, Assert.Single(Made.all).transform.position.x);
+        Assert.Equal(40f, Assert.Single(Spawned.all).transform.position.x);
         Assert.DoesNotContain(plates, p => p != null && !p.rgBody.simulated);
     }
 
@@ -140,8 +140,8 @@ public class LevelHazardTests
         Assert.Equal((6f, -3f), (chase.lastPosX, chase.lastPosY));
         Host.Frame(25);
         Assert.True(blast.audioSource.isPlaying && parts[0].activeSelf && parts.Skip(1).All(p => !p.activeSelf));
-        Assert.Equal(new[] { 2f, 3.5f, 5f, 6.5f }, Made.all.Select(e => e.transform.position.x));
-        Assert.All(Made.all, e => Assert.InRange(e.transform.position.y, -1.5f, -0.5f));
+        Assert.Equal(new[] { 2f, 3.5f, 5f, 6.5f }, Spawned.all.Select(e => e.transform.position.x));
+        Assert.All(Spawned.all, e => Assert.InRange(e.transform.position.y, -1.5f, -0.5f));
         Assert.True(chase.xFreeze && !chase.yFreeze && chase.yHeading == -1f);
         Host.Frame(260);
         Assert.True(blast == null);

@@ -2,13 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// On the speed trail's fader prefab: notes each fader made.
-public class MadeFader : MonoBehaviour
-{
-    public static List<SpriteRenderer> made = new List<SpriteRenderer>();
-    void Awake() { made.Add(GetComponent<SpriteRenderer>()); }
-}
-
 public class PlayerMovementTests
 {
     // A level (keys from the default settings: A/D run, W/S up and down, Space jumps, L fires, LeftControl stops)
@@ -232,20 +225,20 @@ public class PlayerMovementTests
         PlayerController player = Level();
         GameObject fader = Host.Prefab("Fader");
         fader.AddComponent<SpriteRenderer>();
-        fader.AddComponent<MadeFader>();
-        MadeFader.made.Clear();
+        fader.AddComponent<Spawned>();
+        Spawned.all.Clear();
         player.legsSpriteRenderer.sprite = new Sprite();
         var trail = player.gameObject.AddComponent<PlayerSpeedTrail>();
         trail.listOfSpRenderers = new List<SpriteRenderer> { player.legsSpriteRenderer, player.bodyUntargetedSpriteRenderer };
         trail.fader = fader; trail.trailTimeMax = 0.09f; trail.isTrailing = true;
         Host.Frame(5);
-        Assert.Equal(2, MadeFader.made.Count);
-        Assert.Same(player.legsSpriteRenderer.sprite, MadeFader.made[0].sprite);
-        Assert.Equal(player.transform.position + new Vector3(0f, 0f, 1f), MadeFader.made[0].transform.position);
+        Assert.Equal(2, Spawned.all.Count);
+        Assert.Same(player.legsSpriteRenderer.sprite, Spawned.all[0].GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal(player.transform.position + new Vector3(0f, 0f, 1f), Spawned.all[0].transform.position);
 
         // Firing hides the unarmed body: only the legs leave a fader.
         Host.Press(KeyCode.L);
         Host.Frame(5);
-        Assert.Equal(3, MadeFader.made.Count);
+        Assert.Equal(3, Spawned.all.Count);
     }
 }

@@ -1,10 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// On a prefab: every clone made of it is listed in order, so that a test finds what the scripts spawned.
+public class Spawned : MonoBehaviour
+{
+    public static readonly List<GameObject> all = new List<GameObject>();
+
+    void Awake() { all.Add(gameObject); }
+
+    // The live clones of that prefab.
+    public static IEnumerable<GameObject> Of(string prefab) { return all.Where(go => go != null && go.name == prefab + "(Clone)"); }
+    public static int Count(string prefab) { return Of(prefab).Count(); }
+}
 
 // The host's part: objects made as a scene would hold them, their inspector fields set before Awake.
 static class Scene

@@ -7,15 +7,6 @@ using Xunit;
 
 public class ShaftAndBaseBossTests
 {
-    // Marks a prefab so that the test sees each copy made of it.
-    public class Spawned : MonoBehaviour
-    {
-        public static List<Spawned> all = new List<Spawned>();
-        void Awake() { all.Add(this); }
-        public static IEnumerable<Spawned> Of(string prefab) { return all.Where(s => s != null && s.name == prefab + "(Clone)"); }
-        public static int Count(string prefab) { return Of(prefab).Count(); }
-    }
-
     // An object of the boss's level, its inspector fields set before Awake, under a parent when given.
     static T Make<T>(string name, Transform parent = null, Vector3 at = default, Action<T> inspector = null) where T : Component
     {
