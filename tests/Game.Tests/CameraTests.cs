@@ -32,13 +32,6 @@ public class CameraTests
         return chase;
     }
 
-    static void Hold(KeyCode key, int frames)
-    {
-        Host.Press(key);
-        Host.Frame(frames);
-        Host.Release(key);
-    }
-
     static string R(Rect r) { return FormattableString.Invariant($"{r.x:0.###} {r.y:0.###} {r.width:0.###} {r.height:0.###}"); }
 
     static float Snap(float v) { return v - v % Pixel; }
@@ -51,11 +44,11 @@ public class CameraTests
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal(new Vector3(0f, 0f, -10f), cam.position);
 
-        Hold(KeyCode.D, 50);
+        Scene.Hold(KeyCode.D, 50);
         Assert.Equal(Snap(player.transform.position.x), cam.position.x);
         Assert.Equal(0f, cam.position.x % Pixel);
         float right = cam.position.x;
-        Hold(KeyCode.A, 30);
+        Scene.Hold(KeyCode.A, 30);
         Assert.Equal(right, cam.position.x);
 
         // A CameraDot (seen by the camera) freezes X and Y once the player passes x = 9: running on off the ledge
@@ -66,7 +59,7 @@ public class CameraTests
             d.transform.position = new Vector3(9f, 0f, 0f);
             d.checkX = true; d.xZone = 9f; d.xFreeze = true; d.yFreeze = true;
         });
-        Hold(KeyCode.D, 100);
+        Scene.Hold(KeyCode.D, 100);
         Assert.True(player.transform.position.x > 14f && player.transform.position.y < -4f);
         Assert.False(dot);
         Assert.True(cam.position.x < 9f);
@@ -118,7 +111,7 @@ public class CameraTests
             d.transform.position = new Vector3(3f, 0f, 0f);
             d.checkX = true; d.xZone = 3f; d.changeToBiggerScreen = true;
         });
-        Hold(KeyCode.D, 30);
+        Scene.Hold(KeyCode.D, 30);
         Assert.True(cam.orthographicSize > 6.75f && cam.orthographicSize < 10.125f);
         Assert.False(killer.activeSelf);
         Host.Frame(30);
@@ -157,13 +150,13 @@ public class CameraTests
             f.go = mirror.gameObject; f.darkCam = dark; f.spRenderer = f.gameObject.AddComponent<SpriteRenderer>();
         });
 
-        Hold(KeyCode.D, 15);
+        Scene.Hold(KeyCode.D, 15);
         Assert.Equal(-1, chase.GetComponent<Camera>().cullingMask);
-        Hold(KeyCode.D, 40);
+        Scene.Hold(KeyCode.D, 40);
         Assert.Equal(1 << 5, chase.GetComponent<Camera>().cullingMask);
         Assert.False(mask);
         Assert.Null(forest.spRenderer.sprite);
-        Hold(KeyCode.D, 40);
+        Scene.Hold(KeyCode.D, 40);
         Assert.True(mirror.go.activeSelf);
         Assert.False(mirror);
         Assert.Same(dark, forest.spRenderer.sprite);

@@ -17,13 +17,6 @@ public class PlayerMovementTests
         return player;
     }
 
-    static void Hold(KeyCode key, int frames)
-    {
-        Host.Press(key);
-        Host.Frame(frames);
-        Host.Release(key);
-    }
-
     [Fact]
     public void RunsAtTheDifficultysSpeedTurningToItsSideAndAWallStopsIt()
     {
@@ -31,7 +24,7 @@ public class PlayerMovementTests
         Assert.True(player.IsGrounded());
         Assert.Equal(350f, player.maxSpeed);
 
-        Hold(KeyCode.D, 50);
+        Scene.Hold(KeyCode.D, 50);
         Assert.Equal(350f * 0.02f * 0.02f * 50f, player.transform.position.x, 3);
         Assert.Equal(350f * 0.02f, player.velocity.x, 3);
         Assert.Equal(1f, player.transform.localScale.x);
@@ -39,7 +32,7 @@ public class PlayerMovementTests
         Assert.True(player.IsGrounded());
 
         Scene.Block(-2f, 2f, 1f, 4f);
-        Hold(KeyCode.A, 100);
+        Scene.Hold(KeyCode.A, 100);
         Assert.Equal(-1.25f, player.transform.position.x, 2);
         Assert.Equal(-1f, player.transform.localScale.x);
         Assert.True(player.IsGrounded());
@@ -97,7 +90,7 @@ public class PlayerMovementTests
         Assert.True(player.sitCollider.activeSelf && !player.standCollider.activeSelf);
 
         // Jump while sitting on solid ground: no drop, no jump.
-        Hold(KeyCode.Space, 10);
+        Scene.Hold(KeyCode.Space, 10);
         Assert.Equal(0.5f, player.transform.position.y, 2);
         Host.Release(KeyCode.S);
         Host.Frame();
@@ -193,7 +186,7 @@ public class PlayerMovementTests
     {
         PlayerController player = Level();
         player.gameObject.AddComponent<KinematicKeeper>();
-        Hold(KeyCode.Space, 1);
+        Scene.Hold(KeyCode.Space, 1);
         player.gameObject.SetActive(false);
         player.gameObject.SetActive(true);
         Assert.Equal(20f, player.rigidBody2D.velocity.y, 3);

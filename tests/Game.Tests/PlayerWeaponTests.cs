@@ -131,13 +131,6 @@ public class PlayerWeaponTests
         });
     }
 
-    static void Hold(KeyCode key, int frames)
-    {
-        Host.Press(key);
-        Host.Frame(frames);
-        Host.Release(key);
-    }
-
     static KeyCode Fire { get { return ControlManager.controlManager.Fire; } }
 
     [Fact]
@@ -148,16 +141,16 @@ public class PlayerWeaponTests
         Health right = Enemy(6f), left = Enemy(-6f);
         Host.Frame(10);
 
-        Hold(Fire, 1);
+        Scene.Hold(Fire, 1);
         Assert.True(shooter.lookAtArrows.animArmedBody.GetBool("Recoil"));
-        Hold(Fire, 49);
+        Scene.Hold(Fire, 49);
         Host.Frame(30);
         Assert.False(shooter.lookAtArrows.animArmedBody.GetBool("Recoil"));
         Assert.Equal((1000 - 10 * 10, 1000), (right.health, left.health));
 
         // Facing left, the pointer's aim is mirrored.
         Host.Press(ControlManager.controlManager.Left);
-        Hold(Fire, 1);
+        Scene.Hold(Fire, 1);
         Host.Release(ControlManager.controlManager.Left);
         Host.Frame(30);
         Assert.Equal((900, 990), (right.health, left.health));
@@ -176,17 +169,17 @@ public class PlayerWeaponTests
         Assert.Same(spread.avatar, Manager.weaponAvatar.image.sprite);
         Assert.Equal((Shown, Hidden), (shooter.weaponLevelInfo.level2Image.color, shooter.weaponLevelInfo.level3Image.color));
 
-        Hold(Fire, 1);
+        Scene.Hold(Fire, 1);
         Host.Frame(30);
         Assert.Equal(1000 - 2 * 10, enemy.health);
 
         Manager.SetPauseOn();
-        Hold(Fire, 20);
+        Scene.Hold(Fire, 20);
         Manager.SetPauseOff();
         Host.Frame(30);
         Assert.Equal(980, enemy.health);
 
-        Hold(KeyCode.Alpha1, 1);
+        Scene.Hold(KeyCode.Alpha1, 1);
         Assert.Equal(0, Statisctic.weapon);
         Assert.Same(pistol.avatar, Manager.weaponAvatar.image.sprite);
     }
@@ -232,14 +225,14 @@ public class PlayerWeaponTests
         Host.Frame(5);
         wallOperator.SetImmortal();
 
-        Hold(Fire, 11);
+        Scene.Hold(Fire, 11);
         Host.Frame(20);
         Assert.False(wall.anim.GetBool("Open"));
         Assert.Equal(new[] { 2, 1 }, Spawned.all.Select(d => d.go.GetComponentInChildren<Bonus>().bonusNumber));
         Assert.Equal(10, wallHealth.health);
         while (!wall.anim.GetBool("Open")) Host.Frame();
         wallOperator.SetMortal();
-        Hold(Fire, 1);
+        Scene.Hold(Fire, 1);
         Host.Frame(60);
         Assert.Equal(new[] { 1, 2, 3, 5 }, Spawned.all.Select(d => d.go.GetComponentInChildren<Bonus>().bonusNumber).OrderBy(n => n));
 

@@ -130,12 +130,18 @@ static class Scene
         return player;
     }
 
+    // Holds a key for that many frames.
+    public static void Hold(KeyCode key, int frames)
+    {
+        Host.Press(key);
+        Host.Frame(frames);
+        Host.Release(key);
+    }
+
     // Holds the Start key (Escape on the keyboard) for one frame.
     public static void StartKey()
     {
-        Host.Press(KeyCode.Escape);
-        Host.Frame();
-        Host.Release(KeyCode.Escape);
+        Hold(KeyCode.Escape, 1);
     }
 
     public static string TempDir()
