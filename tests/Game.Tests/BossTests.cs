@@ -472,6 +472,7 @@ public class BossTests
         });
         Until(() => shell == null);
         Assert.Equal(2, Made("Piece").Count);
+        Assert.All(Made("Piece"), g => Assert.Equal(9f, g.GetComponent<EnemyBulletSelfAngled>().speed));
         Until(() => playerHealth.health == 100000 - 100);
 
         // The train boss: its guts float, its body rides on them until the wave stops; its bullet hits the player.

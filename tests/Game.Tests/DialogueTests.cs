@@ -10,10 +10,10 @@ public class DialogueTests
     Sprite player = new Sprite(), commander = new Sprite();
 
     // A level with its player, the HUD's player info, the dialogue window and the action queue (under Manager).
-    void Level()
+    PlayerController Level()
     {
         Scene.Level("Level_Tank");
-        Scene.Player();
+        var hero = Scene.Player();
         var info = new GameObject("PlayerInfo");
         window = Scene.Make<DialogueWindow>("DialogueWindow", w =>
         {
@@ -24,6 +24,7 @@ public class DialogueTests
             w.playerInfo = info;
         });
         Scene.Make<ActionQueue>("ActionQueue");
+        return hero;
     }
 
     static TextAsset Shipped(string name)
@@ -102,8 +103,9 @@ public class DialogueTests
     [Fact]
     public void TheQueueMovesTheCameraThenShowsALineThenSpawnsFromResourcesEachInTurn()
     {
-        Level();
-        var camera = Scene.Make<Camera>("Main Camera", c => c.tag = "MainCamera");
+        Transform hero = Level().transform;
+        // The level's camera, which puts itself back each frame
+        var camera = Scene.Make<Camera>("Main Camera", c => { c.tag = "MainCamera"; c.gameObject.AddComponent<ChasePlayerCamera>().target = hero; });
         camera.transform.position = new Vector3(0f, 0f, -10f);
         GameObject prefab = Host.Prefab("Runner");
         prefab.AddComponent<Spawned>();
@@ -123,7 +125,7 @@ public class DialogueTests
         Assert.InRange(camera.transform.position.x, 1f, 9f);
         Assert.False(window.gameObject.activeSelf);
         Host.Frame(20);
-        Assert.Equal(new Vector3(10f, 2f, -10f), camera.transform.position);
+        Assert.InRange(Vector3.Distance(new Vector3(10f, 2f, -10f), camera.transform.position), 0f, 0.1f);
         Assert.True(window.gameObject.activeSelf && !Manager.GetPauseState());
         Assert.Equal("Look there!", window.dialogueText.text);
         Host.Frame(20);

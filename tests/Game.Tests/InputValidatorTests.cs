@@ -11,6 +11,7 @@ public class InputValidatorTests
         int pos = 2;
         Assert.Equal(('3', 3), (digits.Validate(ref text, ref pos, '3'), pos));
         Assert.Equal(((char)0, 3), (digits.Validate(ref text, ref pos, 'a'), pos));
+        Assert.Equal("123", text);
 
         var phone = new TMP_PhoneNumberValidator();
         (text, pos) = ("", 0);

@@ -38,7 +38,9 @@ public class LevelEndTests
     public void AfterTheTankThePlayerWalksThroughTheDoorToTheResultsWhichCountUpAndLoadTheShaft()
     {
         Scene.Level("Level_Tank");
-        DebugUI.timeCurrent = 0f;
+        Statisctic.livesLost = 1; // a try left for the Start screen, 2 s in, after a lost life
+        DebugUI.timeCurrent = 2f;
+        Statisctic.NullPlayerStats(); // a new game, as DifficultySelect starts it
         ChasePlayerCamera.inAction = false;
         Scene.Make<DebugUI>("DebugUI");
         PlayerController player = Scene.Player();
@@ -87,7 +89,7 @@ public class LevelEndTests
         Manager.multiPoints = 1;
         Statisctic.enemiesKilled = 0;
         Manager.AddPoints(500); Manager.AddPoints(500); Manager.AddPoints(700);
-        Statisctic.livesLost = 2;
+        Statisctic.livesLost += 2;
         Host.Frame(50);
         Assert.Equal("LevelTransition", Host.Scene);
         Assert.Equal("Level_Shaft", Statisctic.nextLevelName);

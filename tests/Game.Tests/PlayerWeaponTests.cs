@@ -66,7 +66,6 @@ public class PlayerWeaponTests
     {
         Scene.Level("Level_Forest");
         Statisctic.NullPlayerStats();
-        Statisctic.livesLost = 0;
         Manager.difficulty = 1;
         Scene.Block(0f, -1f, 60f, 1f, FloorLayer);
 
@@ -154,6 +153,14 @@ public class PlayerWeaponTests
         Host.Release(ControlManager.controlManager.Left);
         Host.Frame(30);
         Assert.Equal((900, 990), (right.health, left.health));
+
+        // Aimed up, then Up let go on the frame Fire is pressed: the first shot goes the new way.
+        Host.Press(ControlManager.controlManager.Up);
+        Host.Frame(5);
+        Host.Release(ControlManager.controlManager.Up);
+        Scene.Hold(Fire, 1);
+        Host.Frame(30);
+        Assert.Equal((900, 980), (right.health, left.health));
     }
 
     [Fact]

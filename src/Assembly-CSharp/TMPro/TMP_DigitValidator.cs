@@ -9,6 +9,7 @@ namespace TMPro
         {
             if (ch >= '0' && ch <= '9')
             {
+                text = text.Insert(pos, ch.ToString());
                 pos += 1;
                 return ch;
             }

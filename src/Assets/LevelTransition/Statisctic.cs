@@ -16,6 +16,8 @@ public static class Statisctic
         weapon = 4;
         weaponLevel = 1;
         enemiesKilled = 0;
+        livesLost = 0;
+        DebugUI.timeCurrent = 0;
         Manager.NullPoints();
     }
 

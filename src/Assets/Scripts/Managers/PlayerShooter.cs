@@ -43,7 +43,8 @@ public class PlayerShooter : MonoBehaviour
         lookAtArrows.SetRecoilOn();
     }
 
-    void Update()
+    //Fires once LookAtArrows has set this frame's aim
+    void LateUpdate()
     {
         if (Manager.GetPauseState())
         {

@@ -22,11 +22,12 @@ public class CameraAction : BasicAction
     {
         Manager.isPlayerLocked = lockPlayer;
         ChasePlayerCamera.inAction = lockCamera;
-        targetPos.z = camera.position.z;
+        //The level's camera puts itself back each frame: it is moved as CameraDot moves it
+        ChasePlayerCamera chase = camera.GetComponent<ChasePlayerCamera>();
+        chase.SetPosition(targetPos, false, speed);
 
-        while (camera.position != targetPos)
+        while (chase.changingPosition)
         {
-            camera.position = Vector3.MoveTowards(camera.position, targetPos, speed * Time.deltaTime);
             yield return null;
         }
         queueOfActions.Next();

@@ -40,7 +40,7 @@ public class DetonatingBulletTank : MonoBehaviour
         bulletRotation = Quaternion.Euler(0, 0, _angle);
         GameObject bullet = Instantiate(bulletPrefab, transform.position, bulletRotation);
         bullet.GetComponent<EnemyBulletSelfAngled>().selfGuidedAtSpawn = false;
-        bullet.GetComponent<EnemyBulletSelfAngled>().speed = 9f;
+        bullet.GetComponent<EnemyBulletSelfAngled>().SetSpeed(9f);
     }
 
     void OnBecameInvisible()
