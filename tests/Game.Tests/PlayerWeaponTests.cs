@@ -155,9 +155,7 @@ public class PlayerWeaponTests
         Assert.Equal((900, 990), (right.health, left.health));
 
         // Aimed up, then Up let go on the frame Fire is pressed: the first shot goes the new way.
-        Host.Press(ControlManager.controlManager.Up);
-        Host.Frame(5);
-        Host.Release(ControlManager.controlManager.Up);
+        Scene.Hold(ControlManager.controlManager.Up, 5);
         Scene.Hold(Fire, 1);
         Host.Frame(30);
         Assert.Equal((900, 980), (right.health, left.health));
