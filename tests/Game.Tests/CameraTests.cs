@@ -114,11 +114,11 @@ public class CameraTests
         Scene.Hold(KeyCode.D, 30);
         Assert.True(cam.orthographicSize > 6.75f && cam.orthographicSize < 10.125f);
         Assert.False(killer.activeSelf);
-        Host.Frame(30);
+        Host.Frame(50);
         Assert.Equal(10.125f, cam.orthographicSize);
 
         chase.GetComponent<ChangeScreenSize>().Change(true);
-        Host.Frame(30);
+        Host.Frame(51);
         Assert.Equal(6.75f, cam.orthographicSize);
         Assert.True(killer.activeSelf);
     }

@@ -99,7 +99,7 @@ public class LevelEndTests
 
         LoadNextLevel results = Results(50f);
         Host.Frame(15);
-        Assert.Equal(new[] { "0:" + (int)Statisctic.timeT, "2", "3", "1700" }, Shown(results));
+        Assert.Equal(new[] { "0:0" + (int)Statisctic.timeT, "2", "3", "1700" }, Shown(results));
         Assert.Equal(0f, DebugUI.timeCurrent);
         results.LoadNext(); // the results screen's button
         Assert.True(results.loadingScreen.activeSelf);

@@ -34,7 +34,7 @@ public class LevelSelectTests
         loading.SetActive(false);
         var difficulty = Scene.Make<DifficultySelectMenu>("Difficulty", d => { d.menuHolder = levels.gameObject; d.currentMenu = d.gameObject; });
         difficulty.gameObject.SetActive(false);
-        var hard = Scene.Make<DifficultySelect>("Hard", d => { d.difficultySelectMenu = difficulty; d.difficulty = 2; d.loadingScreen = loading; });
+        var hard = Scene.Make<DifficultySelect>("Hard", d => { d.difficultySelectMenu = difficulty; d.difficulty = 2; d.loadingScreen = loading; d.progressBarProgress = loading.AddComponent<UnityEngine.UI.Image>(); });
         var shaft = Scene.Make<LevelLoader>("Shaft", l => { l.levelName = "Level_Shaft"; l.currentMenu = levels.gameObject; l.difficultyMenu = difficulty.gameObject; l.defaultSelectedButton = hard.gameObject; });
 
         shaft.LoadStartLevel();

@@ -135,7 +135,7 @@ public class ShaftAndBaseBossTests
         hurt.health = health;
         var mb = boss.AddComponent<ShaftMiniboss>();
         (mb.health, mb.healthChild, mb.parentOfDestroyable, mb.explosion, mb.corpses) = (health, hurt, destroyable, explosion, Marked("Corpses"));
-        (mb.phase0Max, mb.phaseDelay, mb.phase1Sub1DelayNormal, mb.phase1Sub2DelayNormal) = (1f, 1f, 1f, 4f);
+        (mb.phase0Max, mb.phaseDelay, mb.phase1Sub1DelayNormal, mb.phase1Sub2DelayNormal) = (1f, 1f, 3f, 4f);
         (mb.healthStage1_1, mb.healthStage1, mb.healthStage2, mb.healthStage3, mb.healthStage4) = (90, 80, 60, 40, 0);
         mb.ironCurtain = Obj("IronCurtain").AddComponent<Animator>();
         mb.movingPlatform = Many(3, i => Obj("Platform" + i, null, default, false));
@@ -227,16 +227,15 @@ public class ShaftAndBaseBossTests
         Assert.Same(music.bossMusic, music.source.clip);
         Assert.True(mb.floorByTrigger.activeSelf && !mb.floorToHidden.activeSelf);
 
-        // phase 0 waits behind the iron curtain; phase 1: two of the three lasers warm up, then the six bullets fly out, wait, and hit the player
+        // phase 0 waits behind the iron curtain; phase 1: two of the three lasers warm up as the six bullets fly out, wait, and hit the player
         Host.Frame(52);
         Assert.Equal(1, mb.currentPhase);
         Assert.True(mb.ironCurtain.GetBool("Open"));
         Assert.Equal(2, mb.lasers.Count(l => l.gameObject.activeSelf && l.particles.isPlaying));
-        Host.Frame(52);
         Assert.Equal(6, destroyable.GetComponentsInChildren<ShaftMiniBossBullet>().Length);
-        Host.Frame(100);
+        Host.Frame(110);
         Assert.Equal(2, mb.lasers.Count(l => l.hitZone.activeSelf && l.spRenderer.enabled && l.particles.isStopped));
-        Host.Frame(50);
+        Host.Frame(100);
         Assert.True(player.health < 1000 && (1000 - player.health) % 5 == 0);
 
         // at its threshold phase 1 hands over: what it spawned is destroyed, the lasers go off, the explosion; phase 2's balls after the pause
@@ -275,6 +274,7 @@ public class ShaftAndBaseBossTests
         Assert.True(!mb.phase3Laser.activeSelf && mb.phase3turret1 == null);
         Host.Frame(60);
         Assert.True(mb.phase4.activeSelf && Spawned.Of("RedLaser").Count(r => r.transform.position.y < 5f) >= 2);
+        Host.Frame(100);
         Assert.Single(new[] { mb.ballSpawner1, mb.ballSpawner2, mb.ballSpawner3 }, s => s.activeSelf);
         Assert.Equal(2, mb.lasers.Count(l => l.gameObject.activeSelf));
 

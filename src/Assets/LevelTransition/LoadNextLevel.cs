@@ -152,7 +152,7 @@ public class LoadNextLevel : MonoBehaviour {
         int minutes = _seconds / 60;
         int seconds = _seconds - minutes * 60;
 
-        return minutes + ":" + seconds;
+        return minutes + ":" + seconds.ToString("00");
     }
 
 

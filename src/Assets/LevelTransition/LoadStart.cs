@@ -13,6 +13,7 @@ public class LoadStart : MonoBehaviour {
             if (languages.isLoaded == true)
             {
                 SceneManager.LoadSceneAsync("Start", LoadSceneMode.Single);
+                enabled = false;
             }
         }
 	}

@@ -66,7 +66,7 @@ public class BaseMidBossLaser : MonoBehaviour
 			ending = true;
 			pos = transform.position;
 			pos.x = destroyAfterX;
-			transform.position = transform.position;
+			transform.position = pos;
 		}
 		
 

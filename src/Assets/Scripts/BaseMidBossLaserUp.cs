@@ -65,7 +65,7 @@ public class BaseMidBossLaserUp : MonoBehaviour
 			ending = true;
 			pos = transform.position;
 			pos.y = destroyAfterY;
-			transform.position = transform.position;
+			transform.position = pos;
 		}
 
 		if (fading)

@@ -85,7 +85,7 @@ public class BaseMidbossCleaner : MonoBehaviour
 			ending = true;
 			pos = transform.position;
 			pos.x = destroyAfterX;
-			transform.position = transform.position;
+			transform.position = pos;
 		}
 
 		if (starting)

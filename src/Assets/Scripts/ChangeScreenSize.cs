@@ -51,7 +51,7 @@ public class ChangeScreenSize : MonoBehaviour
     {
         if (changing)
         {
-            currentTime += speed * Time.deltaTime;
+            currentTime += Time.deltaTime;
             if (bigger)
             {
                 currentSize = 6.75f + currentTime * speed;
@@ -65,7 +65,7 @@ public class ChangeScreenSize : MonoBehaviour
             }
             if (smaller)
             {
-                currentSize = 10.125f - currentTime * speed;
+                currentSize = 10.125f + currentTime * speed;
                 if (currentSize <= 6.75f)
                 {
                     currentSize = 6.75f;

@@ -21,7 +21,7 @@ public class DifficultySelect : MonoBehaviour
         Manager.difficulty = difficulty;
         Statisctic.NullPlayerStats();
         loadingScreen.SetActive(true);        
-        SceneManager.LoadScene(difficultySelectMenu.levelName);
+        StartCoroutine(AsyncLoad(difficultySelectMenu.levelName));
     }
 
     IEnumerator AsyncLoad(string _levelName)

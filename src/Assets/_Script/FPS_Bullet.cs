@@ -52,7 +52,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             }
             spriteRot = 45;
         }
-        if (_rotateY > -1f & _rotateY < 1f) {
+        if ((_rotateY > -1f & _rotateY < 1f) | _rotateY > 359f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -166,7 +166,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             
             needToDestroy = true;
             if (!miscHitted) {
-                hitMisc = Physics2D.BoxCastAll(transform.position, sizeOfRaycastingShape, 0f, transform.right, distance.magnitude, miscMask);
+                hitMisc = Physics2D.BoxCastAll(hit.point - (Vector2)distance, sizeOfRaycastingShape, 0f, transform.right, distance.magnitude, miscMask);
                 foreach (RaycastHit2D _hit in hitMisc) {
                     if (_hit.collider != null && !miscHitted) {
                         _hit.collider.gameObject.GetComponent<Misc>().Damage(damage);
@@ -191,7 +191,9 @@ public class PlayerBulletRotateable : MonoBehaviour {
     }
 
     private void ChangeSprite() {
-        if (!spriteChanged) {
+        if (!oneFrameWaited) {
+            oneFrameWaited = true;
+        } else if (!spriteChanged) {
             if (flash != null) {
                 flash.gameObject.SetActive(false); 
             }

@@ -23,7 +23,8 @@ public class BossShaftBulletRotRoof : MonoBehaviour
     {
         foreach (Transform child in GetComponentsInChildren<Transform>())
         {
-            Instantiate(go, child.position, Quaternion.identity);
+            if (child != transform)
+                Instantiate(go, child.position, Quaternion.identity);
         }
         Destroy(gameObject);
         Instantiate(go, transform.position, Quaternion.identity);
@@ -53,6 +54,7 @@ public class BossShaftBulletRotRoof : MonoBehaviour
         if (health.health <= 0)
         {
             DestroyAll();
+            return;
         }
 
         if (starting)

@@ -49,6 +49,7 @@ public class BossShaftDangerFlash : MonoBehaviour
         stripes.SetActive(false);
         play = false;
         stopping = true;
+        starting = false;
     }
 
     void Starting()
@@ -89,6 +90,7 @@ public class BossShaftDangerFlash : MonoBehaviour
         spRen2.color = color2;
         play = false;
         stopping = false;
+        starting = false;
     }
 
     void Stopping()

@@ -27,6 +27,7 @@ public class HellHoundAI : MonoBehaviour, IBasicEnemy
     {
         anim = GetComponent<Animator>();
         health = transform.GetComponent<Health>();
+        healthLastFrame = health.GetMaxHealth();
         spriteRenderer = GetComponent<SpriteRenderer>();
         aiBasic = transform.GetComponent<AI_basic>();
 

@@ -26,7 +26,7 @@ public class ShaftMiniboss : MonoBehaviour
     public float currentTime1, currentTime2;
     public float phase1Sub1Delay, phase1Sub2Delay;
     public float phaseDelay;
-    public bool subPhaseIsActive;
+    public bool subPhaseIsActive, subPhase2IsActive;
     public bool phase1Active;
     public bool phase2Active;
     public bool phase3Active;
@@ -95,6 +95,7 @@ public class ShaftMiniboss : MonoBehaviour
             lasers[0].gameObject.SetActive(false);
             lasers[1].gameObject.SetActive(false);
             lasers[2].gameObject.SetActive(false);
+            return;
         }
 
         if (!phase1Active && health.health <= healthStage1_1)
@@ -156,6 +157,7 @@ public class ShaftMiniboss : MonoBehaviour
             lasers[0].gameObject.SetActive(false);
             lasers[1].gameObject.SetActive(false);
             lasers[2].gameObject.SetActive(false);
+            return;
         }
 
         if (!phase4Active)
@@ -255,16 +257,16 @@ public class ShaftMiniboss : MonoBehaviour
 
     private void Phase1Subphase2()
     {
-        if (!subPhaseIsActive)
+        if (!subPhase2IsActive)
         {
-            subPhaseIsActive = true;
+            subPhase2IsActive = true;
             SpawnBulletsPhase1();
         }
         currentTime2 += Time.deltaTime;
         if (currentTime2 >= phase1Sub2Delay)
         {
             currentTime2 = 0f;
-            subPhaseIsActive = false;
+            subPhase2IsActive = false;
         }
     }
 

@@ -109,6 +109,7 @@ public class RandomExplosion : MonoBehaviour,IDeathExplosion
                 }
 				if (objectToDestroy != null) {
 					Destroy (objectToDestroy.gameObject);
+					Destroy (gameObject);
 				}
 				else
 					Destroy (gameObject);

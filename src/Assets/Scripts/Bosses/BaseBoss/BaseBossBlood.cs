@@ -15,7 +15,7 @@ public class BaseBossBlood : MonoBehaviour
 	void Update(){
 		pos = transform.position;
 		pos.y -= speed * Time.deltaTime;
-		speed += speedIncrement;
+		speed += speedIncrement * Time.deltaTime;
 		transform.position = pos;
 	}
 }

@@ -46,7 +46,7 @@ public class BaseBossCorpses : MonoBehaviour
 		}
 		pos = transform.position;
 		pos.y -= speed * Time.deltaTime;
-		speed += speedIncrement;
+		speed += speedIncrement * Time.deltaTime;
 		if(pos.y <= stopY){
 			stop = true;
 			pos.y = stopY;

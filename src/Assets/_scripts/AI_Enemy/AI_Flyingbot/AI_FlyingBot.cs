@@ -22,7 +22,7 @@ public class AI_FlyingBot : MonoBehaviour
     void Start()
     {
         speed += Random.Range(-speedRandomizer, speedRandomizer);
-        velocityMaxRandomizer += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
+        velocityMax += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
 
         rgBody2D = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();

@@ -28,7 +28,7 @@ public class AI_FlyingBotCloser : MonoBehaviour
         SetDifficulty();
         health = GetComponent<Health>();
         speed += Random.Range(-speedRandomizer, speedRandomizer);
-        velocityMaxRandomizer += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
+        velocityMax += Random.Range(-velocityMaxRandomizer, velocityMaxRandomizer);
 
         rgBody2D = GetComponent<Rigidbody2D>();
 

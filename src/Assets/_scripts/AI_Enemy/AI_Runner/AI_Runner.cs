@@ -198,7 +198,7 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
            "_FlashAmount",
            Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x));
 
-            if (Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x) > 1)
+            if (Mathf.InverseLerp(aiBasic.lerpExitPos.x, startXPos, transform.position.x) <= 0)
             {
                 spriteRenderer.material.SetFloat("_FlashAmount", 0f);
                 lerpIsActive = false;
