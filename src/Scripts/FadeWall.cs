@@ -41,7 +41,7 @@ public class FadeWall : MonoBehaviour
         if (isWallVisible)
         {
             spRenderer.color =  new Color(1,1,1, spRenderer.color.a + fadeSpeed * Time.deltaTime);
-            cover.color =  new Color(1,1,1, spRenderer.color.a + fadeSpeed * Time.deltaTime);
+            cover.color =  new Color(1,1,1, spRenderer.color.a);
             if(spRenderer.color.a >= 1)
             {
                 cover.color= new Color(1,1,1,1);
@@ -52,7 +52,7 @@ public class FadeWall : MonoBehaviour
         else
         {
             spRenderer.color = new Color(1,1,1, spRenderer.color.a - fadeSpeed * Time.deltaTime);
-            cover.color = new Color(1,1,1, spRenderer.color.a - fadeSpeed * Time.deltaTime);
+            cover.color = new Color(1,1,1, spRenderer.color.a);
             if (spRenderer.color.a <= 0)
             {
                 cover.color = new Color(1, 1, 1, 0);

@@ -26,6 +26,7 @@ public class FallingCorpses : MonoBehaviour
             if (pos.y < desiredPos.y)//bottom reached
             {
                 moving = false;
+                transform.position = desiredPos;
                 return;
             }
             transform.position = pos;

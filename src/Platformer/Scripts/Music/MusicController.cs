@@ -25,6 +25,7 @@ public class MusicController : MonoBehaviour
 
 	public void ChangeMusicToBoss()
 	{
+		rollOff = false;
 		source.volume = 1f;
 		source.clip = bossMusic;
 		source.Play();

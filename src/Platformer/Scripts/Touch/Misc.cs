@@ -39,6 +39,8 @@ public class Misc : MonoBehaviour
 
     public void Damage(int _damage)
     {
+        if (health <= 0)
+            return;
         health -= _damage;
 
         if (health <= 0)
@@ -55,7 +57,7 @@ public class Misc : MonoBehaviour
             {
                 int random = Random.Range(0,100);
 
-                if(chanceToDropWeapon>= random)
+                if(chanceToDropWeapon > random)
                 {
                     Instantiate(weapon, pos.position, Quaternion.Euler(0f,0f,0f));
                 }

@@ -13,7 +13,7 @@ public class BossTrainBody : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        originalY = transform.localPosition.y - guts.localPosition.y;
+        originalY = transform.position.y - guts.position.y;
         startPos = transform.localPosition;
         waveMoving = true;
     }
@@ -29,9 +29,9 @@ public class BossTrainBody : MonoBehaviour
     {
         if (waveMoving)
         {
-            pos = transform.localPosition;
+            pos = transform.position;
             pos.y = guts.position.y + originalY + Mathf.Cos((Time.time + delay) * speed) * floatStrength;
-            transform.localPosition = pos;
+            transform.position = pos;
         }
 
 

@@ -56,10 +56,10 @@ public class BossTrigger : MonoBehaviour
             if (lifeTimeCurrent > lifeTimeMax)
             {
                 Camera.main.transform.position = originalPosition;
+                ChasePlayerCamera.inAction = false;
 
                 if (triggerGO != null)
                 {
-                    ChasePlayerCamera.inAction = false;
                     triggerGO.SetActive(true);
                 }
 

@@ -23,7 +23,7 @@ public class Bullet : MonoBehaviour {
         lineRenderer.sortingOrder = 7;
         currentSpeed = firstFrameSpeed;
         currentLifeTime = 0;
-        maxLifeTime = 100;
+        maxLifeTime = 100f / 60f; // 100 frames at 60 fps
         damage = 10;
         currentSpeed = speed;
     }
@@ -62,7 +62,7 @@ public class Bullet : MonoBehaviour {
         {
             if (currentLifeTime < maxLifeTime)
             {
-                currentLifeTime += 1;
+                currentLifeTime += Time.deltaTime;
                 Move();
             }
             else

@@ -330,7 +330,7 @@ public class AI_BOSS_TANK : MonoBehaviour
     {
 
 
-        SetTracksSpeed(10f);
+        SetTracksSpeed(-10f);
         pos.x -= (Time.deltaTime * speedForward);
         if (pos.x <= firePositionX)
         {

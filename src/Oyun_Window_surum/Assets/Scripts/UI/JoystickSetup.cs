@@ -382,6 +382,7 @@ public class JoystickSetup : MonoBehaviour
                     waitingForAxis = false;
                     settingsApplied = false;
                 }
+                break;
             }
         }
     }
