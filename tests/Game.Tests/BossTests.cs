@@ -475,9 +475,11 @@ public class BossTests
         Assert.All(Made("Piece"), g => Assert.Equal(9f, g.GetComponent<EnemyBulletSelfAngled>().speed));
         Until(() => playerHealth.health == 100000 - 100);
 
-        // The train boss: its guts float, its body rides on them until the wave stops; its bullet hits the player.
-        var guts = Scene.Make<BossTrainGuts>("Guts", g => { g.transform.position = new Vector3(14f, 2f, 0f); g.floatStrength = 0.5f; g.speed = 3f; });
-        var train = Scene.Make<BossTrainBody>("TrainBody", b => { b.transform.position = new Vector3(14f, 3f, 0f); b.guts = guts.transform; b.floatStrength = 0.2f; b.speed = 2f; });
+        // The train boss, in a train above the origin: its guts float, its body rides on them until the wave stops; its bullet hits the player.
+        Transform rig = new GameObject("Train").transform;
+        rig.position = new Vector3(0f, 5f, 0f);
+        var guts = Scene.Make<BossTrainGuts>("Guts", g => { g.transform.position = new Vector3(14f, 2f, 0f); g.transform.parent = rig; g.floatStrength = 0.5f; g.speed = 3f; });
+        var train = Scene.Make<BossTrainBody>("TrainBody", b => { b.transform.position = new Vector3(14f, 3f, 0f); b.transform.parent = rig; b.guts = guts.transform; b.floatStrength = 0.2f; b.speed = 2f; });
         Until(() => guts.transform.position.y > 2.4f);
         Until(() => guts.transform.position.y < 1.6f);
         Assert.InRange(train.transform.position.y - guts.transform.position.y, 0.75f, 1.25f);

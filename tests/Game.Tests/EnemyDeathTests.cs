@@ -103,5 +103,19 @@ public class EnemyDeathTests
         Assert.Empty(Host.Find("Corpses(Clone)"));
         Assert.Equal(4, Host.Find("Fire(Clone)").Length);
         Assert.Equal(new Vector3(-2f, 2f, 1f), Assert.Single(Host.Find("Wreck(Clone)")).transform.localScale);
+
+        // A timed explosion bursts once, when its time is up, and goes with the object it was given.
+        GameObject timed = Enemies.Thing<RandomExplosion>("Timed", r =>
+        {
+            r.soundObject = Enemies.Thing<SelfDestroySound>("Sound", null, typeof(AudioSource)); r.sound = AudioClip.Create("Boom", 44100, 1, 44100, false);
+            r.goExplosions = new[] { fire }; r.corpses = wreck; r.lifeTimeMax = 0.2f; r.startAfterTime = true;
+        });
+        AddPoints truck = Enemies.Enemy<AddPoints>(new Vector3(3f, 0f, 0f), 5, p => { p.health = p.GetComponent<Health>(); p.GetComponent<EnemyHealth>().corpses = timed; p.GetComponent<EnemyHealth>().saveGameObject = true; });
+        Host.Frame();
+        Enemies.Shoot(truck, 9);
+        Host.Frame(15);
+        Assert.True(truck == null);
+        Assert.Empty(Host.Find("Timed(Clone)"));
+        Assert.Equal((5, 2), (Host.Find("Fire(Clone)").Length, Host.Find("Wreck(Clone)").Length));
     }
 }

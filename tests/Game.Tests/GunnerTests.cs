@@ -50,7 +50,7 @@ public class GunnerTests
     {
         Health player = Arena.Player(new Vector3(-4f, -1f, 0f));
         AudioClip sound = Arena.Sfx();
-        var hound = Scene.Make<HellHoundAI>("HellHound", h =>
+        HellHoundAI Hound(float x) => Scene.Make<HellHoundAI>("HellHound", h =>
         {
             h.gameObject.AddComponent<SpriteRenderer>();
             h.gameObject.AddComponent<AudioSource>();
@@ -58,15 +58,17 @@ public class GunnerTests
             h.gameObject.AddComponent<AI_basic>();
             h.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             h.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(new AnimationClip("Hell_Hound_Jump", 0.5f));
-            h.transform.position = new Vector3(5f, -1f, 0f);
+            h.transform.position = new Vector3(x, -1f, 0f);
             h.breatheSounds = h.sniffingSounds = new[] { sound };
             h.attackSound = sound;
             h.layerPlayerObstacles = Arena.Mask;
             h.layerObstacles = 1 << Arena.GroundLayer;
             h.runSpeed = 4f; h.walkSpeed = 1f; h.jumpDistance = 2f; h.afterJumpRunTimeMax = 0.5f; h.idleTimeMax = 1f;
         });
+        HellHoundAI hound = Hound(5f), far = Hound(30f);
         Host.Frame();
         Assert.True(hound.aiBasic.aggred);
+        Assert.False(far.aiBasic.aggred);
         var anim = hound.GetComponent<Animator>();
         Arena.FrameUntil(() => anim.GetBool("Attacking"));
         Assert.InRange(hound.transform.position.x, -2.3f, -1.9f);
@@ -80,6 +82,12 @@ public class GunnerTests
         Host.Frame(20);
         Assert.True(hound.transform.position.x < -4.5f);
         Assert.Equal(9990, player.health);
+
+        // One out of sight is aggroed only when hurt.
+        Assert.False(far.aiBasic.aggred);
+        far.GetComponent<Health>().Damage(5);
+        Host.Frame();
+        Assert.True(far.aiBasic.aggred);
     }
 
     [Fact]

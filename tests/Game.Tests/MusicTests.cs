@@ -49,6 +49,11 @@ public class MusicTests
         Host.Frame(50);
         Assert.True(boss.activeSelf && !ChasePlayerCamera.inAction && trigger == null);
         Assert.True(music.source.isPlaying && music.source.clip == bossMusic && music.source.volume == 1f);
+
+        // A trigger with nothing to bring in frees the camera all the same; its boss music, started mid-fade, stays at full volume.
+        Scene.Make<BossTrigger>("BossTrigger2", t => { t.music = music; t.source = Source(t.gameObject); t.delayBeforeStartMax = t.lifeTimeMax = 0.1f; });
+        Host.Frame(30);
+        Assert.True(!ChasePlayerCamera.inAction && music.source.volume == 1f);
     }
 
     [Fact]

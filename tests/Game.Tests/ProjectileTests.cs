@@ -37,6 +37,14 @@ public class ProjectileTests
         Assert.All(Arena.Live("Impact"), i => Assert.InRange(i.transform.position.x, 2.3f, 2.7f));
         Host.Frame(50);
         Assert.Equal(10000 - 2310, player.health);
+
+        // A line bullet's range is the same at any frame time: at half the frame time it flies twice the frames.
+        Time.timeScale = 0.5f;
+        GameObject far = Fire(line, -3f, 0f, 180f);
+        Host.Frame(160);
+        Assert.True(far != null);
+        Host.Frame(10);
+        Assert.True(far == null);
     }
 
     [Fact]

@@ -314,7 +314,7 @@ public class ShaftAndBaseBossTests
     {
         return Make<BossShaftDangerFlash>(name, null, default, d =>
         {
-            d.stripes = Obj("Stripes", d.transform);
+            (d.stripes, d.flashSpeed) = (Obj("Stripes", d.transform), 2f);
             (d.spRen, d.spRen1, d.spRen2) = (Obj("0").AddComponent<SpriteRenderer>(), Obj("1").AddComponent<SpriteRenderer>(), Obj("2").AddComponent<SpriteRenderer>());
         });
     }
@@ -496,6 +496,7 @@ public class ShaftAndBaseBossTests
         Until(() => Spawned.Count("RoofBullet") == 5);
         Until(() => p1.gameObject.activeSelf);
         Assert.Equal(0, Spawned.Count("RoofBullet"));
+        Assert.True(p3.dangerLeft.spRen.color.a == 0f && p3.dangerRight.spRen.color.a == 0f); // stopped while fading in, they stay off
 
         hurt.Damage(30);
         Host.Frame();
