@@ -110,7 +110,12 @@ public class EnemyDeathTests
             r.soundObject = Enemies.Thing<SelfDestroySound>("Sound", null, typeof(AudioSource)); r.sound = AudioClip.Create("Boom", 44100, 1, 44100, false);
             r.goExplosions = new[] { fire }; r.corpses = wreck; r.lifeTimeMax = 0.2f; r.startAfterTime = true;
         });
-        AddPoints truck = Enemies.Enemy<AddPoints>(new Vector3(3f, 0f, 0f), 5, p => { p.health = p.GetComponent<Health>(); p.GetComponent<EnemyHealth>().corpses = timed; p.GetComponent<EnemyHealth>().saveGameObject = true; });
+        AddPoints truck = Enemies.Enemy<AddPoints>(new Vector3(3f, 0f, 0f), 5, p =>
+        {
+            p.health = p.GetComponent<Health>();
+            var death = p.GetComponent<EnemyHealth>();
+            death.corpses = timed; death.saveGameObject = true;
+        });
         Host.Frame();
         Enemies.Shoot(truck, 9);
         Host.Frame(15);
