@@ -107,7 +107,7 @@ public class ComplexExplosion : MonoBehaviour, IDeathExplosion
 
 
             
-            GameObject _go = (GameObject)Instantiate(GetRandomExplosionHalfed(), GetRandomPosition(), transform.rotation);
+            GameObject _go = Instantiate(GetRandomExplosionHalfed(), GetRandomPosition(), transform.rotation);
             
             if (_go.GetComponent<ParticleSystemRenderer>() != null)
             {
@@ -118,7 +118,7 @@ public class ComplexExplosion : MonoBehaviour, IDeathExplosion
             if (numberOfExplosions <= 0)
             {
                 stopped = true;
-                GameObject _go2 = (GameObject)Instantiate(GetRandomExplosion(), transform.position, transform.rotation);
+                GameObject _go2 = Instantiate(GetRandomExplosion(), transform.position, transform.rotation);
 
 
                 if (_go2.GetComponent<ParticleSystemRenderer>() != null)
@@ -140,7 +140,7 @@ public class ComplexExplosion : MonoBehaviour, IDeathExplosion
 
                 if (corpses != null)
                 {
-                    GameObject _go3 = (GameObject)Instantiate(corpses, transform.position, transform.rotation);
+                    GameObject _go3 = Instantiate(corpses, transform.position, transform.rotation);
                     _go3.transform.localScale = transform.localScale;
                 }
             }
