@@ -69,7 +69,7 @@ public class ComplexLaser : MonoBehaviour
 
         if(!up)
         {
-            Vector2 _pos = (Vector2)lowLaser.position;
+            Vector2 _pos = lowLaser.position;
             _pos.y += showingSpeed * Time.deltaTime;
             lowLaser.position = _pos;
 
@@ -82,7 +82,7 @@ public class ComplexLaser : MonoBehaviour
         }
         else
         {
-            Vector2 _pos = (Vector2)upLaser.position;
+            Vector2 _pos = upLaser.position;
             _pos.y -= showingSpeed * Time.deltaTime;
             upLaser.position = _pos;
             if (_pos.y <= transform.position.y)
@@ -92,7 +92,7 @@ public class ComplexLaser : MonoBehaviour
                 showing = false;
 
             }
-            _pos = (Vector2)topLaser.position;
+            _pos = topLaser.position;
             _pos.y -= showingSpeed * Time.deltaTime*2f;
             topLaser.position = _pos;
             if (_pos.y <= transform.position.y)
