@@ -80,7 +80,7 @@ public class ComplexMovingLaser : MonoBehaviour
     {
         if (movingUp)
         {
-            Vector2 _pos = (Vector2)lowLaser.position;
+            Vector2 _pos = lowLaser.position;
             _pos.y += showingSpeed * Time.deltaTime;
             lowLaser.position = _pos;
 
@@ -95,7 +95,7 @@ public class ComplexMovingLaser : MonoBehaviour
         }
         else
         {
-            Vector2 _pos = (Vector2)lowLaser.position;
+            Vector2 _pos = lowLaser.position;
             _pos.y -= showingSpeed * Time.deltaTime;
             lowLaser.position = _pos;
             if (_pos.y <= lowPos.position.y)
@@ -113,7 +113,7 @@ public class ComplexMovingLaser : MonoBehaviour
     {
         if (movingUp)
         {
-            Vector2 _pos = (Vector2)upLaser.position;
+            Vector2 _pos = upLaser.position;
             _pos.y += showingSpeed * Time.deltaTime;
             upLaser.position = _pos;
             if (_pos.y >= upPos.position.y)
@@ -125,7 +125,7 @@ public class ComplexMovingLaser : MonoBehaviour
 
 
             }
-            _pos = (Vector2)topLaser.position;
+            _pos = topLaser.position;
             _pos.y += showingSpeed * Time.deltaTime * 2f;
             topLaser.position = _pos;
             if (_pos.y >= topPos.position.y)
@@ -139,7 +139,7 @@ public class ComplexMovingLaser : MonoBehaviour
         }
         else
         {
-            Vector2 _pos = (Vector2)upLaser.position;
+            Vector2 _pos = upLaser.position;
             _pos.y -= showingSpeed * Time.deltaTime;
             upLaser.position = _pos;
             if (_pos.y <= transform.position.y)
@@ -151,7 +151,7 @@ public class ComplexMovingLaser : MonoBehaviour
 
 
             }
-            _pos = (Vector2)topLaser.position;
+            _pos = topLaser.position;
             _pos.y -= showingSpeed * Time.deltaTime * 2f;
             topLaser.position = _pos;
             if (_pos.y <= transform.position.y)
