@@ -21,8 +21,7 @@ public class ShaftMinibossFlySpawner : MonoBehaviour
             if(currentDelay >= maxDelay)
             {
                 currentDelay = 0;
-                GameObject go = Instantiate(prefab, transform.position, transform.rotation);
-                spawnedGO = go;
+                spawnedGO = Instantiate(prefab, transform.position, transform.rotation);
             }
         }
     }
