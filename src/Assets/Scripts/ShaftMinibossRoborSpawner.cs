@@ -40,6 +40,5 @@ public class ShaftMinibossRoborSpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool pause = Manager.GetPauseState();
     }
 }
