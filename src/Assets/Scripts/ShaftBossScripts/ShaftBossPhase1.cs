@@ -81,7 +81,7 @@ public class ShaftBossPhase1 : MonoBehaviour
         {
             gun1.SetTrigger("Fire");
             gun1Cover.SetTrigger("Fire");
-            GameObject gun1Fire = (GameObject)Instantiate(bulletPrefab, firePos1.position, firePos1.rotation);
+            GameObject gun1Fire = Instantiate(bulletPrefab, firePos1.position, firePos1.rotation);
             gun1Fire.GetComponentInChildren<ParticleSystemRenderer>().sortingOrder = spriteLayer1;
             fireWallList.Add(gun1Fire);
 
@@ -92,7 +92,7 @@ public class ShaftBossPhase1 : MonoBehaviour
         {
             gun2.SetTrigger("Fire");
             gun2Cover.SetTrigger("Fire");
-            GameObject gun2Fire = (GameObject)Instantiate(bulletPrefab, firePos2.position, firePos1.rotation);
+            GameObject gun2Fire = Instantiate(bulletPrefab, firePos2.position, firePos1.rotation);
             gun2Fire.GetComponentInChildren<ParticleSystemRenderer>().sortingOrder = spriteLayer2;
             fireWallList.Add(gun2Fire);
 
@@ -150,9 +150,9 @@ public class ShaftBossPhase1 : MonoBehaviour
         if (!bigGunEnabled)
         {
             bigGunEnabled = true;
-            bullet1 = (GameObject)Instantiate(complexBulletPrefab, bigGunFirePosLeft.position, transform.rotation);
+            bullet1 = Instantiate(complexBulletPrefab, bigGunFirePosLeft.position, transform.rotation);
             bullet1.GetComponent<ShaftBossBulletRot>().exitPos = bigGunFirePosExitLeft;
-            bullet2 = (GameObject)Instantiate(complexBulletPrefab, bigGunFirePosRight.position, transform.rotation);
+            bullet2 = Instantiate(complexBulletPrefab, bigGunFirePosRight.position, transform.rotation);
             bullet2.GetComponent<ShaftBossBulletRot>().exitPos = bigGunFirePosExitRight;
         }
         else

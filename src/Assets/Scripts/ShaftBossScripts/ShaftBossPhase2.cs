@@ -61,7 +61,7 @@ public class ShaftBossPhase2 : MonoBehaviour
         if (ballDelayCurrent >= ballDelayMax)
         {
             ballDelayCurrent = 0f;
-            GameObject ballBoss = (GameObject)Instantiate(ballGO, spawnPose2.position, spawnPose2.rotation);
+            GameObject ballBoss = Instantiate(ballGO, spawnPose2.position, spawnPose2.rotation);
             if (halfed)
             {
                 ballBoss.GetComponent<BossShaftJumpingBullet>().CustomSetup1();
@@ -79,7 +79,7 @@ public class ShaftBossPhase2 : MonoBehaviour
         if (spiderDelayCurrent >= spiderDelayMax)
         {
             spiderDelayCurrent = 0f;
-            GameObject spider = (GameObject)Instantiate(spiderGO, spawnPose3.position, spawnPose3.rotation);
+            GameObject spider = Instantiate(spiderGO, spawnPose3.position, spawnPose3.rotation);
             spider.GetComponent<AI_Humster>().dirX = -1;
             spiderDelayMax = spiderDelayMaxControl + Random.Range(0f, randomAdditionalSpiderTime);
         }

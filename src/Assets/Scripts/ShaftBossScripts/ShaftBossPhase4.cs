@@ -110,7 +110,7 @@ public class ShaftBossPhase4 : MonoBehaviour
         firingPauseTimeCurrent = 0f;
         gun1.SetTrigger("Fire");
         gun1Cover.SetTrigger("Fire");
-        GameObject tempBullet = (GameObject)Instantiate(bulletPrefab, firePos1.position, firePos1.rotation);
+        GameObject tempBullet = Instantiate(bulletPrefab, firePos1.position, firePos1.rotation);
         listOfBullets.Add(tempBullet);
     }
 

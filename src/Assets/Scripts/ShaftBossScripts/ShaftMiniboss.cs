@@ -248,7 +248,7 @@ public class ShaftMiniboss : MonoBehaviour
         float tempTime = 0;
         for (int i = 0; i < 6; i++)
         {
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletStart[i].position, Quaternion.identity);
+            GameObject bullet = Instantiate(bulletPrefab, bulletStart[i].position, Quaternion.identity);
             bullet.GetComponent<ShaftMiniBossBullet>().SetMeUp(bulletMiddle[i].position, 2f + tempTime);
             tempTime += 0.1f;
             bullet.transform.parent = parentOfDestroyable.transform;
