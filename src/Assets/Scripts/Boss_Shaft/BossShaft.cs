@@ -33,7 +33,7 @@ public class BossShaft : MonoBehaviour
     public float startScreenTimeMax;
     public float startEndLabelMax;
     private bool isDead;
-    bool temppp;
+    bool canPlayDead;
 
     bool phrase1;
     bool phrase2;
@@ -52,7 +52,7 @@ public class BossShaft : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        temppp = true;
+        canPlayDead = true;
         phaseEnabled = false;
     }
 
@@ -133,7 +133,7 @@ public class BossShaft : MonoBehaviour
 
     public void KillAllEnemiesOnScreen()
     {
-        temppp = false;
+        canPlayDead = false;
         RaycastHit2D[] hit;
         Vector2 v = new Vector2(32f, 24f);
         hit = Physics2D.BoxCastAll(transform.position, v, 0, Vector2.zero, 0, layerMask);
@@ -158,7 +158,7 @@ public class BossShaft : MonoBehaviour
 
     private void PlayDead()
     {
-        if (temppp)
+        if (canPlayDead)
         {
             phase1.DestroyBoss();
             phase2.DestroyBoss();
