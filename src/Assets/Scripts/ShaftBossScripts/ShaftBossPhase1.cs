@@ -168,9 +168,9 @@ public class ShaftBossPhase1 : MonoBehaviour
         bossShaft.pauseBetweenPhases = true;
         bossShaft.phaseEnabled = false;
 
-        foreach (var door in fireWallList)
-            if (door != null)
-                door.GetComponent<ShaftBossFloorFire>().DestroyFire();
+        foreach (var fireWall in fireWallList)
+            if (fireWall != null)
+                fireWall.GetComponent<ShaftBossFloorFire>().DestroyFire();
 
         ResetPhase();
         gameObject.SetActive(false);
