@@ -53,10 +53,10 @@ public class ShaftBossPhase1 : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 fireCounterMax = fireCounterMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 fireCounterMax = fireCounterMaxNormal;
                 break;
         }

@@ -30,10 +30,10 @@ public class ShaftBossPhase2 : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 ballDelayMax = ballDelayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 ballDelayMax = ballDelayMaxNormal;
                 break;
         }

@@ -32,10 +32,10 @@ public class ShaftBossPhase4 : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 bulletPrefab = bulletPrefabEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 bulletPrefab = bulletPrefabNormal;
                 break;
         }

@@ -65,11 +65,11 @@ public class ShaftMiniboss : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 phase1Sub1Delay = phase1Sub1DelayEasy;
                 phase1Sub2Delay = phase1Sub2DelayEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 phase1Sub1Delay = phase1Sub1DelayNormal;
                 phase1Sub2Delay = phase1Sub2DelayNormal;
                 break;
@@ -170,7 +170,7 @@ public class ShaftMiniboss : MonoBehaviour
             phase4Active = true;
         }
 
-        if (Manager.difficulty > 0)
+        if (Manager.difficulty > Difficult.Easy)
             Phase1Subphase1(true);
     }
 
