@@ -110,8 +110,7 @@ public class ShaftBossPhase4 : MonoBehaviour
         firingPauseTimeCurrent = 0f;
         gun1.SetTrigger("Fire");
         gun1Cover.SetTrigger("Fire");
-        GameObject tempBullet = Instantiate(bulletPrefab, firePos1.position, firePos1.rotation);
-        listOfBullets.Add(tempBullet);
+        listOfBullets.Add(Instantiate(bulletPrefab, firePos1.position, firePos1.rotation));
     }
 
     private void WaitinfForBullets()
