@@ -42,15 +42,15 @@ public class AI_Sniper : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 startShootingDelay = startShootingDelayEasy;
                 shootingDelayMax = shootingDelayEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 startShootingDelay = startShootingDelayNormal;
                 shootingDelayMax = shootingDelayMaxNormal;
                 break;
-            case 2:
+            case Difficult.Hard:
                 startShootingDelay = startShootingDelayHard;
                 shootingDelayMax = shootingDelayMaxHard;
                 break;

@@ -48,13 +48,13 @@ public class AI_Sniper_In_Hideout : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 shootingDelayMax = shootingDelayEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 shootingDelayMax = shootingDelayMaxNormal;
                 break;
-            case 2:
+            case Difficult.Hard:
                 shootingDelayMax = shootingDelayMaxHard;
                 break;
         }

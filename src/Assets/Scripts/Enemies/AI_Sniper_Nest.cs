@@ -34,17 +34,17 @@ public class AI_Sniper_Nest : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 startShootingDelay = startShootingDelayEasy;
                 shootingDelayMax = shootingDelayEasy;
                 activeTimeMax += 1;
                 break;
-            case 1:
+            case Difficult.normal:
                 startShootingDelay = startShootingDelayNormal;
                 shootingDelayMax = shootingDelayMaxNormal;
                 activeTimeMax += 1;
                 break;
-            case 2:
+            case Difficult.Hard:
                 startShootingDelay = startShootingDelayHard;
                 shootingDelayMax = shootingDelayMaxHard;
                 activeTimeMax += 1;

@@ -40,10 +40,10 @@ public class AI_Turret : MonoBehaviour
         {
             switch (Manager.difficulty)
             {
-                case 0:
+                case Difficult.Easy:
                     shootingTimeMax = shootingTimeMaxEasy;
                     break;
-                case 1:
+                case Difficult.normal:
                     shootingTimeMax = shootingTimeMaxNormal;
                     break;
             }

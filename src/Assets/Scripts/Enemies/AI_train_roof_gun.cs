@@ -37,10 +37,10 @@ public class AI_train_roof_gun : MonoBehaviour
         {
             switch (Manager.difficulty)
             {
-                case 0:
+                case Difficult.Easy:
                     shootingTimeMax = shootingDelayEasy;
                     break;
-                case 1:
+                case Difficult.normal:
                     shootingTimeMax = shootingDelayMaxNormal;
                     break;
             }

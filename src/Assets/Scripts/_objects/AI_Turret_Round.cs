@@ -23,10 +23,10 @@ public class AI_Turret_Round : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 shootingDelayMax = shootingDelayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 shootingDelayMax = shootingDelayMaxNormal;
                 break;
         }

@@ -38,15 +38,15 @@ public class EnemyBulletSelfAngled : MonoBehaviour
         {
             return;
         }
-        if (Manager.difficulty == 2)
+        if (Manager.difficulty == Difficult.Hard)
         {
             speed = hardSpeed;
         }
-        if (Manager.difficulty == 1)
+        if (Manager.difficulty == Difficult.normal)
         {
             speed = normalSpeed;
         }
-        if (Manager.difficulty == 0)
+        if (Manager.difficulty == Difficult.Easy)
         {
             speed = easySpeed;
         }        

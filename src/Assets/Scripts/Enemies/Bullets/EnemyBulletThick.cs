@@ -29,13 +29,13 @@ public class EnemyBulletThick : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 speed = easySpeed;   break;
 
-            case 1:
+            case Difficult.normal:
                 speed = normalSpeed; break;
 
-            case 2:
+            case Difficult.Hard:
                 speed = HardSpeed;   break;
 
             default: break;
