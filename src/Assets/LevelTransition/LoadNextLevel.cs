@@ -37,7 +37,7 @@ public class LoadNextLevel : MonoBehaviour {
     bool isPointsFinished;
 
     int livesLost;
-    int timeMax;
+    int timeSeconds;
     int enemiesKilled;
     int points;
 
@@ -98,16 +98,16 @@ public class LoadNextLevel : MonoBehaviour {
     void CountTime() {
         timeCounterCurrent += speed * Time.deltaTime;
 
-        timeMax = (int)timeCounterCurrent;
+        timeSeconds = (int)timeCounterCurrent;
 
-        timeText.SetNewText(CountTime(timeMax));
+        timeText.SetNewText(CountTime(timeSeconds));
 
         if (timeCounterCurrent >= timeCounterMax) {
             isTimeFinished = true;
             timeCounterCurrent = timeCounterMax;
 
-            timeMax = (int)timeCounterCurrent;
-            timeText.SetNewText(CountTime(timeMax));
+            timeSeconds = (int)timeCounterCurrent;
+            timeText.SetNewText(CountTime(timeSeconds));
         }
     }
 
