@@ -24,9 +24,9 @@ public class GetGroundAngle : MonoBehaviour
 
         if (groundDetector.isGrounded)
         {
-            Vector2 leftDetector = (Vector2)transform.position + boxCollider.offset;
-            leftDetector.x += boxCollider.size.x / 2f;
-            RaycastHit2D hit = Physics2D.Raycast(leftDetector, Vector2.down, 1f, layerMask);
+            Vector2 detector = (Vector2)transform.position + boxCollider.offset;
+            detector.x += boxCollider.size.x / 2f;
+            RaycastHit2D hit = Physics2D.Raycast(detector, Vector2.down, 1f, layerMask);
             
 
             if (hit.collider != null)
@@ -41,9 +41,9 @@ public class GetGroundAngle : MonoBehaviour
                 }
             }
 
-            leftDetector.x -= boxCollider.size.x;
+            detector.x -= boxCollider.size.x;
            
-            hit = Physics2D.Raycast(leftDetector, Vector2.down, 1f, layerMask);
+            hit = Physics2D.Raycast(detector, Vector2.down, 1f, layerMask);
             if (hit.collider != null)
             {
                 if (hit.normal != whatIsFlat)
