@@ -47,8 +47,7 @@ public class Languages : MonoBehaviour
     {
         docXML = new XmlDocument();
         docXML.XmlResolver = null;
-        string s = File.ReadAllText(Application.dataPath + "/Languages/English/UI_text.xml");
-        docXML.LoadXml(s);
+        docXML.LoadXml(File.ReadAllText(Application.dataPath + "/Languages/English/UI_text.xml"));
         XmlSerializer serializer = new XmlSerializer(typeof(ItemSetSerialized));
         XmlReader reader = new XmlNodeReader(docXML.ChildNodes[1]);
         languageContainer = (ItemSetSerialized)serializer.Deserialize(reader);
