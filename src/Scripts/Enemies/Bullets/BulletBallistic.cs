@@ -27,13 +27,13 @@ public class BulletBallistic : MonoBehaviour
 
     public void AddLimitedForce(Vector2 force, float maxXSpd)
     {
-        Vector2 bugn = rgidbody.velocity + force * Time.fixedDeltaTime / rgidbody.mass;
+        Vector2 newVelocity = rgidbody.velocity + force * Time.fixedDeltaTime / rgidbody.mass;
 
-        if (bugn.x > maxXSpd)
+        if (newVelocity.x > maxXSpd)
         {
             force.x = (maxXSpd - rgidbody.velocity.x) * rgidbody.mass / Time.fixedDeltaTime;
         }
-        else if (bugn.x < -maxXSpd)
+        else if (newVelocity.x < -maxXSpd)
         {
             force.x = (-maxXSpd - rgidbody.velocity.x) * rgidbody.mass / Time.fixedDeltaTime;
         }
