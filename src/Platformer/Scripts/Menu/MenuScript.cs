@@ -280,7 +280,7 @@ public class MenuScript : MonoBehaviour
   {
     if (!waitingForKey)
     {
-        newKey = 0;
+        newKey = KeyCode.None;
       StartCoroutine(AssignKey(keyName));
     }
   }
@@ -293,35 +293,35 @@ public class MenuScript : MonoBehaviour
   public bool CheckIfHasUnassignedKeys()
   {
     //None means unassigned
-    if(ControlManager.controlManager.RightTemp == 0)
+    if(ControlManager.controlManager.RightTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.BackwardTemp == 0)
+    else if(ControlManager.controlManager.BackwardTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.UpTemp == 0)
+    else if(ControlManager.controlManager.UpTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.DownTemp == 0)
+    else if(ControlManager.controlManager.DownTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.FireTemp == 0)
+    else if(ControlManager.controlManager.FireTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.JumpTemp == 0)
+    else if(ControlManager.controlManager.JumpTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.StopTemp == 0)
+    else if(ControlManager.controlManager.StopTemp == KeyCode.None)
     {
       return true;
     }
-    else if(ControlManager.controlManager.SwitchWeaponTemp == 0)
+    else if(ControlManager.controlManager.SwitchWeaponTemp == KeyCode.None)
     {
       return true;
     }
@@ -378,7 +378,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.RightTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.RightTemp = 0;
+	      		ControlManager.controlManager.RightTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="LeftKey")
@@ -386,7 +386,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.BackwardTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.BackwardTemp = 0;
+	      		ControlManager.controlManager.BackwardTemp = KeyCode.None;
 	      	}   	
 	      }
 	      else if(currentMenu.GetChild(i).name=="UpKey")
@@ -394,7 +394,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.UpTemp)
 	      	{
 	          currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.UpTemp = 0;
+	      		ControlManager.controlManager.UpTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="DownKey")
@@ -402,7 +402,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.DownTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.DownTemp = 0;
+	      		ControlManager.controlManager.DownTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="JumpKey")
@@ -410,7 +410,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.JumpTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.JumpTemp = 0;
+	      		ControlManager.controlManager.JumpTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="FireKey")
@@ -418,7 +418,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.FireTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.FireTemp = 0;
+	      		ControlManager.controlManager.FireTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="StopKey")
@@ -426,7 +426,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.StopTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.StopTemp = 0;
+	      		ControlManager.controlManager.StopTemp = KeyCode.None;
 	      	}
 	      }
 	      else if(currentMenu.GetChild(i).name=="SwitchWeaponKey")
@@ -434,7 +434,7 @@ public class MenuScript : MonoBehaviour
 	      	if(newKey == ControlManager.controlManager.SwitchWeaponTemp)
 	      	{
 	      		currentMenu.GetChild(i).GetComponentInChildren<Text>().text = "None";
-	      		ControlManager.controlManager.SwitchWeaponTemp = 0;
+	      		ControlManager.controlManager.SwitchWeaponTemp = KeyCode.None;
 	      	}
 	      }
 	    }
