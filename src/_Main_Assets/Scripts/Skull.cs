@@ -30,8 +30,7 @@ public class Skull : MonoBehaviour
     private bool starting = true;
     private void Start()
     {
-        int difficulty = Manager.difficulty;
-        switch (difficulty)
+        switch (Manager.difficulty)
         {
             case 0: 
             shootDelayMax = shootDelayEasy;
