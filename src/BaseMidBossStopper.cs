@@ -48,14 +48,14 @@ public class BaseMidBossStopper : MonoBehaviour
     void SpawnPusher ()
     {
 
-        GameObject peu1 = Instantiate (goPusher, lowPosBack.position, lowPosBack.rotation);
-        peu1.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
-        GameObject peuk1 = Instantiate (goPusher, midPosBack.position, lowPosBack.rotation);
-        peuk1.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
-        GameObject peuk2 = Instantiate (goPusher, topPosBack.position, lowPosBack.rotation);
-        peuk2.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
-        GameObject peuk3 = Instantiate (goPusher, endTopPosBack.position, lowPosBack.rotation);
-        peuk3.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
+        GameObject pusherLow = Instantiate (goPusher, lowPosBack.position, lowPosBack.rotation);
+        pusherLow.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
+        GameObject pusherMid = Instantiate (goPusher, midPosBack.position, lowPosBack.rotation);
+        pusherMid.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
+        GameObject pusherTop = Instantiate (goPusher, topPosBack.position, lowPosBack.rotation);
+        pusherTop.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
+        GameObject pusherEndTop = Instantiate (goPusher, endTopPosBack.position, lowPosBack.rotation);
+        pusherEndTop.GetComponent<BaseMidBossLaser> ().speed = pusherSpeed;
 
         ivisibleSpawnerUp.SetActive (true);
         invisibleSpawnerDown.SetActive (true);
