@@ -90,8 +90,8 @@ public class WallCannon : MonoBehaviour
         {
             rot = Quaternion.Euler(0f, 0f, 180f);
         }
-        GameObject newEnemy = Instantiate(bulletPrefab, _pos, rot);
-        EnemyBulletSelfAngled temp = newEnemy.GetComponent<EnemyBulletSelfAngled>();
+        GameObject newBullet = Instantiate(bulletPrefab, _pos, rot);
+        EnemyBulletSelfAngled temp = newBullet.GetComponent<EnemyBulletSelfAngled>();
         temp.selfGuidedAtSpawn = false;
         temp.SetSpeed(bulletSpeed);
     }
