@@ -49,8 +49,7 @@ public class BillboardRocketRotator : MonoBehaviour
     void Update ()
     {
         lastAngle = currentAngle;
-        Quaternion angleTransform = trackedTransform.transform.rotation;
-        angle = angleTransform.eulerAngles.z;
+        angle = trackedTransform.transform.rotation.eulerAngles.z;
         if (angle <= 22.5f || angle > 337.5)
         {
             currentAngle = 0;
