@@ -46,10 +46,10 @@ public class BaseMidBossPhase2 : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 delayMax = delayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 delayMax = delayMaxNormal;
                 break;
         }

@@ -50,10 +50,10 @@ public class WomiterMultiple : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 delayMax = delayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 delayMax = delayMaxNormal;
                 break;
         }

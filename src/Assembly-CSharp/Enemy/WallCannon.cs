@@ -47,17 +47,17 @@ public class WallCannon : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 bulletSpeed = bulletSpeedEasy;
                 shootingTimeMax1 = shootingTimeMax1Easy;
                 shootingTimeMax2 = shootingTimeMax2Easy;
                 break;
-            case 1:
+            case Difficult.normal:
                 bulletSpeed = bulletSpeedNormal;
                 shootingTimeMax1 = shootingTimeMax1Normal;
                 shootingTimeMax2 = shootingTimeMax2Normal;
                 break;
-            case 2:
+            case Difficult.Hard:
                 bulletSpeed = bulletSpeedHard;
                 shootingTimeMax1 = shootingTimeMax1Hard;
                 shootingTimeMax2 = shootingTimeMax2Hard;

@@ -22,11 +22,11 @@ public class Health : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 return customEasyHealth;
-            case 1:
+            case Difficult.normal:
                 return customNormalHealth;
-            case 2:
+            case Difficult.Hard:
                 return healthMax;
         }
         Debug.Break();
@@ -38,13 +38,13 @@ public class Health : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 health = customEasyHealth;
                 break;
-            case 1:
+            case Difficult.normal:
                 health = customNormalHealth;
                 break;
-            case 2:
+            case Difficult.Hard:
                 health = healthMax;
                 break;
         }

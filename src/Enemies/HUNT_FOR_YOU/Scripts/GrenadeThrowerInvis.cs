@@ -22,11 +22,11 @@ public class GrenadeThrowerInvis : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 attackDelayMax = attackDelayMax + 2f;
                 throwPowerX = 3f;
                 break;
-            case 1:
+            case Difficult.normal:
                 attackDelayMax = attackDelayMax +1f;
                 throwPowerX = 3f;
                 break;
