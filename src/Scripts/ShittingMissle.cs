@@ -23,10 +23,10 @@ public class ShittingMissle : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 spawnTimeMax = spawnTimeMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 spawnTimeMax = spawnTimeMaxNormal;
                 break;
         }

@@ -26,7 +26,7 @@ public class Manager : MonoBehaviour
 
     //Difficulty
     public enum Difficulty { Easy, Normal, Hard }
-    public static int difficulty = 1;
+    public static int difficulty = Difficult.normal;
     public static int multiPoints = 1;
     public static int lives = -1;
     public static int defaultLivesEasy = 24;

@@ -16,13 +16,13 @@ public class PlayerHealth : MonoBehaviour
         {
             switch (Manager.difficulty)
             {
-                case 0:
+                case Difficult.Easy:
                     Manager.lives = Manager.defaultLivesEasy;
                     break;
-                case 1:
+                case Difficult.normal:
                     Manager.lives = Manager.defaultLivesNormal;
                     break;
-                case 2:
+                case Difficult.Hard:
                     Manager.lives = Manager.defaultLivesHard;
                     break;
             }

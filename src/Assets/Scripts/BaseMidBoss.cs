@@ -41,9 +41,9 @@ public class BaseMidBoss : MonoBehaviour
 	{
 		switch (Manager.difficulty)
 		{
-			case 0:
+			case Difficult.Easy:
 				phaseDelayMax = phaseDelayMaxEasy; break;
-			case 1:
+			case Difficult.normal:
 				phaseDelayMax = phaseDelayMaxNormal; break;
 		}
 	}

@@ -45,9 +45,9 @@ public class BaseMidBossLaser : MonoBehaviour
 	{
 		switch (Manager.difficulty)
 		{
-			case 0:
+			case Difficult.Easy:
 				speed = speedEasy; break;
-			case 1:
+			case Difficult.normal:
 				speed = speedNormal; break;
 		}
 	}

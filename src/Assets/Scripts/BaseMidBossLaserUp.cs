@@ -44,9 +44,9 @@ public class BaseMidBossLaserUp : MonoBehaviour
 	{
 		switch (Manager.difficulty)
 		{
-			case 0:
+			case Difficult.Easy:
 				speed = speedEasy; break;
-			case 1:
+			case Difficult.normal:
 				speed = speedNormal; break;
 		}
 	}

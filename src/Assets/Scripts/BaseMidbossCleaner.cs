@@ -50,11 +50,11 @@ public class BaseMidbossCleaner : MonoBehaviour
 	{
 		switch (Manager.difficulty)
 		{
-			case 0:
+			case Difficult.Easy:
 				speed = speedEasy; break;
-			case 1:
+			case Difficult.normal:
 				speed = speedNormal; break;
-			case 2:
+			case Difficult.Hard:
 				speed = speedHard; break;
 		}
 	}

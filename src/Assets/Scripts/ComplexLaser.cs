@@ -49,10 +49,10 @@ public class ComplexLaser : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 speed = speedEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 speed = speedNormal;
                 break;
         }

@@ -56,10 +56,10 @@ public class ComplexMovingLaser : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 speed = speedEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 speed = speedNormal;
                 break;
         }

@@ -31,10 +31,10 @@ public class ShaftMinibossBallSpawner : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 spawnDelayMax = spawnDelayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 spawnDelayMax = spawnDelayMaxNormal;
                 break;
         }

@@ -15,7 +15,7 @@ public class ShaftMinibossFlySpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(spawnedGO == null && Manager.difficulty >= 2)
+        if(spawnedGO == null && Manager.difficulty >= Difficult.Hard)
         {
             currentDelay += Time.deltaTime;
             if(currentDelay >= maxDelay)

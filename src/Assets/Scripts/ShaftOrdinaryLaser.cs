@@ -37,10 +37,10 @@ public class ShaftOrdinaryLaser : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 timePassiveMax = timePassiveMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 timePassiveMax = timePassiveMaxNormal;
                 break;
         }

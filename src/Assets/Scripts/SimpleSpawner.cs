@@ -21,10 +21,10 @@ public class SimpleSpawner : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 spawnDelayMax = spawnDelayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 spawnDelayMax = spawnDelayMaxNormal;
                 break;
         }

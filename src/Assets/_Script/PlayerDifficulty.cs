@@ -8,13 +8,13 @@ public class PlayerDifficulty : MonoBehaviour {
     public PlayerController playerController;
     
     void Start() {
-        if (Manager.difficulty == 2) {
+        if (Manager.difficulty == Difficult.Hard) {
             playerController.maxSpeed = hardSpeed;
         }
-        if (Manager.difficulty == 1) {
+        if (Manager.difficulty == Difficult.normal) {
             playerController.maxSpeed = normalSpeed;
         }
-        if (Manager.difficulty == 0) {
+        if (Manager.difficulty == Difficult.Easy) {
             playerController.maxSpeed = easySpeed;
         }
     }

@@ -32,13 +32,13 @@ public class Skull : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0: 
+            case Difficult.Easy: 
             shootDelayMax = shootDelayEasy;
             break;
-            case 1:
+            case Difficult.normal:
             shootDelayMax = shootDelayNormal;
             break;
-            case 2:
+            case Difficult.Hard:
             shootDelayMax = shootDelayHard;
             break;
         }

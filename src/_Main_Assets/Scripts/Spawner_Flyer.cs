@@ -25,10 +25,10 @@ public class Spawner_Flyer : MonoBehaviour
 
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 spawnDelayMax = spawnDelayMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 spawnDelayMax = spawnDelayMaxNormal;
                 break;
         }

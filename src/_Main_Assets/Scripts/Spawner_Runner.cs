@@ -45,10 +45,10 @@ public class Spawner_Runner : MonoBehaviour
         
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 packDelayMax = packDelayEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 packDelayMax = packDelayMaxNormal;
                 break;
         }

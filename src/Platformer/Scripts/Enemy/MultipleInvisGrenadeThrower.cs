@@ -33,11 +33,11 @@ public class MultipleInvisGrenadeThrower : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 stillMax += 2f;
                 throwPowerX = 3f;
                 break;
-            case 1:
+            case Difficult.normal:
                 stillMax++;
                 throwPowerX = 3f;
                 break;

@@ -22,13 +22,13 @@ public class Misc : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 chanceToDropWeapon = chanceToDropWeaponEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 chanceToDropWeapon = chanceToDropWeaponNormal;
                 break;
-            case 2:
+            case Difficult.Hard:
                 chanceToDropWeapon = chanceToDropWeaponHard;
                 break;
         }

@@ -115,7 +115,7 @@ public class AI_BOSS_TANK : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0://easy
+            case Difficult.Easy:
                 {
                     phase0ShootDelayMax = phase0ShootDelayMaxEasy;
 
@@ -123,7 +123,7 @@ public class AI_BOSS_TANK : MonoBehaviour
 
                 }
                 break;
-            case 1://normal
+            case Difficult.normal:
                 {
 
                     phase0ShootDelayMax = phase0ShootDelayMaxNormal;
@@ -131,7 +131,7 @@ public class AI_BOSS_TANK : MonoBehaviour
                     phase3ShootDelayMax = phase3ShootDelayMaxNormal;
                 }
                 break;
-            case 2://hard
+            case Difficult.Hard:
                 {
 
 

@@ -49,17 +49,17 @@ public class AcidFall : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0://easy
+            case Difficult.Easy:
                 {
                     delayWaitingMax *= 2f;
                 }
                 break;
-            case 1://normal
+            case Difficult.normal:
                 {
                     delayWaitingMax = delayWaitingMax * 1.5f;
                 }
                 break;
-            case 2://hard
+            case Difficult.Hard:
                 {
 
                 }

@@ -17,13 +17,13 @@ public class AI_Turret_Underground : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 timeMax = timeMaxEasy;
                 break;
-            case 1:
+            case Difficult.normal:
                 timeMax = timeMaxNormal;
                 break;
-            case 2:
+            case Difficult.Hard:
                 timeMax = timeMaxHard;
                 break;
         }

@@ -35,17 +35,17 @@ public class AI_Grenade_Thrower : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 startShootingDelay = startShootingDelayEasy;
                 attackDelayMax = shootingDelayEasy;
                 break;
 
-            case 1:
+            case Difficult.normal:
                 startShootingDelay = startShootingDelayNormal;
                 attackDelayMax = shootingDelayMaxNormal;
                 break;
 
-            case 2:
+            case Difficult.Hard:
                 startShootingDelay = startShootingDelayHard;
                 attackDelayMax = shootingDelayMaxHard;
                 break;

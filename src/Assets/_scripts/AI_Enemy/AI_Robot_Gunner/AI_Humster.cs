@@ -35,11 +35,11 @@ public class AI_Humster : MonoBehaviour
     {
         switch (Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 speed *= 0.6f;
                 break;
 
-            case 1:
+            case Difficult.normal:
                 speed *= 0.8f;
                 break;
         }

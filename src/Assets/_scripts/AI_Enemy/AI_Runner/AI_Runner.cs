@@ -84,15 +84,15 @@ public class AI_Runner : MonoBehaviour, IBasicEnemy
     {
         switch(Manager.difficulty)
         {
-            case 0:
+            case Difficult.Easy:
                 speed = speedEasy;
                 break;
 
-            case 1:
+            case Difficult.normal:
                 speed = speedNormal;
                 break;
 
-            case 2:
+            case Difficult.Hard:
                 speed = speedHard;
                 break;
         }
