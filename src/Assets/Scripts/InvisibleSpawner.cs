@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class InvisibleSpawner : MonoBehaviour
@@ -23,7 +22,7 @@ public class InvisibleSpawner : MonoBehaviour
 
     private void SetDifficulty()
     {
-        switch (Enum.ToObject(typeof(Manager.Difficulty), Manager.difficulty))
+        switch ((Manager.Difficulty)Manager.difficulty)
         {
             case Manager.Difficulty.Easy:
                 {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class InvisibleSpawnerCrowler : MonoBehaviour
@@ -20,7 +19,7 @@ public class InvisibleSpawnerCrowler : MonoBehaviour
 
     private void SetDifficulty()
     {
-        switch (Enum.ToObject(typeof(Manager.Difficulty), Manager.difficulty))
+        switch ((Manager.Difficulty)Manager.difficulty)
         {
             case Manager.Difficulty.Easy:
                 {
