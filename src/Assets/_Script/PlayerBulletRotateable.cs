@@ -37,9 +37,9 @@ public class PlayerBulletRotateable : MonoBehaviour {
 
     private void SwitchRotation() {
         Vector3 position;
-        float _rotateY = transform.rotation.eulerAngles.z;
+        float _rotateZ = transform.rotation.eulerAngles.z;
         Quaternion rotation = transform.rotation;
-        if (_rotateY > 44f & _rotateY < 46f) {
+        if (_rotateZ > 44f & _rotateZ < 46f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -52,7 +52,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             }
             spriteRot = 45;
         }
-        if ((_rotateY > -1f & _rotateY < 1f) | _rotateY > 359f) {
+        if ((_rotateZ > -1f & _rotateZ < 1f) | _rotateZ > 359f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -65,7 +65,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             }
             spriteRot = 0;
         }
-        if (_rotateY < 316f & _rotateY > 314f) {
+        if (_rotateZ < 316f & _rotateZ > 314f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -79,7 +79,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             spriteRot = 45;
             spriteRenderer.flipY = true;
         }
-        if (_rotateY < 271f & _rotateY > 269f) {
+        if (_rotateZ < 271f & _rotateZ > 269f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -93,7 +93,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             spriteRot = 90;
             spriteRenderer.flipY = true;
         }
-        if (_rotateY < 226f & _rotateY > 224f) {
+        if (_rotateZ < 226f & _rotateZ > 224f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -108,7 +108,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             spriteRenderer.flipX = true;
             spriteRot = 45;
         }
-        if (_rotateY < 181f & _rotateY > 179f) {
+        if (_rotateZ < 181f & _rotateZ > 179f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -122,7 +122,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             spriteRenderer.flipX = true;
             spriteRot = 0;
         }
-        if (_rotateY > 134f & _rotateY < 136f) {
+        if (_rotateZ > 134f & _rotateZ < 136f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
@@ -136,7 +136,7 @@ public class PlayerBulletRotateable : MonoBehaviour {
             spriteRenderer.flipX = true;
             spriteRot = 45;
         }
-        if (_rotateY > 89f & _rotateY < 91f) {
+        if (_rotateZ > 89f & _rotateZ < 91f) {
             position = transform.position;
             position += transform.up * Random.Range(-randomSpawn, randomSpawn);
             transform.position = position;
